@@ -1,0 +1,78 @@
+using JetBrains.Application.Components;
+using JetBrains.Application.DataContext;
+using JetBrains.Application.UI.ActionsRevised.Menu;
+using JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu;
+using JetBrains.dotTrace.SnapShotApi.Components;
+using JetBrains.dotTrace.SnapShotApi.Performance;
+using JetBrains.dotTrace.SnapShotApi.Performance.Performance;
+using JetBrains.dotTrace.SnapShotViews.Model;
+using JetBrains.dotTrace.SnapShotViews.Performance;
+using JetBrains.dotTrace.SnapShotViews.Performance.TreeViews.PlainView;
+using JetBrains.dotTrace.TreeModelApi;
+using JetBrains.Application.UI.Actions;
+using JetBrains.Application.Threading;
+using JetBrains.Application.UI.Resources;
+
+namespace JetBrains.dotTrace.Viewer.Actions
+{
+  /// <summary>
+  /// Shared enable and execute logic for navigation actions; subclasses differ only in which walker
+  /// data constant they read.
+  /// </summary>
+  public class NavigateGroup
+  {
+    protected DataConstant<ITreeNodeWalker> myWalker;
+
+    protected NavigateGroup(DataConstant<ITreeNodeWalker> walker) => this.myWalker = walker;
+
+    protected ITreeNodeWalker GetWalker(IDataContext context)
+    {
+      return context.GetData(myWalker);
+    }
+
+    /// <summary>
+    /// Enabled only when the snapshot has a system-modules component, a view with a focused node
+    /// exists, the view is not a PlainView, and a walker is present.
+    /// </summary>
+    protected bool CheckCondition(IDataContext context)
+    {
+      PerformanceSnapshot data1 = context.GetData(SnapShotApi.Performance.DataConstants.Snapshot);
+      SystemModulesSnapshotComponent moduleData = data1?.ComponentContainer.TryGetComponent<SystemModulesSnapshotComponent>();
+      ISnapshotView data2 = context.GetData(PerformanceDataConstants.SnapshotView);
+      ITreeNodeWalker walker = GetWalker(context);
+      return moduleData != null && data2 != null && !(data2 is PlainView) && data2.FocusedNode != null && walker != null;
+    }
+
+    /// <summary>
+    /// Relies on Update having passed CheckCondition; the view and walker are not checked again
+    /// here.
+    /// </summary>
+    protected void ExecuteNext(IDataContext context, DelegateExecute nextExecute)
+    {
+      ISnapshotView data = context.GetData(PerformanceDataConstants.SnapshotView);
+      IAbstractTreeNode nextNode = GetWalker(context).GetNextNode(data.FocusedNode);
+      // A null result means there is nowhere to go, so the focus stays unchanged instead of being
+      // cleared.
+      if (nextNode == null)
+        return;
+      data.FocusedNode = nextNode;
+    }
+
+    /// <summary>
+    /// Mirror of ExecuteNext, using the walker's previous-node lookup.
+    /// </summary>
+    protected void ExecutePrev(IDataContext context, DelegateExecute nextExecute)
+    {
+      ISnapshotView data = context.GetData(PerformanceDataConstants.SnapshotView);
+      IAbstractTreeNode previousNode = GetWalker(context).GetPreviousNode(data.FocusedNode);
+      if (previousNode == null)
+        return;
+      data.FocusedNode = previousNode;
+    }
+
+    public virtual bool Update(IDataContext context, ActionPresentation presentation, DelegateUpdate nextUpdate)
+    {
+      return CheckCondition(context);
+    }
+  }
+}

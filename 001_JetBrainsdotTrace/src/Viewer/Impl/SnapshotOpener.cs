@@ -1,0 +1,185 @@
+using JetBrains.Annotations;
+using System;
+using System.Windows.Forms;
+using JetBrains.Application;
+using JetBrains.Application.Parts;
+using JetBrains.Application.Threading;
+using JetBrains.Application.Progress;
+using JetBrains.Application.UI.Components;
+using JetBrains.Application.UI.Components.OwnerWindows;
+using JetBrains.Application.UI.Progress;
+using JetBrains.Common.Util.Shell;
+using JetBrains.Common.Util.Shell.ViewerHelpers;
+using JetBrains.Controls.Progress;
+using JetBrains.DataFlow;
+using JetBrains.DotTrace.Features.ShellComponentsViewerOpener;
+using JetBrains.dotTrace.SnapshotsManagement;
+using JetBrains.dotTrace.SnapshotConvertorLib;
+using JetBrains.UI.Utils;
+using JetBrains.UI.SrcView.Progress;
+using JetBrains.UI.StdApplicationUI;
+using JetBrains.Util;
+using ISnapshot = JetBrains.dotTrace.SnapShotApi.ISnapshot;
+
+namespace JetBrains.dotTrace.Viewer.Impl
+{
+  /// <summary>
+  /// Created on demand, not at shell startup.
+  /// </summary>
+  [ShellComponent(Instantiation.DemandInitialization)]
+  public class SnapshotOpener
+  {
+    [NotNull] private readonly ISnapshotManager SnapshotMgr;
+    [NotNull] private readonly ISnapshotManagerUi mySnapshotMgrUi;
+    [NotNull] private readonly IUIApplication myUiApp;
+    [NotNull] private readonly WorkerThreadShop ThreadShop;
+    [NotNull] private readonly IRemoteInstanceManager ResourcesMgr;
+    [NotNull] private readonly PerformanceSnapshotViewer mySnapshotViewer;
+    [NotNull] private readonly ILogger myLogger;
+
+    private IThreading Threading => myUiApp.Threading;
+
+    public SnapshotOpener(
+      [NotNull] ISnapshotManager snapshotMgr,
+      [NotNull] ISnapshotManagerUi snapshotMgrUi,
+      [NotNull] IUIApplication uiApp,
+      [NotNull] WorkerThreadShop threadShop,
+      [NotNull] IRemoteInstanceManager resourcesMgr,
+      [NotNull] PerformanceSnapshotViewer snapshotViewer,
+      [NotNull] ILogger logger)
+    {
+      SnapshotMgr = snapshotMgr;
+      mySnapshotMgrUi = snapshotMgrUi;
+      myUiApp = uiApp;
+      ThreadShop = threadShop;
+      ResourcesMgr = resourcesMgr;
+      mySnapshotViewer = snapshotViewer;
+      myLogger = logger;
+    }
+
+    private const string cConversionTaskTitle = "Open Snapshot";
+    private const string cConversionTaskName = "Converting source snapshot to ";
+
+    /// <summary>
+    /// Main entry point for opening snapshot file. Assumes to be called from UI thread.
+    /// </summary>
+    public bool Open([NotNull] FileSystemPath indexFile, [CanBeNull] string presentableSnapshotName = null, [NotNull] string reason = "int")
+    {
+      if (indexFile.IsNullOrEmpty())
+        throw new ArgumentNullException(nameof(indexFile));
+
+      Threading.ReentrancyGuard.AssertGuarded();
+      Threading.Dispatcher.AssertAccess();
+
+      try
+      {
+        // Matches the current snapshot by index file or by its last saved location.
+        if (HaveThisSnapshotLoadedInCurrentInstance(SnapshotMgr, indexFile))
+          // opening snapshot that is already opened in current instance.
+          return false;
+
+        // A snapshot already opened in a standalone legacy viewer instance is passed to that
+        // viewer.
+        if (RemoteInstancesManagerEx.SnapshotAlreadyOpened(ResourcesMgr, indexFile) &&
+            PerformanceSnapshotViewer.IsOpenedInStandaloneLegacyViewer(ResourcesMgr, indexFile))
+        {
+          mySnapshotViewer.Open(indexFile);
+          return false;
+        }
+
+        // Probing and conversion only run when no snapshot is loaded; otherwise the file goes to
+        // the separate viewer.
+        if (SnapshotMgr.CurrentSnapshot.Value == null)
+        {
+          var checkLoadSuccess = new ProbingSnapshotReader();
+          var checkLoadRes = checkLoadSuccess.ProbeLoad(indexFile);
+          switch (checkLoadRes)
+          {
+            case ProbingSnapshotReader.ProbeResult.Mismatch:
+              // The converted copy sits next to the source; if it already exists, conversion is
+              // skipped but that file is still not opened.
+              var outputFile = indexFile.ChangeExtension("Converted.dtp");
+              if (outputFile.Exists == FileSystemPath.Existence.Missing)
+              {
+                var converter = new ConvertorSnapshotLoader();
+                var parentWin32Window =
+                  IMainWindowWin32Ex.TryGetActiveWin32Window(myUiApp.MainWindow);
+                // Runs on the main thread with a modal progress window parented to the active main
+                // window.
+                var executor = new UITaskExecutorRuns(
+                  TaskThreadAffinity.MainThread,
+                  myUiApp.Threading,
+                  myUiApp.WindowsHookManager,
+                  ThreadShop,
+                  parentWin32Window,
+                  (lifetime, cancelable, session) =>
+                  {
+                  },
+                  myUiApp.Theming,
+                  myUiApp.WindowBranding,
+                  myUiApp.MainWindow);
+
+                executor.ExecuteTask(
+                  cConversionTaskTitle,
+                  TaskCancelable.Yes,
+                  progress =>
+                  {
+                    progress.TaskName = cConversionTaskName + outputFile.Name;
+                    // Cancellation is swallowed quietly; other failures are shown, and in both
+                    // cases the output path is still opened afterwards.
+                    try
+                    {
+                      converter.Load(indexFile, outputFile, progress);
+                    }
+                    catch (OperationCanceledException)
+                    {
+                    }
+                    catch (Exception e)
+                    {
+                      mySnapshotMgrUi.ShowError("Failed to perform convertor for snapshot data from the previous version of Profiler: " + e.Message);
+                    }
+                  });
+                // Later code opens the converted file instead of the original.
+                indexFile = outputFile;
+              }
+              break;
+            case ProbingSnapshotReader.ProbeResult.CancelReading:
+              mySnapshotMgrUi.ShowError("The format of the snapshot file is not recognized", checkLoadSuccess.AuxMessage);
+              return true;
+            case ProbingSnapshotReader.ProbeResult.TimelineFormat:
+              mySnapshotMgrUi.ShowError("Unable to open the snapshot.", checkLoadSuccess.AuxMessage);
+              return true;
+            // No access and read failures share one message; the detail is in AuxMessage.
+            case ProbingSnapshotReader.ProbeResult.NoAccess:
+            case ProbingSnapshotReader.ProbeResult.CantRead:
+              mySnapshotMgrUi.ShowError("Cannot read snapshot file", checkLoadSuccess.AuxMessage);
+              return true;
+            case ProbingSnapshotReader.ProbeResult.MultifileNotFound:
+              mySnapshotMgrUi.ShowError(checkLoadSuccess.AuxMessage);
+              return true;
+          }
+          // Reached for Continue and after Mismatch.
+          SnapshotMgr.Open(indexFile, presentableSnapshotName, reason);
+          return true;
+        }
+
+        // Only one performance session at a time.
+        mySnapshotViewer.Open(indexFile);
+        return false;
+      }
+      catch (Exception ex)
+      {
+        // Any failure is logged and shown, and the method then reports the file as handled.
+        myLogger.LogExceptionSilently(ex);
+        mySnapshotMgrUi.ShowError(ex.Message);
+      }
+      return true;
+    }
+
+    private static bool HaveThisSnapshotLoadedInCurrentInstance([NotNull] ISnapshotManager ssMgr, [NotNull] FileSystemPath indexFile)
+    {
+      var currentSnapshot = ssMgr.CurrentSnapshot.Value;
+      return currentSnapshot != null && (currentSnapshot.IndexFile == indexFile || currentSnapshot.LastSavedLocation == indexFile);
+    }
+  }
+}

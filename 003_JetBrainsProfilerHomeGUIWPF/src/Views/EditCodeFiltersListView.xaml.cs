@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace JetBrains.Profiler.Home.GUI.WPF.Views
+{
+  public partial class EditCodeFiltersListView : UserControl
+  {
+    /// <summary>
+    /// Only loads its XAML layout; editing behaviour comes from bindings.
+    /// </summary>
+    public EditCodeFiltersListView()
+    {
+      InitializeComponent();
+    }
+  }
+}

@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace JetBrains.Profiler.Home.GUI.WPF.Views
+{
+  public partial class TargetEditPageView : UserControl
+  {
+    /// <summary>
+    /// Only loads its XAML layout from the matching file.
+    /// </summary>
+    public TargetEditPageView()
+    {
+      InitializeComponent();
+    }
+  }
+}
