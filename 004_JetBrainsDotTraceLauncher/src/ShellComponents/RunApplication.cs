@@ -31,7 +31,7 @@ using ProfileType = JetBrains.DotTraceLauncher.ShellComponents.ProfileOptions.Pr
 
 namespace JetBrains.DotTraceLauncher.ShellComponents
 {
-  [ShellComponent(Instantiation.DemandAnyThreadUnsafe)]
+  [ShellComponent(Instantiation.ContainerSyncPrimaryThread)]
   public sealed class RunApplication
   {
     /// <summary>
@@ -62,6 +62,7 @@ namespace JetBrains.DotTraceLauncher.ShellComponents
           if (profileOptions == null)
           {
             if (!StringUtil.IsEmpty(helpMessage)) ShowDialog("Help", helpMessage);
+            shutdown.ShutdownRequested(ApplicationShutdownRequests.ShutdownErrorStatus.Normal);
             return;
           }
 

@@ -1,0 +1,15 @@
+using JetBrains.Application.BuildScript.Application.Zones;
+
+namespace JetBrains.Common.Util.Shell
+{
+  public interface IDotCommonSharedZone : IZone
+  {
+  }
+
+  /// <summary>
+  /// Opening a snapshot in the viewer that reads its format.
+  /// </summary>
+  public interface IViewerOpenerZone : IZone
+  {
+  }
+}

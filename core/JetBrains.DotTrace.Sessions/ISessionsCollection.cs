@@ -1,0 +1,22 @@
+using JetBrains.Application;
+using JetBrains.Application.Parts;
+using JetBrains.Common.Util.DataPipes;
+
+namespace JetBrains.DotTrace.Sessions
+{
+  public interface ISessionsCollection
+  {
+    /// <summary>
+    /// True while a profiled program runs.
+    /// </summary>
+    IDataProvider<bool> HasProfilingSession { get; }
+  }
+
+  [ShellComponent(Instantiation.DemandAnyThreadSafe)]
+  public class ProfilingSessionsCollection : ISessionsCollection
+  {
+    public DataProperty<bool> HasProfilingSession { get; } = new DataProperty<bool>();
+
+    IDataProvider<bool> ISessionsCollection.HasProfilingSession => HasProfilingSession;
+  }
+}

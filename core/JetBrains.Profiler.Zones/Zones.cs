@@ -1,0 +1,12 @@
+using JetBrains.Application.BuildScript.Application.Zones;
+
+namespace JetBrains.Profiler.Zones
+{
+  public interface IPerformanceProfilerZone : IZone
+  {
+  }
+
+  public interface ITimelineProfilerZone : IZone
+  {
+  }
+}

@@ -1,0 +1,87 @@
+// Stand-in for the maker's application platform: component attributes, instantiation kinds and zones.
+using System;
+
+namespace JetBrains.Application.Parts
+{
+  /// <summary>
+  /// Container and implicit kinds are created when the host starts, demand kinds on first request.
+  /// </summary>
+  public enum Instantiation
+  {
+    ActivatedImplicitly,
+    ContainerAsyncAnyThreadSafe,
+    ContainerAsyncPrimaryThread,
+    ContainerSyncPrimaryThread,
+    OnZoneActivated,
+    ShellMainThread,
+    DemandAnyThread,
+    DemandAnyThreadSafe,
+    DemandAnyThreadUnsafe,
+    DemandInitialization
+  }
+
+  public static class InstantiationEx
+  {
+    public static bool IsDemand(this Instantiation instantiation) =>
+      instantiation.ToString().StartsWith("Demand", StringComparison.Ordinal);
+  }
+
+  [AttributeUsage(AttributeTargets.Class, Inherited = false)]
+  public abstract class PartAttribute : Attribute
+  {
+    protected PartAttribute(Instantiation instantiation) { Instantiation = instantiation; }
+
+    public Instantiation Instantiation { get; }
+  }
+}
+
+namespace JetBrains.Application
+{
+  using JetBrains.Application.Parts;
+
+  public sealed class ShellComponentAttribute : PartAttribute
+  {
+    public ShellComponentAttribute(Instantiation instantiation = Instantiation.DemandAnyThreadSafe) : base(instantiation) { }
+  }
+
+  /// <summary>
+  /// A component that implements it keeps <typeparamref name="T"/> from being created.
+  /// </summary>
+  public interface IHideImplementation<T> { }
+}
+
+namespace JetBrains.Application.Environment
+{
+  using JetBrains.Application.Parts;
+
+  public sealed class EnvironmentComponentAttribute : PartAttribute
+  {
+    public EnvironmentComponentAttribute(Instantiation instantiation = Instantiation.DemandAnyThreadSafe) : base(instantiation) { }
+  }
+
+  [AttributeUsage(AttributeTargets.Class)]
+  public sealed class ZoneActivatorAttribute : Attribute { }
+
+  public interface IActivate<TZone> { }
+}
+
+namespace JetBrains.Application.BuildScript.Application.Zones
+{
+  public interface IZone { }
+
+  [AttributeUsage(AttributeTargets.Class)]
+  public sealed class ZoneMarkerAttribute : Attribute { }
+
+  public interface IRequire<TZone> { }
+}
+
+namespace JetBrains.Application.BuildScript.Application
+{
+  /// <summary>
+  /// The product name that windows and message boxes show.
+  /// </summary>
+  public interface IWindowBranding
+  {
+    string ProductDisplayName { get; }
+  }
+}

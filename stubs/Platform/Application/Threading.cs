@@ -1,0 +1,89 @@
+// Stand-in for the maker's threading: one main loop that runs queued actions on the host's main
+// thread until the shell lifetime ends.
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using JetBrains.Lifetimes;
+
+namespace JetBrains.Application.Threading
+{
+  public interface IThreading
+  {
+    JetDispatcher Dispatcher { get; }
+    void Queue(Lifetime lifetime, string name, Action action);
+  }
+
+  public sealed class JetDispatcher
+  {
+    private readonly BlockingCollection<Action> myQueue = new BlockingCollection<Action>();
+    private Thread myThread;
+
+    public bool CheckAccess() => myThread == null || myThread == Thread.CurrentThread;
+
+    public void BeginInvoke(string name, Action action) => myQueue.Add(action);
+
+    /// <summary>
+    /// Runs the action on the main thread and returns after it has run.
+    /// </summary>
+    public void Invoke(string name, Action action)
+    {
+      if (CheckAccess())
+      {
+        action();
+        return;
+      }
+      using (var done = new ManualResetEventSlim())
+      {
+        Exception error = null;
+        myQueue.Add(() =>
+        {
+          try { action(); }
+          catch (Exception e) { error = e; }
+          finally { done.Set(); }
+        });
+        done.Wait();
+        if (error != null) throw error;
+      }
+    }
+
+    /// <summary>
+    /// Runs queued actions on the calling thread until the lifetime ends.
+    /// </summary>
+    public void Run(Lifetime lifetime)
+    {
+      myThread = Thread.CurrentThread;
+      lifetime.OnTermination(() => myQueue.Add(null));
+      while (lifetime.IsAlive)
+      {
+        var action = myQueue.Take();
+        action?.Invoke();
+      }
+    }
+  }
+
+  public sealed class JetThreading : IThreading
+  {
+    public JetDispatcher Dispatcher { get; } = new JetDispatcher();
+
+    public void Queue(Lifetime lifetime, string name, Action action) =>
+      Dispatcher.BeginInvoke(name, () =>
+      {
+        if (lifetime.IsAlive) action();
+      });
+  }
+}
+
+namespace JetBrains.Util.Concurrency
+{
+  public static class JetThreadApartment
+  {
+    /// <summary>
+    /// Puts the calling thread into the single-threaded apartment where the runtime supports it.
+    /// </summary>
+    public static void STAThread()
+    {
+      if (Thread.CurrentThread.GetApartmentState() != ApartmentState.STA)
+        Thread.CurrentThread.TrySetApartmentState(ApartmentState.STA);
+    }
+  }
+}

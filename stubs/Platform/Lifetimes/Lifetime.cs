@@ -1,0 +1,64 @@
+// Stand-in for the maker's JetBrains.Lifetimes package: a lifetime runs its termination actions in
+// reverse order once, when it or its parent ends.
+using System;
+using System.Collections.Generic;
+
+namespace JetBrains.Lifetimes
+{
+  public class Lifetime
+  {
+    private readonly List<Action> myActions = new List<Action>();
+
+    public static readonly Lifetime Eternal = new Lifetime();
+
+    public bool IsAlive { get; private set; } = true;
+
+    public void OnTermination(Action action)
+    {
+      lock (myActions)
+      {
+        if (IsAlive)
+        {
+          myActions.Add(action);
+          return;
+        }
+      }
+      action();
+    }
+
+    public void AddAction(Action action) => OnTermination(action);
+
+    public void AddDispose(IDisposable disposable) => OnTermination(disposable.Dispose);
+
+    public LifetimeDefinition CreateNested()
+    {
+      var nested = new LifetimeDefinition();
+      OnTermination(nested.Terminate);
+      return nested;
+    }
+
+    public static LifetimeDefinition Define(Lifetime parent) => parent.CreateNested();
+
+    internal void Terminate()
+    {
+      Action[] actions;
+      lock (myActions)
+      {
+        if (!IsAlive) return;
+        IsAlive = false;
+        actions = myActions.ToArray();
+        myActions.Clear();
+      }
+      for (var i = actions.Length - 1; i >= 0; i--) actions[i]();
+    }
+  }
+
+  public class LifetimeDefinition : IDisposable
+  {
+    public Lifetime Lifetime { get; } = new Lifetime();
+
+    public void Terminate() => Lifetime.Terminate();
+
+    public void Dispose() => Terminate();
+  }
+}
