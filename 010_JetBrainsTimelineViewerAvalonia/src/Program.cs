@@ -36,7 +36,7 @@ namespace JetBrains.TimelineViewer.Avalonia
         , ByteArrayIconGroup.ReadFromStream(TimelineClipart.ProductIconMac)
         , "dotTrace Viewer"
         , ApplicationXaml.Create()
-          .WithApplication<Application>()
+          .WithApplication<Timeline.Standalone.Avalonia.Xaml.Application>()
       );
     }
   }

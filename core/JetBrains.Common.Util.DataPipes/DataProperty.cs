@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using JetBrains.Lifetimes;
 
 namespace JetBrains.Common.Util.DataPipes
@@ -15,7 +16,22 @@ namespace JetBrains.Common.Util.DataPipes
     void Subscribe(Lifetime lifetime, Action<T> handler, bool acceptCurrent = true);
   }
 
-  public sealed class DataProperty<T> : IDataProvider<T>
+  /// <summary>
+  /// A provider whose value can be set.
+  /// </summary>
+  public interface IDataController<T> : IDataProvider<T>
+  {
+    new T Value { get; set; }
+  }
+
+  /// <summary>
+  /// A provider that tells bindings when its value changes.
+  /// </summary>
+  public interface IDataNotifier<out T> : IDataProvider<T>, INotifyPropertyChanged
+  {
+  }
+
+  public sealed class DataProperty<T> : IDataController<T>, IDataNotifier<T>
   {
     private readonly List<Action<T>> myHandlers = new List<Action<T>>();
     private T myValue;
@@ -35,8 +51,11 @@ namespace JetBrains.Common.Util.DataPipes
           handlers = myHandlers.ToArray();
         }
         foreach (var handler in handlers) handler(value);
+        PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Value)));
       }
     }
+
+    public event PropertyChangedEventHandler PropertyChanged;
 
     public void Subscribe(Lifetime lifetime, Action<T> handler, bool acceptCurrent = true)
     {

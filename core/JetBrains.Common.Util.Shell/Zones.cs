@@ -7,6 +7,13 @@ namespace JetBrains.Common.Util.Shell
   }
 
   /// <summary>
+  /// The Avalonia user interface.
+  /// </summary>
+  public interface IAvaloniaUIEnvZone : IZone
+  {
+  }
+
+  /// <summary>
   /// Opening a snapshot in the viewer that reads its format.
   /// </summary>
   public interface IViewerOpenerZone : IZone

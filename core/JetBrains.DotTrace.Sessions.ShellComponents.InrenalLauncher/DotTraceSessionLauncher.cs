@@ -8,6 +8,7 @@ using JetBrains.Application;
 using JetBrains.Application.Parts;
 using JetBrains.Common.SnapshotManagement.Statistics;
 using JetBrains.Common.Util.Shell.ConsoleHelpers;
+using JetBrains.Common.Util.Shell.Viewers;
 using JetBrains.DotTrace.Sessions.ShellComponents;
 using JetBrains.dotTrace.Snapshot.Performance.Section;
 using JetBrains.Profiler.Configuration;
@@ -23,8 +24,8 @@ using JetBrains.Util;
 namespace JetBrains.DotTrace.Sessions.ShellComponents.InrenalLauncher
 {
   /// <summary>
-  /// Runs a program under the profiler engine and writes a snapshot of the run to the temporary
-  /// snapshots folder.
+  /// Runs a program under the profiler engine, writes a snapshot of the run to the temporary
+  /// snapshots folder and, where the viewer-opener zone is on, opens it in the viewer.
   /// </summary>
   [ShellComponent(Instantiation.DemandAnyThreadSafe)]
   public class DotTraceSessionLauncher
@@ -32,11 +33,14 @@ namespace JetBrains.DotTrace.Sessions.ShellComponents.InrenalLauncher
     [NotNull] private readonly ProfilingSessionsCollection mySessions;
     [NotNull] private readonly ISessionErrorsHandler myErrorsHandler;
     [NotNull] private readonly IEnumerable<ConsoleApplicationExitCode> myExitCodes;
+    [NotNull] private readonly IEnumerable<OpenSnapshotUtil> myViewerOpeners;
     [NotNull] private readonly ILogger myLogger;
 
     public DotTraceSessionLauncher([NotNull] ProfilingSessionsCollection sessions, [NotNull] ISessionErrorsHandler errorsHandler,
-      [NotNull] IEnumerable<ConsoleApplicationExitCode> exitCodes, [NotNull] ILogger logger)
+      [NotNull] IEnumerable<ConsoleApplicationExitCode> exitCodes, [NotNull] IEnumerable<OpenSnapshotUtil> viewerOpeners,
+      [NotNull] ILogger logger)
     {
+      myViewerOpeners = viewerOpeners;
       mySessions = sessions;
       myErrorsHandler = errorsHandler;
       myExitCodes = exitCodes;
@@ -73,6 +77,7 @@ namespace JetBrains.DotTrace.Sessions.ShellComponents.InrenalLauncher
           var result = process.WaitForExit();
           WriteSnapshot(snapshot, configuration, result);
           myLogger.Info($"Snapshot saved to {snapshot.FullPath}");
+          foreach (var opener in myViewerOpeners) opener.OpenInExternalViewerOrShowError(snapshot, null, openReason.ToString());
           foreach (var exitCode in myExitCodes) exitCode.ExitCode = result.ExitCode;
         }
         catch (Exception e)

@@ -9,4 +9,8 @@ namespace JetBrains.Profiler.Zones
   public interface ITimelineProfilerZone : IZone
   {
   }
+
+  public interface IProfilerZone : IZone
+  {
+  }
 }

@@ -31,6 +31,8 @@ namespace Tests.Launcher
         UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = myTemp
       };
       start.EnvironmentVariables["TMPDIR"] = myTemp;
+      // The viewer that the launcher opens after profiling finds no display and ends at once.
+      start.EnvironmentVariables.Remove("DISPLAY");
       using (var process = Process.Start(start))
       {
         var output = process.StandardOutput.ReadToEndAsync();
@@ -52,7 +54,8 @@ namespace Tests.Launcher
       var run = Run("--work-dir=/usr", "/bin/sh", "-c", "\"pwd; exit 3\"");
 
       Assert.Equal(3, run.ExitCode);
-      Assert.Equal("/usr", run.Out.Trim());
+      Assert.StartsWith("/usr", run.Out);
+      Assert.Contains("Opening " + Path.Combine(myTemp, "Snapshots"), run.Error);
       using (var snapshot = OnlySnapshot(".dtp"))
       {
         Assert.Equal(SnapshotUtil.PerformanceMagic, snapshot.Magic);

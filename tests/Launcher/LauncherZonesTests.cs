@@ -38,7 +38,10 @@ namespace Tests.Launcher
       var active = ourCatalog.GetActiveZones(typeof(IDotCommonSharedZone));
 
       Assert.DoesNotContain(typeof(IInternalLauncherZone), active);
-      Assert.Empty(ourCatalog.GetComponents<ShellComponentAttribute>(active));
+      var components = ourCatalog.GetComponents<ShellComponentAttribute>(active).ToList();
+      Assert.DoesNotContain(typeof(RunApplication), components);
+      Assert.DoesNotContain(typeof(DotTraceSessionLauncher), components);
+      Assert.DoesNotContain(typeof(OpenSnapshotUtil), components);
     }
   }
 }

@@ -1,4 +1,5 @@
 using JetBrains.Application;
+using JetBrains.Application.Parts;
 using JetBrains.Application.Settings;
 using JetBrains.Application.StdApplicationUI;
 using JetBrains.Common.UI.Shell.Announcements;

@@ -14,7 +14,12 @@ namespace JetBrains.Application.Components
     T Value { get; }
   }
 
-  public class ComponentContainer
+  public interface IComponentContainer
+  {
+    T TryGetComponent<T>() where T : class;
+  }
+
+  public class ComponentContainer : IComponentContainer
   {
     private readonly Lifetime myLifetime;
     private readonly ComponentContainer myParent;
@@ -76,6 +81,8 @@ namespace JetBrains.Application.Components
 
     private IEnumerable<object> GetAll(Type type) =>
       FindTypes(type).Select(GetInstance).Concat(myParent?.GetAll(type) ?? Enumerable.Empty<object>());
+
+    public T TryGetComponent<T>() where T : class => (T) TryGetComponent(typeof(T));
 
     public object TryGetComponent(Type type)
     {

@@ -34,6 +34,8 @@ namespace JetBrains.Application
 
     public ShutdownErrorStatus? Status { get; private set; }
 
+    public Lifetime ShellLifetime => myShellLifetime.Lifetime;
+
     public void ShutdownRequested(ShutdownErrorStatus status)
     {
       if (Status == null) Status = status;
@@ -44,18 +46,6 @@ namespace JetBrains.Application
 
 namespace JetBrains.Application.Environment.HostParameters
 {
-  public sealed class HostInfo
-  {
-    private HostInfo(string hostName) { HostName = hostName; }
-
-    public string HostName { get; }
-
-    public static HostInfo CreateForCurrentWave(string hostName) => new HostInfo(hostName);
-  }
-}
-
-namespace JetBrains.Application.Environment
-{
   /// <summary>
   /// Adds one instance, made by the given factory, to the environment container.
   /// </summary>
@@ -64,6 +54,18 @@ namespace JetBrains.Application.Environment
     public CustomComponentHostMixin(Func<object> factory) { Factory = factory; }
 
     public Func<object> Factory { get; }
+  }
+}
+
+namespace JetBrains.Application.Environment
+{
+  public sealed class HostInfo
+  {
+    private HostInfo(string hostName) { HostName = hostName; }
+
+    public string HostName { get; }
+
+    public static HostInfo CreateForCurrentWave(string hostName) => new HostInfo(hostName);
   }
 
   /// <summary>
@@ -79,6 +81,25 @@ namespace JetBrains.Application.Environment
 
 namespace JetBrains.Application.Hosting
 {
+  /// <summary>
+  /// Runs the host's main loop: the console engine on the calling thread, a UI engine in its own
+  /// loop.
+  /// </summary>
+  public interface IHostEngine
+  {
+    void Start(JetThreading threading);
+    void Run(ComponentContainer shell, Lifetime shellLifetime);
+  }
+
+  public sealed class ConsoleEngine : IHostEngine
+  {
+    private JetThreading myThreading;
+
+    public void Start(JetThreading threading) => myThreading = threading;
+
+    public void Run(ComponentContainer shell, Lifetime shellLifetime) => myThreading.Dispatcher.Run(shellLifetime);
+  }
+
   public sealed class HostResult
   {
     public HostResult(int errorCode) { ErrorCode = errorCode; }
@@ -94,13 +115,20 @@ namespace JetBrains.Application.Hosting
     private string myFolder;
     private HostInfo myHostInfo = HostInfo.CreateForCurrentWave("Host");
     private Type myEnvironmentZone;
+    private IHostEngine myEngine = new ConsoleEngine();
 
     public static JetHost New => new JetHost();
 
     /// <summary>
     /// The main loop runs on the calling thread; message boxes print their caption and text.
     /// </summary>
-    public JetHost OnConsoleEngine() => this;
+    public JetHost OnConsoleEngine() => OnEngine(new ConsoleEngine());
+
+    public JetHost OnEngine(IHostEngine engine)
+    {
+      myEngine = engine;
+      return this;
+    }
 
     public JetHost OnPackagesInFlatFolderOfAssembly(Assembly assembly)
     {
@@ -132,29 +160,14 @@ namespace JetBrains.Application.Hosting
     /// </summary>
     public HostResult CreateAndRun()
     {
-      var catalog = PartCatalog.FromFolder(myFolder, myLogger);
-      var activeZones = catalog.GetActiveZones(myEnvironmentZone);
       var threading = new JetThreading();
+      myEngine.Start(threading);
       using (var environmentLifetime = new LifetimeDefinition())
       {
-        var shellLifetime = environmentLifetime.Lifetime.CreateNested();
-        var shutdown = new ApplicationShutdownRequests(shellLifetime);
-        var environment = new ComponentContainer(environmentLifetime.Lifetime, "Environment");
-        environment.RegisterInstance(myHostInfo);
-        environment.RegisterInstance(threading);
-        environment.RegisterInstance(shutdown);
-        environment.RegisterInstance(myLogger);
-        foreach (var mixin in myMixins) environment.RegisterInstance(mixin.Factory());
-        environment.Register(catalog.GetComponents<EnvironmentComponentAttribute>(activeZones));
-        if (environment.TryGetComponent(typeof(IWindowBranding)) == null)
-          environment.RegisterInstance(new HostWindowBranding(myHostInfo.HostName));
-
-        var shell = new ComponentContainer(shellLifetime.Lifetime, "Shell", environment);
-        shell.Register(catalog.GetComponents<ShellComponentAttribute>(activeZones));
+        ComponentContainer shell;
         try
         {
-          environment.Compose();
-          shell.Compose();
+          shell = CreateShell(environmentLifetime.Lifetime, threading);
         }
         catch (Exception e)
         {
@@ -162,9 +175,41 @@ namespace JetBrains.Application.Hosting
           return new HostResult((int) ApplicationShutdownRequests.ShutdownErrorStatus.Error);
         }
 
-        threading.Dispatcher.Run(shellLifetime.Lifetime);
+        var shutdown = shell.GetComponent<ApplicationShutdownRequests>();
+        myEngine.Run(shell, shutdown.ShellLifetime);
         return new HostResult((int) (shutdown.Status ?? ApplicationShutdownRequests.ShutdownErrorStatus.Normal));
       }
+    }
+
+    /// <summary>
+    /// Builds the environment and shell containers from the folder's components whose zones are
+    /// active, and creates those that are not created on demand.
+    /// </summary>
+    public ComponentContainer CreateShell(Lifetime lifetime, JetThreading threading)
+    {
+      var catalog = PartCatalog.FromFolder(myFolder, myLogger);
+      var activeZones = catalog.GetActiveZones(myEnvironmentZone);
+      if (System.Environment.OSVersion.Platform == PlatformID.Win32NT) activeZones.Add(typeof(IWindowsNtHostZone));
+      var shellLifetime = lifetime.CreateNested();
+      var environment = new ComponentContainer(lifetime, "Environment");
+      environment.RegisterInstance(myHostInfo);
+      environment.RegisterInstance(catalog);
+      environment.RegisterInstance(threading);
+      environment.RegisterInstance(new ApplicationShutdownRequests(shellLifetime));
+      environment.RegisterInstance(myLogger);
+      environment.RegisterInstance(new ApplicationPackages(catalog.Types.Select(t => t.Assembly.GetName().Name).Distinct()));
+      foreach (var mixin in myMixins) environment.RegisterInstance(mixin.Factory());
+      if (environment.TryGetComponent(typeof(IProductCommandLine)) == null)
+        environment.RegisterInstance(new ProductCommandLine(System.Environment.GetCommandLineArgs().Skip(1)));
+      environment.Register(catalog.GetComponents<EnvironmentComponentAttribute>(activeZones));
+      if (environment.TryGetComponent(typeof(IWindowBranding)) == null)
+        environment.RegisterInstance(new HostWindowBranding(myHostInfo.HostName));
+
+      var shell = new ComponentContainer(shellLifetime.Lifetime, "Shell", environment);
+      shell.Register(catalog.GetComponents<ShellComponentAttribute>(activeZones));
+      environment.Compose();
+      shell.Compose();
+      return shell;
     }
   }
 }

@@ -69,8 +69,17 @@ namespace JetBrains.Application.BuildScript.Application.Zones
 {
   public interface IZone { }
 
+  /// <summary>
+  /// On a class named ZoneMarker it marks its namespace; with zones given, on a component it adds
+  /// them to the component's own requirements.
+  /// </summary>
   [AttributeUsage(AttributeTargets.Class)]
-  public sealed class ZoneMarkerAttribute : Attribute { }
+  public sealed class ZoneMarkerAttribute : Attribute
+  {
+    public ZoneMarkerAttribute(params Type[] zones) { Zones = zones; }
+
+    public Type[] Zones { get; }
+  }
 
   public interface IRequire<TZone> { }
 }

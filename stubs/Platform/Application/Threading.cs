@@ -11,16 +11,31 @@ namespace JetBrains.Application.Threading
   {
     JetDispatcher Dispatcher { get; }
     void Queue(Lifetime lifetime, string name, Action action);
+    void QueueAt(Lifetime lifetime, string name, TimeSpan delay, Action action);
   }
 
   public sealed class JetDispatcher
   {
     private readonly BlockingCollection<Action> myQueue = new BlockingCollection<Action>();
     private Thread myThread;
+    private Action<Action> myPost;
 
     public bool CheckAccess() => myThread == null || myThread == Thread.CurrentThread;
 
-    public void BeginInvoke(string name, Action action) => myQueue.Add(action);
+    /// <summary>
+    /// Hands queued actions to another main loop that runs on the given thread.
+    /// </summary>
+    public void Attach(Thread thread, Action<Action> post)
+    {
+      myThread = thread;
+      myPost = post;
+    }
+
+    public void BeginInvoke(string name, Action action)
+    {
+      if (myPost != null) myPost(action);
+      else myQueue.Add(action);
+    }
 
     /// <summary>
     /// Runs the action on the main thread and returns after it has run.
@@ -35,7 +50,7 @@ namespace JetBrains.Application.Threading
       using (var done = new ManualResetEventSlim())
       {
         Exception error = null;
-        myQueue.Add(() =>
+        BeginInvoke(name, () =>
         {
           try { action(); }
           catch (Exception e) { error = e; }
@@ -56,7 +71,14 @@ namespace JetBrains.Application.Threading
       while (lifetime.IsAlive)
       {
         var action = myQueue.Take();
-        action?.Invoke();
+        try
+        {
+          action?.Invoke();
+        }
+        catch (Exception e)
+        {
+          JetBrains.Util.Logging.Logger.GetLogger<JetDispatcher>().Error(e);
+        }
       }
     }
   }
@@ -70,6 +92,13 @@ namespace JetBrains.Application.Threading
       {
         if (lifetime.IsAlive) action();
       });
+
+    public void QueueAt(Lifetime lifetime, string name, TimeSpan delay, Action action)
+    {
+      var timer = new Timer(_ => Queue(lifetime, name, action));
+      lifetime.AddDispose(timer);
+      timer.Change(delay, System.Threading.Timeout.InfiniteTimeSpan);
+    }
   }
 }
 

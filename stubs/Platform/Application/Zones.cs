@@ -19,7 +19,7 @@ namespace JetBrains.Application.Catalogs
     public PartCatalog(IEnumerable<Type> types)
     {
       Types = types.ToList();
-      foreach (var marker in Types.Where(t => t.IsDefined(typeof(ZoneMarkerAttribute), false)))
+      foreach (var marker in Types.Where(t => t.IsDefined(typeof(ZoneMarkerAttribute), false) && t.GetCustomAttribute<ZoneMarkerAttribute>().Zones.Length == 0))
       {
         var ns = marker.Namespace ?? "";
         if (!myRequirementsByNamespace.TryGetValue(ns, out var list)) myRequirementsByNamespace[ns] = list = new List<Type>();
@@ -28,6 +28,11 @@ namespace JetBrains.Application.Catalogs
     }
 
     public IReadOnlyList<Type> Types { get; }
+
+    /// <summary>
+    /// The zones the host found active.
+    /// </summary>
+    public HashSet<Type> ActiveZones { get; private set; } = new HashSet<Type>();
 
     /// <summary>
     /// The loadable types of every assembly in the folder; an assembly or type that cannot load is
@@ -65,6 +70,8 @@ namespace JetBrains.Application.Catalogs
     /// </summary>
     public IEnumerable<Type> GetRequiredZones(Type type)
     {
+      foreach (var zone in type.GetCustomAttribute<ZoneMarkerAttribute>(false)?.Zones ?? Type.EmptyTypes)
+        yield return zone;
       var ns = type.Namespace ?? "";
       while (true)
       {
@@ -92,7 +99,7 @@ namespace JetBrains.Application.Catalogs
           foreach (var zone in GenericArguments(activator, typeof(IActivate<>)))
             changed |= Activate(active, zone);
       } while (changed);
-      return active;
+      return ActiveZones = active;
     }
 
     public bool IsActive(Type type, ICollection<Type> activeZones) => GetRequiredZones(type).All(activeZones.Contains);

@@ -30,6 +30,8 @@ namespace JetBrains.Lifetimes
 
     public void AddDispose(IDisposable disposable) => OnTermination(disposable.Dispose);
 
+    public void OnTermination(IDisposable disposable) => OnTermination(disposable.Dispose);
+
     public LifetimeDefinition CreateNested()
     {
       var nested = new LifetimeDefinition();
@@ -55,6 +57,15 @@ namespace JetBrains.Lifetimes
 
   public class LifetimeDefinition : IDisposable
   {
+    public LifetimeDefinition()
+    {
+    }
+
+    /// <summary>
+    /// A lifetime that also ends with its parent.
+    /// </summary>
+    public LifetimeDefinition(Lifetime parent) => parent.OnTermination(Terminate);
+
     public Lifetime Lifetime { get; } = new Lifetime();
 
     public void Terminate() => Lifetime.Terminate();

@@ -16,6 +16,13 @@ namespace JetBrains.Util.Logging
 {
   public static class Logger
   {
+    /// <summary>
+    /// Messages below it are dropped.
+    /// </summary>
+    public static JetBrains.Diagnostics.LoggingLevel Level { get; set; } = JetBrains.Diagnostics.LoggingLevel.INFO;
+
+    public static void LogMessage(string message) => GetLogger("Log").Info(message);
+
     public static ILogger GetLogger<T>() => GetLogger(typeof(T).Name);
 
     public static ILogger GetLogger(string category) => new TextLogger(category);
@@ -28,11 +35,26 @@ namespace JetBrains.Util.Logging
 
       public void Error(string message) => Write("ERROR", message);
       public void Warn(string message) => Write("WARN", message);
-      public void Info(string message) => Write("INFO", message);
+      public void Info(string message)
+      {
+        if (Level >= JetBrains.Diagnostics.LoggingLevel.INFO) Write("INFO", message);
+      }
       public void Error(Exception exception, string message = null) => Write("ERROR", (message == null ? "" : message + ": ") + exception);
 
       private void Write(string level, string message) => Console.Error.WriteLine($"{level} [{myCategory}] {message}");
     }
+  }
+}
+
+namespace JetBrains.Diagnostics
+{
+  public enum LoggingLevel
+  {
+    OFF,
+    ERROR,
+    WARN,
+    INFO,
+    VERBOSE
   }
 }
 

@@ -1,0 +1,83 @@
+using System;
+using JetBrains.DataFlow;
+using JetBrains.Lifetimes;
+
+namespace JetBrains.Common.Util.DataPipes
+{
+  /// <summary>
+  /// What a sink last received while its lifetime lasted.
+  /// </summary>
+  public interface IDataSink<out T>
+  {
+    bool IsActive { get; }
+    T Value { get; }
+  }
+
+  public static class DataProviders
+  {
+    public static IDataController<T> Create<T>() => new DataProperty<T>();
+
+    public static IDataProvider<T> ToDataProvider<T>(this IProperty<T> property)
+    {
+      var result = new DataProperty<T>(property.Value);
+      property.Change.Advise(Lifetime.Eternal, args => result.Value = args.New);
+      return result;
+    }
+
+    /// <summary>
+    /// A provider that follows the source through the selector.
+    /// </summary>
+    public static IDataProvider<TResult> Transform<T, TResult>(this IDataProvider<T> source, Func<T, TResult> selector)
+    {
+      var result = new DataProperty<TResult>(selector(source.Value));
+      source.Subscribe(Lifetime.Eternal, value => result.Value = selector(value), false);
+      return result;
+    }
+
+    /// <summary>
+    /// A provider of the value of the provider that the source currently holds.
+    /// </summary>
+    public static IDataProvider<T> Flatten<T>(this IDataProvider<IDataProvider<T>> source, bool acceptNull)
+    {
+      var result = new DataProperty<T>();
+      LifetimeDefinition inner = null;
+      source.Subscribe(Lifetime.Eternal, provider =>
+      {
+        inner?.Terminate();
+        inner = new LifetimeDefinition();
+        if (provider != null) provider.Subscribe(inner.Lifetime, value => result.Value = value);
+        else if (acceptNull) result.Value = default(T);
+      });
+      return result;
+    }
+
+    public static IDataNotifier<T> Publish<T>(this IDataProvider<T> source)
+    {
+      var result = new DataProperty<T>();
+      source.Subscribe(Lifetime.Eternal, value => result.Value = value);
+      return result;
+    }
+
+    public static void FlowInto<T>(this IDataProvider<T> source, Lifetime lifetime, IDataController<T> target) =>
+      source.Subscribe(lifetime, value => target.Value = value);
+
+    public static IDataSink<T> ToSink<T>(this IDataProvider<T> source, Lifetime lifetime)
+    {
+      var sink = new Sink<T>(lifetime);
+      source.Subscribe(lifetime, value => sink.Value = value);
+      return sink;
+    }
+
+    public static T ValueOrDefault<T>(this IDataSink<T> sink) => sink.IsActive ? sink.Value : default(T);
+
+    private sealed class Sink<T> : IDataSink<T>
+    {
+      private readonly Lifetime myLifetime;
+
+      public Sink(Lifetime lifetime) { myLifetime = lifetime; }
+
+      public bool IsActive => myLifetime.IsAlive;
+      public T Value { get; set; }
+    }
+  }
+}

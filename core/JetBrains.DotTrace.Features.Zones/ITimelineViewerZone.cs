@@ -1,0 +1,8 @@
+using JetBrains.Application.BuildScript.Application.Zones;
+
+namespace JetBrains.DotTrace.Features.Zones
+{
+  public interface ITimelineViewerZone : IZone
+  {
+  }
+}

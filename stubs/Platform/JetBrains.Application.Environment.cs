@@ -1,0 +1,56 @@
+// Stand-in for the maker's application environment: the command line, the loaded packages and the
+// host-kind zones.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using JetBrains.Application.BuildScript.Application.Zones;
+
+namespace JetBrains.Application.Environment
+{
+  /// <summary>
+  /// The arguments the program was started with, without the program itself.
+  /// </summary>
+  public interface IProductCommandLine
+  {
+    IReadOnlyList<string> Arguments { get; }
+  }
+
+  public sealed class ProductCommandLine : IProductCommandLine
+  {
+    public ProductCommandLine(IEnumerable<string> arguments) { Arguments = arguments.ToList(); }
+
+    public IReadOnlyList<string> Arguments { get; }
+  }
+
+  /// <summary>
+  /// Base of the components that set up logging from the command line's keys.
+  /// </summary>
+  public class ApplyCommandLineKeysToLogger
+  {
+    public ApplyCommandLineKeysToLogger(IProductCommandLine commandLine) { }
+  }
+
+  /// <summary>
+  /// An environment component the shell waits for before it starts.
+  /// </summary>
+  public interface IEnvLifecycleRequiredForStartingShell
+  {
+  }
+
+  /// <summary>
+  /// The assemblies the host loaded its components from.
+  /// </summary>
+  public sealed class ApplicationPackages
+  {
+    public ApplicationPackages(IEnumerable<string> assemblyNames) { AssemblyNames = assemblyNames.ToList(); }
+
+    public IReadOnlyList<string> AssemblyNames { get; }
+  }
+
+  /// <summary>
+  /// Active when the host runs on Windows.
+  /// </summary>
+  public interface IWindowsNtHostZone : IZone
+  {
+  }
+}

@@ -1,0 +1,55 @@
+// Stand-in for the maker's action system: action groups, their order, and the menus built from
+// them.
+using System;
+using System.Collections.Generic;
+
+namespace JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu
+{
+  public interface IAction
+  {
+  }
+
+  [Flags]
+  public enum ActionGroupInsertStyles
+  {
+    None = 0,
+    Submenu = 1
+  }
+
+  /// <summary>
+  /// An action group: its constructor's action parameters are its children.
+  /// </summary>
+  [AttributeUsage(AttributeTargets.Class)]
+  public sealed class ActionGroupAttribute : Attribute
+  {
+    public ActionGroupAttribute(ActionGroupInsertStyles styles) : this(null, styles) { }
+
+    public ActionGroupAttribute(string text, ActionGroupInsertStyles styles)
+    {
+      Text = text;
+      Styles = styles;
+    }
+
+    public string Text { get; }
+    public ActionGroupInsertStyles Styles { get; }
+  }
+
+  /// <summary>
+  /// The group goes first into <typeparamref name="TGroup"/>.
+  /// </summary>
+  public interface IInsertFirst<TGroup> where TGroup : IAction
+  {
+  }
+}
+
+namespace JetBrains.Application.UI.ActionSystem.ActionBar
+{
+  /// <summary>
+  /// A menu built from an action group: a submenu with items, or an item that runs an action.
+  /// </summary>
+  public interface IActionMenu
+  {
+    string Text { get; }
+    IReadOnlyList<IActionMenu> Items { get; }
+  }
+}

@@ -1,0 +1,23 @@
+// Stand-in for the maker's update checks; the update server is outside this machine, so nothing is
+// ever fetched.
+namespace JetBrains.Application.Updates
+{
+  public sealed class ProductDetails
+  {
+    public static readonly ProductDetails DotTraceTimelineViewer = new ProductDetails("dotTraceTimelineViewer");
+
+    private ProductDetails(string id) { Id = id; }
+
+    public string Id { get; }
+  }
+
+  /// <summary>
+  /// Names the product whose updates a standalone application checks.
+  /// </summary>
+  public class StandaloneUpdatesDescriptor
+  {
+    public StandaloneUpdatesDescriptor(ProductDetails product) { Product = product; }
+
+    public ProductDetails Product { get; }
+  }
+}

@@ -1,0 +1,128 @@
+// Stand-in for the maker's data-flow library: named properties whose changes can be advised, and
+// vetoed before they happen.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using JetBrains.Lifetimes;
+
+namespace JetBrains.DataFlow
+{
+  public class PropertyChangedEventArgs<T>
+  {
+    public PropertyChangedEventArgs(bool hasOld, T old, T @new)
+    {
+      HasOld = hasOld;
+      Old = old;
+      New = @new;
+    }
+
+    public bool HasOld { get; }
+    public T Old { get; }
+    public bool HasNew => true;
+    public T New { get; }
+  }
+
+  public class BeforePropertyChangedEventArgs<T> : PropertyChangedEventArgs<T>
+  {
+    public BeforePropertyChangedEventArgs(T old, T @new) : base(true, old, @new) { }
+
+    public bool Cancel { get; set; }
+  }
+
+  public interface ISignal<out T>
+  {
+    void Advise(Lifetime lifetime, Action<T> handler);
+  }
+
+  public interface IProperty<T>
+  {
+    string Id { get; }
+    T Value { get; set; }
+
+    /// <summary>
+    /// Advising it calls the handler at once with the current value (no old value), then on every
+    /// change.
+    /// </summary>
+    ISignal<PropertyChangedEventArgs<T>> Change { get; }
+
+    /// <summary>
+    /// Called before a change; a handler that sets Cancel keeps the old value.
+    /// </summary>
+    ISignal<BeforePropertyChangedEventArgs<T>> BeforeChange { get; }
+  }
+
+  public class Property<T> : IProperty<T>, INotifyPropertyChanged
+  {
+    private readonly Signal<PropertyChangedEventArgs<T>> myChange;
+    private readonly Signal<BeforePropertyChangedEventArgs<T>> myBeforeChange = new Signal<BeforePropertyChangedEventArgs<T>>(null);
+    private T myValue;
+
+    public Property(string id, T value = default(T))
+    {
+      Id = id;
+      myValue = value;
+      myChange = new Signal<PropertyChangedEventArgs<T>>(() => new PropertyChangedEventArgs<T>(false, default(T), myValue));
+    }
+
+    public string Id { get; }
+    public ISignal<PropertyChangedEventArgs<T>> Change => myChange;
+    public ISignal<BeforePropertyChangedEventArgs<T>> BeforeChange => myBeforeChange;
+    public event PropertyChangedEventHandler PropertyChanged;
+
+    public T Value
+    {
+      get => myValue;
+      set
+      {
+        var old = myValue;
+        if (EqualityComparer<T>.Default.Equals(old, value)) return;
+        var before = new BeforePropertyChangedEventArgs<T>(old, value);
+        myBeforeChange.Fire(before);
+        if (before.Cancel) return;
+        myValue = value;
+        myChange.Fire(new PropertyChangedEventArgs<T>(true, old, value));
+        PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Value)));
+      }
+    }
+
+    public override string ToString() => Convert.ToString(myValue);
+
+    private sealed class Signal<TArgs> : ISignal<TArgs>
+    {
+      private readonly List<Action<TArgs>> myHandlers = new List<Action<TArgs>>();
+      private readonly Func<TArgs> myCurrent;
+
+      public Signal(Func<TArgs> current) { myCurrent = current; }
+
+      public void Advise(Lifetime lifetime, Action<TArgs> handler)
+      {
+        lock (myHandlers) myHandlers.Add(handler);
+        lifetime.OnTermination(() =>
+        {
+          lock (myHandlers) myHandlers.Remove(handler);
+        });
+        if (myCurrent != null) handler(myCurrent());
+      }
+
+      public void Fire(TArgs args)
+      {
+        Action<TArgs>[] handlers;
+        lock (myHandlers) handlers = myHandlers.ToArray();
+        foreach (var handler in handlers) handler(args);
+      }
+    }
+  }
+
+  public static class PropertyEx
+  {
+    /// <summary>
+    /// A property that follows the source through the selector.
+    /// </summary>
+    public static IProperty<TResult> Select<T, TResult>(this IProperty<T> source, string id, Func<T, TResult> selector)
+    {
+      var result = new Property<TResult>(id, selector(source.Value));
+      source.Change.Advise(Lifetime.Eternal, args => result.Value = selector(args.New));
+      return result;
+    }
+  }
+}

@@ -1,0 +1,39 @@
+// Stand-in for the maker's image holders: icons and splash images read from resource streams.
+using System.IO;
+
+namespace JetBrains.Util.Media.Imaging
+{
+  public sealed class ByteArrayIconGroup
+  {
+    private ByteArrayIconGroup(byte[] data) { Data = data; }
+
+    public byte[] Data { get; }
+
+    public static ByteArrayIconGroup ReadFromStream(Stream stream)
+    {
+      using (var memory = new MemoryStream())
+      {
+        stream?.CopyTo(memory);
+        return new ByteArrayIconGroup(memory.ToArray());
+      }
+    }
+  }
+
+  /// <summary>
+  /// An image at normal and high resolution.
+  /// </summary>
+  public sealed class RasterDeviceImages
+  {
+    private RasterDeviceImages(byte[] normal, byte[] highDpi)
+    {
+      Normal = normal;
+      HighDpi = highDpi;
+    }
+
+    public byte[] Normal { get; }
+    public byte[] HighDpi { get; }
+
+    public static RasterDeviceImages FromTwoResx(Stream normal, Stream highDpi) =>
+      new RasterDeviceImages(ByteArrayIconGroup.ReadFromStream(normal).Data, ByteArrayIconGroup.ReadFromStream(highDpi).Data);
+  }
+}
