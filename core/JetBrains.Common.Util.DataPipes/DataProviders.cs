@@ -58,8 +58,14 @@ namespace JetBrains.Common.Util.DataPipes
       return result;
     }
 
-    public static void FlowInto<T>(this IDataProvider<T> source, Lifetime lifetime, IDataController<T> target) =>
+    /// <summary>
+    /// The target follows the source while the lifetime lasts, and is reset when it ends.
+    /// </summary>
+    public static void FlowInto<T>(this IDataProvider<T> source, Lifetime lifetime, IDataController<T> target)
+    {
       source.Subscribe(lifetime, value => target.Value = value);
+      lifetime.OnTermination(() => target.Value = default(T));
+    }
 
     public static IDataSink<T> ToSink<T>(this IDataProvider<T> source, Lifetime lifetime)
     {

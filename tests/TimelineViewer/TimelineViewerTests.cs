@@ -170,6 +170,7 @@ namespace Tests.TimelineViewer
 
       myShell.GetComponent<IActiveDocumentWindowProvider>().ActiveDocumentWindow.Value.Close();
       Assert.Empty(tabs.Documents);
+      Assert.Null(myShell.GetComponent<ActiveSnapshotDock>().View.Value);
       Assert.True(myShell.GetComponent<IViewerMigrationWarningViewModelBuilder>().Data.IsVisible.Value);
     }
 
