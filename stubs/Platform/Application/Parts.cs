@@ -69,6 +69,11 @@ namespace JetBrains.Application.BuildScript.Application.Zones
 {
   public interface IZone { }
 
+  /// <summary>
+  /// The environment zone of a WPF-hosted UI.
+  /// </summary>
+  public interface IWpfUIEnvZone : IZone { }
+
   [AttributeUsage(AttributeTargets.Class)]
   public sealed class ZoneMarkerAttribute : Attribute { }
 

@@ -10,6 +10,7 @@ namespace JetBrains.Application.Threading
   public interface IThreading
   {
     JetDispatcher Dispatcher { get; }
+    ReentrancyGuard ReentrancyGuard { get; }
     void Queue(Lifetime lifetime, string name, Action action);
   }
 
@@ -61,9 +62,29 @@ namespace JetBrains.Application.Threading
     }
   }
 
+  /// <summary>
+  /// Guards code that must run on the main loop's thread.
+  /// </summary>
+  public sealed class ReentrancyGuard
+  {
+    private readonly JetDispatcher myDispatcher;
+
+    public ReentrancyGuard(JetDispatcher dispatcher) { myDispatcher = dispatcher; }
+
+    public void AssertGuarded()
+    {
+      if (!myDispatcher.CheckAccess())
+        throw new InvalidOperationException("Must be called on the main thread under the reentrancy guard.");
+    }
+  }
+
   public sealed class JetThreading : IThreading
   {
+    public JetThreading() { ReentrancyGuard = new ReentrancyGuard(Dispatcher); }
+
     public JetDispatcher Dispatcher { get; } = new JetDispatcher();
+
+    public ReentrancyGuard ReentrancyGuard { get; }
 
     public void Queue(Lifetime lifetime, string name, Action action) =>
       Dispatcher.BeginInvoke(name, () =>

@@ -14,11 +14,43 @@ namespace JetBrains.Util
 
 namespace JetBrains.Util.Logging
 {
+  public enum LoggingLevel
+  {
+    ERROR,
+    WARN,
+    INFO
+  }
+
   public static class Logger
   {
     public static ILogger GetLogger<T>() => GetLogger(typeof(T).Name);
 
     public static ILogger GetLogger(string category) => new TextLogger(category);
+
+    /// <summary>
+    /// Runs the action; an exception that escapes it is logged and does not reach the caller.
+    /// </summary>
+    public static void Catch(Action action)
+    {
+      try
+      {
+        action();
+      }
+      catch (Exception e)
+      {
+        LogException(e);
+      }
+    }
+
+    public static void LogException(Exception exception) => GetLogger("Exception").Error(exception);
+
+    public static void LogMessage(LoggingLevel level, string message)
+    {
+      var logger = GetLogger("Message");
+      if (level == LoggingLevel.ERROR) logger.Error(message);
+      else if (level == LoggingLevel.WARN) logger.Warn(message);
+      else logger.Info(message);
+    }
 
     private sealed class TextLogger : ILogger
     {

@@ -1,0 +1,23 @@
+// Stand-in for the maker's control factory: turns a view model into a WPF control that shows it
+// through the data templates in scope.
+using System.Windows;
+using System.Windows.Controls;
+using JetBrains.Application;
+using JetBrains.Lifetimes;
+
+namespace JetBrains.Common.UI.WPF.UIInteractive
+{
+  public sealed class TopLevelControl
+  {
+    public TopLevelControl(FrameworkElement control) { Control = control; }
+
+    public FrameworkElement Control { get; }
+  }
+
+  [ShellComponent]
+  public class TopLevelControlFactory
+  {
+    public TopLevelControl CreateControl(Lifetime lifetime, object context) =>
+      new TopLevelControl(context as FrameworkElement ?? new ContentControl { Content = context });
+  }
+}
