@@ -72,7 +72,7 @@ namespace JetBrains.dotTrace.TreeControl
     private ActiveImage GetActiveImage(Point p, out Rectangle imageBound, out ActiveImage hot)
     {
       hot = null;
-      foreach (var image in MainPresentableObject.ActiveImages)
+      foreach (ActiveImage image in MainPresentableObject.ActiveImages)
       {
         if (image.IsHot)
         {
@@ -93,7 +93,7 @@ namespace JetBrains.dotTrace.TreeControl
     private void CleanActiveImages(out bool changed)
     {
       changed = false;
-      foreach (var image in MainPresentableObject.ActiveImages)
+      foreach (ActiveImage image in MainPresentableObject.ActiveImages)
       {
         // Reports whether any image was hot or pressed, so the caller repaints only when a visual
         // state was actually cleared.

@@ -133,8 +133,8 @@ namespace JetBrains.dotTrace.TreeControl
             _rowFixedHeight = (int) Math.Round(font.ToWindowsFormsFont(dpiValue).GetHeight());
 			// The native scroll bar size is scaled by the ratio of the control's DPI to the DPI at
 			// boot.
-			myVScrollBar.Width = (int) (SystemInformation.VerticalScrollBarWidth * UI.Utils.DpiResolutions.FromWindowsFormsControl(this).DpiX / UI.Utils.DpiUtil.BootTimeStaticDpi.DpiX);
-			myHScrollBar.Height = (int) (SystemInformation.HorizontalScrollBarHeight * UI.Utils.DpiResolutions.FromWindowsFormsControl(this).DpiY / UI.Utils.DpiUtil.BootTimeStaticDpi.DpiY);
+			myVScrollBar.Width = (int) (SystemInformation.VerticalScrollBarWidth * DpiResolutions.FromWindowsFormsControl(this).DpiX / DpiUtil.BootTimeStaticDpi.DpiX);
+			myHScrollBar.Height = (int) (SystemInformation.HorizontalScrollBarHeight * DpiResolutions.FromWindowsFormsControl(this).DpiY / DpiUtil.BootTimeStaticDpi.DpiY);
         }
 
         protected override void Dispose(bool disposing)

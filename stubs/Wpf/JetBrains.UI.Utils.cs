@@ -1,0 +1,26 @@
+// Stand-in for the maker's DPI helpers: the resolution of a WinForms control and the one the
+// process started with.
+using System.Windows.Forms;
+
+namespace JetBrains.UI.Utils
+{
+  public static class DpiResolutions
+  {
+    public static DpiResolution FromWindowsFormsControl(Control control)
+    {
+      using (var graphics = control.CreateGraphics())
+        return new DpiResolution(graphics.DpiX, graphics.DpiY);
+    }
+  }
+
+  public static class DpiUtil
+  {
+    public static readonly DpiResolution BootTimeStaticDpi = ReadScreenDpi();
+
+    private static DpiResolution ReadScreenDpi()
+    {
+      using (var graphics = System.Drawing.Graphics.FromHwnd(System.IntPtr.Zero))
+        return new DpiResolution(graphics.DpiX, graphics.DpiY);
+    }
+  }
+}
