@@ -3,10 +3,19 @@
 using System.Windows;
 using System.Windows.Controls;
 using JetBrains.Application;
+using JetBrains.Application.BuildScript.Application.Zones;
 using JetBrains.Lifetimes;
 
 namespace JetBrains.Common.UI.WPF.UIInteractive
 {
+  /// <summary>
+  /// Loads only in a WPF-hosted UI.
+  /// </summary>
+  [ZoneMarker]
+  public sealed class ZoneMarker : IRequire<IWpfUIEnvZone>
+  {
+  }
+
   public sealed class TopLevelControl
   {
     public TopLevelControl(FrameworkElement control) { Control = control; }

@@ -2,12 +2,21 @@
 // active one in a property, each tab in a frame that tells when it closes.
 using System.Windows.Controls;
 using JetBrains.Application;
+using JetBrains.Application.BuildScript.Application.Zones;
 using JetBrains.Application.UI.WindowManagement;
 using JetBrains.DataFlow;
 using JetBrains.Lifetimes;
 
 namespace JetBrains.Standalone.TabWell.StdApplicationUI.Docking
 {
+  /// <summary>
+  /// Loads only in a WPF-hosted UI.
+  /// </summary>
+  [ZoneMarker]
+  public sealed class ZoneMarker : IRequire<IWpfUIEnvZone>
+  {
+  }
+
   public interface IDockingManager
   {
     IProperty<IFramedWindow> ActiveWindow { get; }
