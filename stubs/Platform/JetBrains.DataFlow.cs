@@ -1,5 +1,5 @@
 // Stand-in for the maker's data-flow library: named properties whose changes can be advised, and
-// vetoed before they happen.
+// vetoed before they happen; a signal passes values to its subscribers.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -34,10 +34,39 @@ namespace JetBrains.DataFlow
     void Advise(Lifetime lifetime, Action<T> handler);
   }
 
+  public class Signal<T> : ISignal<T>
+  {
+    private readonly List<Action<T>> myHandlers = new List<Action<T>>();
+    private readonly Func<T> myCurrent;
+
+    /// <summary>
+    /// With <paramref name="current"/>, advising calls the handler at once with its value.
+    /// </summary>
+    public Signal(Func<T> current = null) { myCurrent = current; }
+
+    public void Advise(Lifetime lifetime, Action<T> handler)
+    {
+      lock (myHandlers) myHandlers.Add(handler);
+      lifetime.OnTermination(() =>
+      {
+        lock (myHandlers) myHandlers.Remove(handler);
+      });
+      if (myCurrent != null) handler(myCurrent());
+    }
+
+    public void Fire(T value)
+    {
+      Action<T>[] handlers;
+      lock (myHandlers) handlers = myHandlers.ToArray();
+      foreach (var handler in handlers) handler(value);
+    }
+  }
+
   public interface IProperty<T>
   {
     string Id { get; }
     T Value { get; set; }
+    void SetValue(T value);
 
     /// <summary>
     /// Advising it calls the handler at once with the current value (no old value), then on every
@@ -54,8 +83,12 @@ namespace JetBrains.DataFlow
   public class Property<T> : IProperty<T>, INotifyPropertyChanged
   {
     private readonly Signal<PropertyChangedEventArgs<T>> myChange;
-    private readonly Signal<BeforePropertyChangedEventArgs<T>> myBeforeChange = new Signal<BeforePropertyChangedEventArgs<T>>(null);
+    private readonly Signal<BeforePropertyChangedEventArgs<T>> myBeforeChange = new Signal<BeforePropertyChangedEventArgs<T>>();
     private T myValue;
+
+    public Property(Lifetime lifetime, string id) : this(id)
+    {
+    }
 
     public Property(string id, T value = default(T))
     {
@@ -85,32 +118,9 @@ namespace JetBrains.DataFlow
       }
     }
 
+    public void SetValue(T value) => Value = value;
+
     public override string ToString() => Convert.ToString(myValue);
-
-    private sealed class Signal<TArgs> : ISignal<TArgs>
-    {
-      private readonly List<Action<TArgs>> myHandlers = new List<Action<TArgs>>();
-      private readonly Func<TArgs> myCurrent;
-
-      public Signal(Func<TArgs> current) { myCurrent = current; }
-
-      public void Advise(Lifetime lifetime, Action<TArgs> handler)
-      {
-        lock (myHandlers) myHandlers.Add(handler);
-        lifetime.OnTermination(() =>
-        {
-          lock (myHandlers) myHandlers.Remove(handler);
-        });
-        if (myCurrent != null) handler(myCurrent());
-      }
-
-      public void Fire(TArgs args)
-      {
-        Action<TArgs>[] handlers;
-        lock (myHandlers) handlers = myHandlers.ToArray();
-        foreach (var handler in handlers) handler(args);
-      }
-    }
   }
 
   public static class PropertyEx
@@ -124,5 +134,15 @@ namespace JetBrains.DataFlow
       source.Change.Advise(Lifetime.Eternal, args => result.Value = selector(args.New));
       return result;
     }
+  }
+
+  public static class SignalEx
+  {
+    public static void Advise_HasNew<T>(this ISignal<PropertyChangedEventArgs<T>> signal, Lifetime lifetime,
+      Action<PropertyChangedEventArgs<T>> handler) =>
+      signal.Advise(lifetime, args =>
+      {
+        if (args.HasNew) handler(args);
+      });
   }
 }

@@ -1,22 +1,40 @@
-// Stand-in for the maker's rich text: text made of parts.
-using System.Collections.Generic;
-using System.Linq;
+// Stand-in for the maker's rich text: a text with one style (font style and colours).
+using JetBrains.Util.Media;
 
 namespace JetBrains.UI.RichText
 {
-  public class RichText
+  public sealed class TextStyle
   {
-    private readonly List<string> myParts = new List<string>();
-
-    public RichText(string text = "") { Append(text); }
-
-    public RichText Append(string text)
+    public TextStyle(JetFontStyles fontStyle, JetRgbaColor foreColor, JetRgbaColor backColor)
     {
-      myParts.Add(text);
-      return this;
+      FontStyle = fontStyle;
+      ForeColor = foreColor;
+      BackColor = backColor;
     }
 
-    public string Text => string.Concat(myParts);
+    public JetFontStyles FontStyle { get; }
+    public JetRgbaColor ForeColor { get; }
+    public JetRgbaColor BackColor { get; }
+  }
+
+  public sealed class RichText
+  {
+    public static readonly RichText Empty = new RichText("", new TextStyle(JetFontStyles.Regular, JetRgbaColors.Black, JetRgbaColors.Transparent));
+
+    public RichText(string text, TextStyle style)
+    {
+      Text = text;
+      Style = style;
+    }
+
+    public string Text { get; }
+
+    public TextStyle Style { get; private set; }
+
+    public RichText Clone() => new RichText(Text, Style);
+
+    public void SetColors(JetRgbaColor foreColor, JetRgbaColor backColor) =>
+      Style = new TextStyle(Style.FontStyle, foreColor, backColor);
 
     public override string ToString() => Text;
   }

@@ -70,6 +70,11 @@ namespace JetBrains.Application.BuildScript.Application.Zones
   public interface IZone { }
 
   /// <summary>
+  /// The environment zone of a WPF-hosted UI.
+  /// </summary>
+  public interface IWpfUIEnvZone : IZone { }
+
+  /// <summary>
   /// On a class named ZoneMarker it marks its namespace; with zones given, on a component it adds
   /// them to the component's own requirements.
   /// </summary>

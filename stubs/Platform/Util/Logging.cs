@@ -14,18 +14,45 @@ namespace JetBrains.Util
 
 namespace JetBrains.Util.Logging
 {
+  using JetBrains.Diagnostics;
+
   public static class Logger
   {
     /// <summary>
     /// Messages below it are dropped.
     /// </summary>
-    public static JetBrains.Diagnostics.LoggingLevel Level { get; set; } = JetBrains.Diagnostics.LoggingLevel.INFO;
+    public static LoggingLevel Level { get; set; } = LoggingLevel.INFO;
 
-    public static void LogMessage(string message) => GetLogger("Log").Info(message);
+    public static void LogMessage(string message) => LogMessage(LoggingLevel.INFO, message);
 
     public static ILogger GetLogger<T>() => GetLogger(typeof(T).Name);
 
     public static ILogger GetLogger(string category) => new TextLogger(category);
+
+    /// <summary>
+    /// Runs the action; an exception that escapes it is logged and does not reach the caller.
+    /// </summary>
+    public static void Catch(Action action)
+    {
+      try
+      {
+        action();
+      }
+      catch (Exception e)
+      {
+        LogException(e);
+      }
+    }
+
+    public static void LogException(Exception exception) => GetLogger("Exception").Error(exception);
+
+    public static void LogMessage(LoggingLevel level, string message)
+    {
+      var logger = GetLogger("Log");
+      if (level == LoggingLevel.ERROR) logger.Error(message);
+      else if (level == LoggingLevel.WARN) logger.Warn(message);
+      else logger.Info(message);
+    }
 
     private sealed class TextLogger : ILogger
     {
@@ -37,7 +64,7 @@ namespace JetBrains.Util.Logging
       public void Warn(string message) => Write("WARN", message);
       public void Info(string message)
       {
-        if (Level >= JetBrains.Diagnostics.LoggingLevel.INFO) Write("INFO", message);
+        if (Level >= LoggingLevel.INFO) Write("INFO", message);
       }
       public void Error(Exception exception, string message = null) => Write("ERROR", (message == null ? "" : message + ": ") + exception);
 
