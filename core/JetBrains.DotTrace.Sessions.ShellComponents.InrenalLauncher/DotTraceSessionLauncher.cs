@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using JetBrains.Annotations;
 using JetBrains.Application;
@@ -11,7 +12,10 @@ using JetBrains.Common.Util.Shell.ConsoleHelpers;
 using JetBrains.DotTrace.Sessions.ShellComponents;
 using JetBrains.dotTrace.Snapshot.Performance.Section;
 using JetBrains.Profiler.Configuration;
+using JetBrains.Lifetimes;
 using JetBrains.Profiler.Engine;
+using JetBrains.Profiler.InternalLauncher;
+using JetBrains.Profiler.Launcher;
 using JetBrains.Profiler.Snapshot.Interface;
 using JetBrains.Profiler.Snapshot.Performance.Sections;
 using JetBrains.Profiler.Snapshot.Storage;
@@ -33,10 +37,19 @@ namespace JetBrains.DotTrace.Sessions.ShellComponents.InrenalLauncher
     [NotNull] private readonly ISessionErrorsHandler myErrorsHandler;
     [NotNull] private readonly IEnumerable<ConsoleApplicationExitCode> myExitCodes;
     [NotNull] private readonly ILogger myLogger;
+    [CanBeNull] private readonly InternalLauncherUiFactoryBase myUiFactory;
+    [CanBeNull] private readonly UIComponentsBuilderBase myUiBuilder;
 
+    /// <summary>
+    /// A host that shows windows gives the controller window's factory and the progress UI; a
+    /// console host has neither.
+    /// </summary>
     public DotTraceSessionLauncher([NotNull] ProfilingSessionsCollection sessions, [NotNull] ISessionErrorsHandler errorsHandler,
-      [NotNull] IEnumerable<ConsoleApplicationExitCode> exitCodes, [NotNull] ILogger logger)
+      [NotNull] IEnumerable<ConsoleApplicationExitCode> exitCodes, [NotNull] ILogger logger,
+      [Optional, CanBeNull] InternalLauncherUiFactoryBase uiFactory, [Optional, CanBeNull] UIComponentsBuilderBase uiBuilder)
     {
+      myUiFactory = uiFactory;
+      myUiBuilder = uiBuilder;
       mySessions = sessions;
       myErrorsHandler = errorsHandler;
       myExitCodes = exitCodes;
@@ -56,7 +69,13 @@ namespace JetBrains.DotTrace.Sessions.ShellComponents.InrenalLauncher
       ProfiledProcess process;
       try
       {
-        process = ProfiledProcess.Start(argument.FileName, argument.Arguments, argument.WorkingDirectory, coreLog);
+        using (var starting = new LifetimeDefinition())
+        {
+          var progress = myUiBuilder?.Build().LauncherUI.GetProgressor(starting.Lifetime);
+          progress?.Start(1);
+          process = ProfiledProcess.Start(argument.FileName, argument.Arguments, argument.WorkingDirectory, coreLog);
+          progress?.Advance();
+        }
       }
       catch (Exception e) when (e is System.ComponentModel.Win32Exception || e is IOException || e is InvalidOperationException)
       {
@@ -66,6 +85,9 @@ namespace JetBrains.DotTrace.Sessions.ShellComponents.InrenalLauncher
       }
 
       mySessions.HasProfilingSession.Value = true;
+      var session = new LifetimeDefinition();
+      myUiFactory?.CreateController(new InternalLauncherControllerParams
+        {Title = Path.GetFileName(argument.FileName), FileName = argument.FileName, Arguments = argument.Arguments}).Run(session.Lifetime);
       Task.Run(() =>
       {
         try
@@ -81,6 +103,7 @@ namespace JetBrains.DotTrace.Sessions.ShellComponents.InrenalLauncher
         }
         finally
         {
+          session.Terminate();
           coreLog?.Dispose();
           mySessions.HasProfilingSession.Value = false;
         }

@@ -7,7 +7,7 @@ namespace JetBrains.Profiler.Configuration
   /// <summary>
   /// What to profile, how, and where.
   /// </summary>
-  public class ProfileConfiguration
+  public partial class ProfileConfiguration
   {
     public IArgument Argument { get; set; }
     public IInfo Info { get; set; }

@@ -4,7 +4,7 @@ namespace JetBrains.Profiler.InternalLauncher.Templates
   using Application;
   using Common.UI.Shell;
   using JetBrains.Annotations;
-  using Util;
+  using JetBrains.Util;
 
   [ShellComponent]
   public partial class AllTemplates : ResourceDictionary, IPlatformResourceProvider

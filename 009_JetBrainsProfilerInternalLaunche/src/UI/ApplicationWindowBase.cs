@@ -4,7 +4,7 @@ using System.Windows;
 using JetBrains.Common.UI.WPF;
 using JetBrains.Common.Util.DataPipes;
 
-namespace JetBrains.Profiler.InternalLauncher.UI
+namespace JetBrains.Profiler.InternalLauncher.UI.Controls
 {
   /// <summary>
   /// Window whose closing can be requested by its view model, or vetoed by the DataContext view

@@ -47,6 +47,12 @@ namespace JetBrains.Application.Catalogs
         {
           continue;
         }
+        var missing = assembly.GetReferencedAssemblies().FirstOrDefault(r => !CanLoad(r));
+        if (missing != null)
+        {
+          logger.Warn($"Skipped {assembly.GetName().Name}: {missing.Name} cannot load");
+          continue;
+        }
         try
         {
           types.AddRange(assembly.GetTypes());
@@ -58,6 +64,19 @@ namespace JetBrains.Application.Catalogs
         }
       }
       return new PartCatalog(types);
+    }
+
+    private static bool CanLoad(AssemblyName name)
+    {
+      try
+      {
+        Assembly.Load(name);
+        return true;
+      }
+      catch (Exception e) when (e is FileNotFoundException || e is FileLoadException || e is BadImageFormatException)
+      {
+        return false;
+      }
     }
 
     /// <summary>

@@ -20,6 +20,8 @@ namespace JetBrains.Util.Logging
 
     public static ILogger GetLogger(string category) => new TextLogger(category);
 
+    public static ILogger GetLogger(Type type) => GetLogger(type.Name);
+
     private sealed class TextLogger : ILogger
     {
       private readonly string myCategory;

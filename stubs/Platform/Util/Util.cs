@@ -22,6 +22,31 @@ namespace JetBrains.Util
 
     public bool ExistsDirectory => !IsEmpty && Directory.Exists(FullPath);
 
+    public bool IsUnc => FullPath.StartsWith(@"\\");
+
+    public bool IsAbsolute => !IsEmpty && Path.IsPathRooted(FullPath);
+
+    public bool IsNotEmpty => !IsEmpty;
+
+    public byte[] ReadAllBytes() => File.ReadAllBytes(FullPath);
+
+    public Stream OpenFileForWriting() => File.Create(FullPath);
+
+    /// <summary>
+    /// An invalid path gives the empty path.
+    /// </summary>
+    public static FileSystemPath TryParse(string path, FileSystemPathInternStrategy strategy = FileSystemPathInternStrategy.INTERN)
+    {
+      try
+      {
+        return Parse(path);
+      }
+      catch (Exception e) when (e is ArgumentException || e is NotSupportedException || e is PathTooLongException)
+      {
+        return Empty;
+      }
+    }
+
     public static FileSystemPath Parse(string path) =>
       string.IsNullOrEmpty(path) ? Empty : new FileSystemPath(Path.GetFullPath(path));
 
@@ -34,8 +59,20 @@ namespace JetBrains.Util
     public override int GetHashCode() => FullPath.GetHashCode();
   }
 
+  public enum FileSystemPathInternStrategy
+  {
+    INTERN
+  }
+
+  public static class FileSystemPathEx
+  {
+    public static bool IsNullOrEmpty(this FileSystemPath path) => path == null || path.IsEmpty;
+  }
+
   public static class StringUtil
   {
+    public static bool IsNullOrEmpty(string value) => string.IsNullOrEmpty(value);
+
     public static bool IsEmpty(string value) => string.IsNullOrEmpty(value);
   }
 
@@ -48,9 +85,42 @@ namespace JetBrains.Util
 
     public static void ShowInfo(string text, string caption) => Show(caption, text);
 
+    /// <summary>
+    /// Asks on the console; an empty answer or a closed input gives the default button.
+    /// </summary>
+    public static bool ShowYesNo(string text, string caption, IntPtr owner, bool defaultButton)
+    {
+      Show(caption, text + (defaultButton ? " [Y/n]" : " [y/N]"));
+      var answer = Console.ReadLine()?.Trim();
+      return string.IsNullOrEmpty(answer) ? defaultButton : answer.StartsWith("y", StringComparison.OrdinalIgnoreCase);
+    }
+
     private static void Show(string caption, string text)
     {
       Console.WriteLine($"{caption}{Environment.NewLine}{text}");
     }
+  }
+}
+
+namespace JetBrains.Util.dataStructures
+{
+  /// <summary>
+  /// A value that several holders share and change.
+  /// </summary>
+  public sealed class Boxed<T>
+  {
+    public Boxed(T value) { Value = value; }
+
+    public T Value { get; set; }
+  }
+}
+
+namespace JetBrains.Util.Threading.Tasks
+{
+  /// <summary>
+  /// The namespace of the maker's task helpers; the kept files name it and call none of them.
+  /// </summary>
+  internal static class TaskHelpers
+  {
   }
 }

@@ -1,0 +1,10 @@
+// Stand-in for the maker's WPF platform: the resources every window of the host shares.
+using System.Windows;
+
+namespace JetBrains.UI.Wpf
+{
+  public interface IPlatformResourceDictionary
+  {
+    ResourceDictionary PlatformResources { get; }
+  }
+}
