@@ -15,7 +15,12 @@ namespace JetBrains.Common.Util.DataPipes
     void Subscribe(Lifetime lifetime, Action<T> handler, bool acceptCurrent = true);
   }
 
-  public sealed class DataProperty<T> : IDataProvider<T>
+  public interface IDataController<T> : IDataProvider<T>
+  {
+    new T Value { get; set; }
+  }
+
+  public sealed class DataProperty<T> : IDataController<T>
   {
     private readonly List<Action<T>> myHandlers = new List<Action<T>>();
     private T myValue;

@@ -12,8 +12,53 @@ namespace JetBrains.Interop.WinApi
     SWP_NOOWNERZORDER = 0x0200
   }
 
+  public enum DialogBoxCommandId
+  {
+    IDOK = 1,
+    IDCANCEL = 2,
+    IDYES = 6,
+    IDNO = 7
+  }
+
+  public enum WindowsMessage : uint
+  {
+    KEYDOWN = 0x0100,
+    SYSKEYDOWN = 0x0104
+  }
+
+  [StructLayout(LayoutKind.Sequential)]
+  public struct POINT
+  {
+    public int X;
+    public int Y;
+  }
+
   public static unsafe class User32Dll
   {
+    public static class Helpers
+    {
+      public static int GetWindowProcessId(IntPtr hwnd)
+      {
+        GetWindowThreadProcessId(hwnd, out var processId);
+        return (int) processId;
+      }
+
+      public static POINT GetCursorInfo()
+      {
+        GetCursorPos(out var point);
+        return point;
+      }
+    }
+
+    [DllImport("user32.dll")]
+    private static extern uint GetWindowThreadProcessId(IntPtr hWnd, out uint processId);
+
+    [DllImport("user32.dll")]
+    private static extern bool GetCursorPos(out POINT point);
+
+    [DllImport("user32.dll")]
+    public static extern IntPtr WindowFromPoint(POINT point);
+
     [DllImport("user32.dll", CharSet = CharSet.Unicode)]
     public static extern uint RegisterWindowMessageW(string lpString);
 

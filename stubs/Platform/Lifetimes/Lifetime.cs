@@ -39,6 +39,17 @@ namespace JetBrains.Lifetimes
 
     public static LifetimeDefinition Define(Lifetime parent) => parent.CreateNested();
 
+    public static LifetimeDefinition Define(string id) => new LifetimeDefinition();
+
+    /// <summary>
+    /// Runs the opening action now and the closing one when the lifetime ends.
+    /// </summary>
+    public void Bracket(Action opening, Action closing)
+    {
+      opening();
+      OnTermination(closing);
+    }
+
     internal void Terminate()
     {
       Action[] actions;

@@ -1,6 +1,7 @@
 // Stand-in for the maker's utility library: paths, strings and message boxes.
 using System;
 using System.IO;
+using JetBrains.Interop.WinApi;
 
 namespace JetBrains.Util
 {
@@ -18,9 +19,11 @@ namespace JetBrains.Util
 
     public FileSystemPath Parent => Parse(Path.GetDirectoryName(FullPath) ?? "");
 
+    public FileSystemPath Directory => Parent;
+
     public bool ExistsFile => !IsEmpty && File.Exists(FullPath);
 
-    public bool ExistsDirectory => !IsEmpty && Directory.Exists(FullPath);
+    public bool ExistsDirectory => !IsEmpty && System.IO.Directory.Exists(FullPath);
 
     public bool IsUnc => FullPath.StartsWith(@"\\");
 
@@ -66,6 +69,8 @@ namespace JetBrains.Util
 
   public static class FileSystemPathEx
   {
+    public static bool IsNullOrEmpty(this string value) => string.IsNullOrEmpty(value);
+
     public static bool IsNullOrEmpty(this FileSystemPath path) => path == null || path.IsEmpty;
   }
 
@@ -93,6 +98,20 @@ namespace JetBrains.Util
       Show(caption, text + (defaultButton ? " [Y/n]" : " [y/N]"));
       var answer = Console.ReadLine()?.Trim();
       return string.IsNullOrEmpty(answer) ? defaultButton : answer.StartsWith("y", StringComparison.OrdinalIgnoreCase);
+    }
+
+    /// <summary>
+    /// Asks on the console with the buttons the options name (the system's MB_ flags); returns the
+    /// system's code of the button chosen, the first one when the answer is empty.
+    /// </summary>
+    public static unsafe DialogBoxCommandId ShowCore(void* owner, string text, string caption, Enum options)
+    {
+      var buttons = Convert.ToInt32(options) & 0xF;
+      var yesNo = buttons == 4;
+      Show(caption, text + (yesNo ? " [Y/n]" : buttons == 1 ? " [OK/cancel]" : ""));
+      var answer = buttons == 0 ? "" : Console.ReadLine()?.Trim() ?? "";
+      var first = answer.Length == 0 || answer.StartsWith(yesNo ? "y" : "o", StringComparison.OrdinalIgnoreCase);
+      return yesNo ? (first ? DialogBoxCommandId.IDYES : DialogBoxCommandId.IDNO) : first ? DialogBoxCommandId.IDOK : DialogBoxCommandId.IDCANCEL;
     }
 
     private static void Show(string caption, string text)

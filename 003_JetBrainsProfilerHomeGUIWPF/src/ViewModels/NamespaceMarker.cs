@@ -1,0 +1,9 @@
+namespace JetBrains.Profiler.Home.GUI.WPF.ViewModels
+{
+  /// <summary>
+  /// The home screens' views name this namespace and use none of its types yet.
+  /// </summary>
+  internal static class NamespaceMarker
+  {
+  }
+}

@@ -1,0 +1,85 @@
+using System;
+using JetBrains.Collections.Viewable;
+using JetBrains.Common.Util.DataPipes;
+using JetBrains.Lifetimes;
+
+namespace JetBrains.Profiler.Home.Presentation.Common.Controls.Dialogs
+{
+  /// <summary>
+  /// Content whose own buttons end the dialog through the signal.
+  /// </summary>
+  public interface IControlledDialogVm
+  {
+    ISignal<bool> DialogResultSignal { get; }
+  }
+
+  public interface IWizardPage
+  {
+  }
+
+  /// <summary>
+  /// A dialog around content: OK and Cancel fire the result unless the content has buttons of its
+  /// own, and an optional "always show" choice.
+  /// </summary>
+  public class ContentDialogVm<TContent>
+  {
+    private readonly ISignal<bool> myResultSignal;
+
+    public ContentDialogVm(TContent content, ISignal<bool> resultSignal, bool isControlledByContent,
+      IDataController<bool> alwaysShow, string alwaysShowText)
+    {
+      Content = content;
+      myResultSignal = resultSignal;
+      ShowButtons = !isControlledByContent;
+      AlwaysShow = alwaysShow;
+      AlwaysShowText = alwaysShowText;
+    }
+
+    public TContent Content { get; }
+    public bool ShowButtons { get; }
+    public IDataController<bool> AlwaysShow { get; }
+    public string AlwaysShowText { get; }
+
+    public void Ok() => myResultSignal.Fire(true);
+
+    public void Cancel() => myResultSignal.Fire(false);
+  }
+
+  /// <summary>
+  /// Edits a copy of a text.
+  /// </summary>
+  public class TextEditDialogVm
+  {
+    public TextEditDialogVm(string text) { Text = new DataProperty<string>(text); }
+
+    public DataProperty<string> Text { get; }
+  }
+
+  /// <summary>
+  /// Steps through the pages; finishing fires true, cancelling false.
+  /// </summary>
+  public class WizardVm
+  {
+    private readonly IWizardPage[] myPages;
+    private readonly ISignal<bool> myResultSignal;
+
+    public WizardVm(Lifetime lifetime, IWizardPage[] pages, ISignal<bool> resultSignal)
+    {
+      myPages = pages;
+      myResultSignal = resultSignal;
+      CurrentPage = new DataProperty<IWizardPage>(pages[0]);
+    }
+
+    public DataProperty<IWizardPage> CurrentPage { get; }
+
+    public bool IsLastPage => CurrentPage.Value == myPages[myPages.Length - 1];
+
+    public void Next() => CurrentPage.Value = myPages[Math.Min(Array.IndexOf(myPages, CurrentPage.Value) + 1, myPages.Length - 1)];
+
+    public void Back() => CurrentPage.Value = myPages[Math.Max(Array.IndexOf(myPages, CurrentPage.Value) - 1, 0)];
+
+    public void Finish() => myResultSignal.Fire(true);
+
+    public void Cancel() => myResultSignal.Fire(false);
+  }
+}

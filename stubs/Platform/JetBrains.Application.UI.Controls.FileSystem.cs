@@ -1,0 +1,30 @@
+// Stand-in for the maker's common file dialogs: the file and folder pickers of the host.
+using JetBrains.Util;
+
+namespace JetBrains.Application.UI.Controls.FileSystem
+{
+  /// <summary>
+  /// A file type a picker offers: its name and extensions ("*" for any).
+  /// </summary>
+  public sealed class ChooseFileType
+  {
+    public ChooseFileType(string[] extensions, string name)
+    {
+      Extensions = extensions;
+      Name = name;
+    }
+
+    public string[] Extensions { get; }
+    public string Name { get; }
+  }
+
+  /// <summary>
+  /// Each picker returns the path chosen, or null when cancelled.
+  /// </summary>
+  public interface ICommonFileDialogs
+  {
+    FileSystemPath BrowseForSaveFile(string title, ChooseFileType[] fileTypes, FileSystemPath initialDirectory, string initialFileName);
+    FileSystemPath BrowseForOpenFile(string title, ChooseFileType[] fileTypes, FileSystemPath initialDirectory);
+    FileSystemPath BrowseForFolder(string title, FileSystemPath initialDirectory, string description);
+  }
+}
