@@ -1,4 +1,7 @@
+using JetBrains.Application;
 using JetBrains.Application.Settings;
+using JetBrains.Application.Threading;
+using JetBrains.DataFlow;
 using JetBrains.Lifetimes;
 using JetBrains.Profiler.InternalLauncher.InternalLauncher;
 using Xunit;
@@ -7,18 +10,35 @@ namespace Tests.ControllerWindow
 {
   public class ControllerUiSettingsTests
   {
-    [Fact]
-    public void DefaultsAreOnTopClosedDiagramAndNoSavedSize_AndAToggleIsKept()
+    private sealed class Factory : InternalLauncherUiFactory
     {
-      var store = new SettingsStore().BindToContextLive(Lifetime.Eternal, ContextRange.ApplicationWide);
-      var onTop = store.GetValueProperty(Lifetime.Eternal, (ControllerUiSettings s) => s.AlwaysOnTop, null);
+      public Factory(ISettingsStore settings)
+        : base(Lifetime.Eternal, new JetThreading(), settings, null, null, null, null, new ApplicationShutdownRequests(new LifetimeDefinition()))
+      {
+      }
 
-      Assert.True(onTop.Value);
-      Assert.False(store.GetValueProperty(Lifetime.Eternal, (ControllerUiSettings s) => s.DiagramPartKeptOpen, null).Value);
-      Assert.Equal(0, store.GetValueProperty(Lifetime.Eternal, (ControllerUiSettings s) => s.PositionAndSize, null).Value.Size.Height);
+      public IProperty<bool> AlwaysOnTop => ControllerAlwaysOnTop;
+      public IProperty<bool> DiagramOpen => DiagramPartKeptOpen;
+    }
 
-      onTop.Value = false;
-      Assert.False(store.GetValueProperty(Lifetime.Eternal, (ControllerUiSettings s) => s.AlwaysOnTop, null).Value);
+    [Fact]
+    public void TheControllerStartsOnTopWithTheDiagramClosed_AndKeepsAToggledChoice()
+    {
+      var settings = new SettingsStore();
+      var factory = new Factory(settings);
+
+      Assert.True(factory.AlwaysOnTop.Value);
+      Assert.False(factory.DiagramOpen.Value);
+      var saved = settings.BindToContextLive(Lifetime.Eternal, ContextRange.ApplicationWide)
+        .GetValueProperty(Lifetime.Eternal, (ControllerUiSettings s) => s.PositionAndSize, null);
+      Assert.True(saved.Value.Size.IsEmpty);
+
+      factory.AlwaysOnTop.Value = false;
+      factory.DiagramOpen.Value = true;
+
+      var next = new Factory(settings);
+      Assert.False(next.AlwaysOnTop.Value);
+      Assert.True(next.DiagramOpen.Value);
     }
   }
 }
