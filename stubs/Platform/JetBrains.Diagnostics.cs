@@ -1,5 +1,6 @@
-// Stand-in for the maker's assertion helpers.
+// Stand-in for the maker's diagnostics library: assertions and leveled, formatted log messages.
 using System;
+using JetBrains.Util;
 
 namespace JetBrains.Diagnostics
 {
@@ -10,5 +11,16 @@ namespace JetBrains.Diagnostics
     /// </summary>
     public static T NotNull<T>(this T value, string message) where T : class =>
       value ?? throw new InvalidOperationException(message);
+  }
+
+  public static class LoggerEx
+  {
+    public static void LogMessage(this ILogger logger, LoggingLevel level, string message, params object[] args)
+    {
+      var text = args.Length == 0 ? message : string.Format(message, args);
+      if (level == LoggingLevel.ERROR) logger.Error(text);
+      else if (level == LoggingLevel.WARN) logger.Warn(text);
+      else logger.Info(text);
+    }
   }
 }

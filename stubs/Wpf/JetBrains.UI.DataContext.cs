@@ -1,11 +1,15 @@
-// Stand-in for the maker's control helpers: the WPF element of a control made by the control factory.
+// Stand-in for the maker's data contexts of WPF controls: a holder of the control made for a view model.
 using System.Windows;
-using JetBrains.Common.UI.WPF.UIInteractive;
 
 namespace JetBrains.UI.DataContext
 {
-  public static class TopLevelControlEx
+  public interface IControlHolder
   {
-    public static FrameworkElement AsFrameworkElement(this TopLevelControl control) => control.Control;
+    FrameworkElement Control { get; }
+  }
+
+  public static class ControlHolderEx
+  {
+    public static FrameworkElement AsFrameworkElement(this IControlHolder holder) => holder.Control;
   }
 }

@@ -46,13 +46,9 @@ namespace JetBrains.Util.Logging
 
     public static void LogException(Exception exception) => GetLogger("Exception").Error(exception);
 
-    public static void LogMessage(LoggingLevel level, string message)
-    {
-      var logger = GetLogger("Log");
-      if (level == LoggingLevel.ERROR) logger.Error(message);
-      else if (level == LoggingLevel.WARN) logger.Warn(message);
-      else logger.Info(message);
-    }
+    public static void LogMessage(LoggingLevel level, string message) => GetLogger("Log").LogMessage(level, message);
+
+    public static ILogger GetLogger(Type type) => GetLogger(type.Name);
 
     private sealed class TextLogger : ILogger
     {

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using JetBrains.Interop.WinApi;
 
 namespace JetBrains.Util
 {
@@ -19,9 +20,36 @@ namespace JetBrains.Util
 
     public FileSystemPath Parent => Parse(Path.GetDirectoryName(FullPath) ?? "");
 
+    public FileSystemPath Directory => Parent;
+
     public bool ExistsFile => !IsEmpty && File.Exists(FullPath);
 
-    public bool ExistsDirectory => !IsEmpty && Directory.Exists(FullPath);
+    public bool ExistsDirectory => !IsEmpty && System.IO.Directory.Exists(FullPath);
+
+    public bool IsUnc => FullPath.StartsWith(@"\\");
+
+    public bool IsAbsolute => !IsEmpty && Path.IsPathRooted(FullPath);
+
+    public bool IsNotEmpty => !IsEmpty;
+
+    public byte[] ReadAllBytes() => File.ReadAllBytes(FullPath);
+
+    public Stream OpenFileForWriting() => File.Create(FullPath);
+
+    /// <summary>
+    /// An invalid path gives the empty path.
+    /// </summary>
+    public static FileSystemPath TryParse(string path, FileSystemPathInternStrategy strategy = FileSystemPathInternStrategy.INTERN)
+    {
+      try
+      {
+        return Parse(path);
+      }
+      catch (Exception e) when (e is ArgumentException || e is NotSupportedException || e is PathTooLongException)
+      {
+        return Empty;
+      }
+    }
 
     public static FileSystemPath Parse(string path, FileSystemPathInternStrategy strategy) => Parse(path);
 
@@ -43,7 +71,8 @@ namespace JetBrains.Util
 
   public enum FileSystemPathInternStrategy
   {
-    Default
+    Default,
+    INTERN
   }
 
   public static class PlatformUtil
@@ -67,8 +96,17 @@ namespace JetBrains.Util
     }
   }
 
+  public static class FileSystemPathEx
+  {
+    public static bool IsNullOrEmpty(this string value) => string.IsNullOrEmpty(value);
+
+    public static bool IsNullOrEmpty(this FileSystemPath path) => path == null || path.IsEmpty;
+  }
+
   public static class StringUtil
   {
+    public static bool IsNullOrEmpty(string value) => string.IsNullOrEmpty(value);
+
     public static bool IsEmpty(string value) => string.IsNullOrEmpty(value);
   }
 
@@ -86,10 +124,57 @@ namespace JetBrains.Util
 
     public static void ShowInfo(string text, string caption) => Show(caption, text);
 
+    /// <summary>
+    /// Asks on the console; an empty answer or a closed input gives the default button.
+    /// </summary>
+    public static bool ShowYesNo(string text, string caption, IntPtr owner, bool defaultButton)
+    {
+      Show(caption, text + (defaultButton ? " [Y/n]" : " [y/N]"));
+      var answer = Console.ReadLine()?.Trim();
+      return string.IsNullOrEmpty(answer) ? defaultButton : answer.StartsWith("y", StringComparison.OrdinalIgnoreCase);
+    }
+
+    /// <summary>
+    /// Asks on the console with the buttons the options name (the system's MB_ flags); returns the
+    /// system's code of the button chosen, the first one when the answer is empty.
+    /// </summary>
+    public static unsafe DialogBoxCommandId ShowCore(void* owner, string text, string caption, Enum options)
+    {
+      var buttons = Convert.ToInt32(options) & 0xF;
+      var yesNo = buttons == 4;
+      Show(caption, text + (yesNo ? " [Y/n]" : buttons == 1 ? " [OK/cancel]" : ""));
+      var answer = buttons == 0 ? "" : Console.ReadLine()?.Trim() ?? "";
+      var first = answer.Length == 0 || answer.StartsWith(yesNo ? "y" : "o", StringComparison.OrdinalIgnoreCase);
+      return yesNo ? (first ? DialogBoxCommandId.IDYES : DialogBoxCommandId.IDNO) : first ? DialogBoxCommandId.IDOK : DialogBoxCommandId.IDCANCEL;
+    }
+
     private static void Show(string caption, string text)
     {
       Console.WriteLine($"{caption}{Environment.NewLine}{text}");
       Presenter?.Invoke(caption, text);
     }
+  }
+}
+
+namespace JetBrains.Util.dataStructures
+{
+  /// <summary>
+  /// A value that several holders share and change.
+  /// </summary>
+  public sealed class Boxed<T>
+  {
+    public Boxed(T value) { Value = value; }
+
+    public T Value { get; set; }
+  }
+}
+
+namespace JetBrains.Util.Threading.Tasks
+{
+  /// <summary>
+  /// The namespace of the maker's task helpers; the kept files name it and call none of them.
+  /// </summary>
+  internal static class TaskHelpers
+  {
   }
 }
