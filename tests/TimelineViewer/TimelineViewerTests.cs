@@ -21,6 +21,8 @@ using JetBrains.Timeline.Standalone.Avalonia.Components;
 using JetBrains.Timeline.Standalone.Product.Components;
 using JetBrains.TimelineViewer.Avalonia.BuildScript;
 using JetBrains.TimelineViewer.Avalonia.Components;
+using JetBrains.TimelineViewer.Avalonia.Environment;
+using JetBrains.UI.Avalonia.OldResources;
 using JetBrains.TimelineViewer.Avalonia.Product;
 using JetBrains.Util;
 using Xunit;
@@ -89,6 +91,8 @@ namespace Tests.TimelineViewer
       var tabs = Start();
 
       Assert.Equal("dotTrace Viewer", myShell.GetComponent<IWindowBranding>().ProductDisplayName);
+      Assert.IsType<AppLoader>(myShell.GetComponent<IXamlResourceProvider>());
+      Assert.Null(myShell.TryGetComponent(typeof(XamlComponent)));
       var productGroup = myShell.GetComponent<SystemMenuComponent>().MainMenu.Value.Items[0];
       Assert.Equal("Snapshot", productGroup.Items.Single().Text);
       var dock = myShell.GetComponent<ActiveSnapshotDock>();
