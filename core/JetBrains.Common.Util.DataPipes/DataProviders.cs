@@ -17,6 +17,12 @@ namespace JetBrains.Common.Util.DataPipes
   {
     public static IDataController<T> Create<T>() => new DataProperty<T>();
 
+    public static IDataProvider<T> Create<T>(T value) => new DataProperty<T>(value);
+
+    public static IDataProvider<bool> False => new DataProperty<bool>(false);
+
+    public static T PeekValueOrDefault<T>(this IDataProvider<T> source) => source == null ? default(T) : source.Value;
+
     public static IDataProvider<T> ToDataProvider<T>(this IProperty<T> property)
     {
       var result = new DataProperty<T>(property.Value);

@@ -6,4 +6,16 @@ namespace JetBrains.Application.License2
     Evaluation,
     EmbeddingLicense
   }
+
+  /// <summary>
+  /// Checks the product's licence; nothing here asks it, and no licence is ever valid.
+  /// </summary>
+  public interface ILicense2CheckComponent
+  {
+  }
+
+  [JetBrains.Application.ShellComponent]
+  public sealed class License2CheckComponent : ILicense2CheckComponent
+  {
+  }
 }

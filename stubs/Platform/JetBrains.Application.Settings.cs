@@ -66,6 +66,18 @@ namespace JetBrains.Application.Settings
     public static ApartmentForNotifications Primary(IThreading threading) => new ApartmentForNotifications(threading);
   }
 
+  /// <summary>
+  /// Makes settings objects; nothing here asks it for one.
+  /// </summary>
+  public interface ISettingsFactory
+  {
+  }
+
+  [ShellComponent(Instantiation.DemandAnyThreadSafe)]
+  public sealed class SettingsFactory : ISettingsFactory
+  {
+  }
+
   public interface ISettingsStore
   {
     IContextBoundSettingsStoreLive BindToContextLive(Lifetime lifetime, ContextRange range);

@@ -18,6 +18,7 @@ namespace JetBrains.Application.Shell
   [System.Flags]
   public enum SingleInstanceStandaloneProductBehaviorFlags
   {
-    None = 0
+    None = 0,
+    DontActivateExistingInstances = 1
   }
 }

@@ -134,6 +134,24 @@ namespace JetBrains.DataFlow
       source.Change.Advise(Lifetime.Eternal, args => result.Value = selector(args.New));
       return result;
     }
+
+    /// <summary>
+    /// Calls the handler for each value that is not null, with a lifetime that ends when the value
+    /// is replaced or the given lifetime ends.
+    /// </summary>
+    public static void ForEachValue_NotNull<T>(this IProperty<T> property, Lifetime lifetime, Action<Lifetime, T> handler)
+      where T : class
+    {
+      LifetimeDefinition current = null;
+      property.Change.Advise(lifetime, args =>
+      {
+        current?.Terminate();
+        current = null;
+        if (args.New == null) return;
+        current = lifetime.CreateNested();
+        handler(current.Lifetime, args.New);
+      });
+    }
   }
 
   public static class SignalEx

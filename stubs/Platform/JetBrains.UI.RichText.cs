@@ -27,6 +27,13 @@ namespace JetBrains.UI.RichText
       Style = style;
     }
 
+    /// <summary>
+    /// Plain text, in the style of <see cref="Empty"/>.
+    /// </summary>
+    public RichText(string text) : this(text, Empty.Style)
+    {
+    }
+
     public string Text { get; }
 
     public TextStyle Style { get; private set; }

@@ -7,4 +7,11 @@ namespace JetBrains.UI.Wpf
   {
     ResourceDictionary PlatformResources { get; }
   }
+
+  /// <summary>
+  /// Maps the maker's resource names to resources; the configuration tool has none.
+  /// </summary>
+  public interface IJetBrainsResourceMappingProvider
+  {
+  }
 }

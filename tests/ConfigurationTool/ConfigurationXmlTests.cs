@@ -1,73 +1,108 @@
 using System;
 using System.IO;
-using System.Xml;
+using BeatyBit.Armature.Core;
+using JetBrains.dotTrace.Configuration2Xml.Assembler;
+using JetBrains.dotTrace.Configuration2Xml.Product.Components;
+using JetBrains.dotTrace.Home.GUI.WPF.ViewModels;
+using JetBrains.Lifetimes;
 using JetBrains.Profiler;
 using JetBrains.Profiler.Configuration;
 using JetBrains.Profiler.Configuration.Info;
-using JetBrains.Profiler.Configuration.Options;
+using JetBrains.Profiler.Launcher;
 using JetBrains.Profiler.Windows.Argument;
 using JetBrains.Profiler.Windows.HostParameters;
 using JetBrains.Profiler.Windows.Info;
-using JetBrains.Profiler.Windows.Options;
+using JetBrains.Util;
 using Xunit;
 
 namespace Tests.ConfigurationTool
 {
-  public class ConfigurationXmlTests
+  /// <summary>
+  /// The profiling screen as the configuration tool's scopes build it; the launcher that would ask for
+  /// a file records the setup instead.
+  /// </summary>
+  public sealed class ConfigurationXmlTests : IDisposable, IProfilingLauncher
   {
     private sealed class HostManager : IHostManager
     {
     }
 
-    [Theory]
-    [InlineData("Sampling", true)]
-    [InlineData("Tracing", false)]
-    [InlineData("LineByLine", true)]
-    [InlineData("Timeline", false)]
-    public void EveryFieldTheLauncherSetsRoundTrips(string type, bool coreLogs)
+    private readonly LifetimeDefinition myLifetime = new LifetimeDefinition();
+    private readonly string myFile = Path.GetTempFileName();
+    private readonly ConfigurationSerializer mySerializer = new ConfigurationSerializer(new HostManager());
+    private readonly DotTraceProfilingVm myScreen;
+    private ProfileConfiguration myStarted;
+
+    public ConfigurationXmlTests()
     {
-      var written = new ProfileConfiguration
-      {
-        Argument = new StandaloneArgument {FileName = "/usr/bin/app", Arguments = "-x \"a b\" <&>", WorkingDirectory = "/tmp"},
-        Info = type == "Timeline" ? new TimelineInfo() : (IInfo) new PerformanceInfo {MeasureType = (MeasureType) Enum.Parse(typeof(MeasureType), type)},
-        HostParameters = new LocalHostParameters {CanShowElevationDialog = true},
-        HostOptions = new HostOptions {ReprofileDisableReason = ReprofileDisableReason.Hide},
-        CoreOptions = new CoreOptions {ControlKind = ControlKind.None, CoreLogMask = coreLogs ? CoreLogMask.All : (CoreLogMask?) null}
-      };
-      var file = Path.GetTempFileName();
-      try
-      {
-        var document = new XmlDocument();
-        document.AppendChild(document.CreateElement("root"));
-        written.WriteToXml(document.DocumentElement);
-        document.Save(file);
+      var shell = new Builder();
+      shell.Treat<IHostManager>().AsInstance(new HostManager());
+      shell.Treat<ConfigurationSerializer>().AsInstance(mySerializer);
+      var scope = new DotTraceProfileItemScope(myLifetime.Lifetime, shell);
+      scope.Builder.TreatOverride<IProfilingLauncher>().AsInstance(this);
+      myScreen = scope.Create<DotTraceProfilingVm>();
+    }
 
-        var loaded = new XmlDocument();
-        loaded.Load(file);
-        var read = new ProfileConfiguration();
-        read.ReadFromXml(new HostManager(), loaded.DocumentElement);
+    public void Profile(ProfileConfiguration configuration) => myStarted = configuration;
 
-        var argument = Assert.IsType<StandaloneArgument>(read.Argument);
-        Assert.Equal(("/usr/bin/app", "-x \"a b\" <&>", "/tmp"), (argument.FileName, argument.Arguments, argument.WorkingDirectory));
-        if (type == "Timeline") Assert.IsType<TimelineInfo>(read.Info);
-        else Assert.Equal(type, Assert.IsType<PerformanceInfo>(read.Info).MeasureType.ToString());
-        Assert.True(Assert.IsType<LocalHostParameters>(read.HostParameters).CanShowElevationDialog);
-        Assert.Equal(ReprofileDisableReason.Hide, read.HostOptions.ReprofileDisableReason);
-        Assert.Equal(ControlKind.None, read.CoreOptions.ControlKind);
-        Assert.Equal(written.CoreOptions.CoreLogMask, read.CoreOptions.CoreLogMask);
-      }
-      finally
-      {
-        File.Delete(file);
-      }
+    public void Dispose()
+    {
+      myLifetime.Terminate();
+      File.Delete(myFile);
+    }
+
+    [Theory]
+    [InlineData("Sampling")]
+    [InlineData("Tracing")]
+    [InlineData("LineByLine")]
+    [InlineData("Timeline")]
+    public void TheStartedSetupIsSavedAndReadBack(string type)
+    {
+      myScreen.Template.Executable.Value = "/usr/bin/app";
+      myScreen.Template.Arguments.Value = "-x \"a b\" <&>";
+      myScreen.Template.WorkingDirectory.Value = "/tmp";
+      myScreen.Template.ProfilingType.Value = type;
+      myScreen.StartProfiling.StartProfilingCommand.Execute(null);
+      Assert.Empty(myScreen.StartProfiling.Validation.Errors.Value);
+
+      mySerializer.SaveConfiguration(FileSystemPath.Parse(myFile), myStarted);
+      var read = mySerializer.ReadConfigurationFromXml(FileSystemPath.Parse(myFile));
+
+      var argument = Assert.IsType<StandaloneArgument>(read.Argument);
+      Assert.Equal(("/usr/bin/app", "-x \"a b\" <&>", "/tmp"), (argument.FileName, argument.Arguments, argument.WorkingDirectory));
+      if (type == "Timeline") Assert.IsType<TimelineInfo>(read.Info);
+      else Assert.Equal(type, Assert.IsType<PerformanceInfo>(read.Info).MeasureType.ToString());
+      Assert.IsType<LocalHostParameters>(read.HostParameters);
+      Assert.Equal(myStarted.HostOptions.ReprofileDisableReason, read.HostOptions.ReprofileDisableReason);
+      Assert.Equal((myStarted.CoreOptions.ControlKind, myStarted.CoreOptions.CoreLogMask), (read.CoreOptions.ControlKind, read.CoreOptions.CoreLogMask));
     }
 
     [Fact]
-    public void AnUnknownKindOfPartIsRefused()
+    public void AnInvalidSetupIsNotStartedAndSaysWhy()
     {
-      var document = new XmlDocument();
-      document.LoadXml("<root><Argument Type=\"Remote\" FileName=\"x\" /></root>");
-      Assert.Throws<FormatException>(() => new ProfileConfiguration().ReadFromXml(new HostManager(), document.DocumentElement));
+      myScreen.Template.WorkingDirectory.Value = "/tmp\0";
+      myScreen.Template.ProfilingType.Value = "Memory";
+      myScreen.StartProfiling.StartProfilingCommand.Execute(null);
+
+      Assert.Null(myStarted);
+      Assert.Equal(3, myScreen.StartProfiling.Validation.Errors.Value.Count);
+
+      myScreen.Template.Executable.Value = "/usr/bin/app";
+      myScreen.Template.WorkingDirectory.Value = "";
+      myScreen.Template.ProfilingType.Value = "Tracing";
+      myScreen.StartProfiling.StartProfilingCommand.Execute(null);
+      Assert.NotNull(myStarted);
+      Assert.Empty(myScreen.StartProfiling.Validation.Errors.Value);
+    }
+
+    [Fact]
+    public void WhatIsNoSetupIsNotRead()
+    {
+      Assert.Null(mySerializer.ReadConfigurationFromXml(FileSystemPath.Parse(myFile + ".missing")));
+      File.WriteAllText(myFile, "<other />");
+      Assert.Null(mySerializer.ReadConfigurationFromXml(FileSystemPath.Parse(myFile)));
+      File.WriteAllText(myFile, "<root><Argument Type=\"Remote\" FileName=\"x\" /></root>");
+      Assert.Throws<FormatException>(() => mySerializer.ReadConfigurationFromXml(FileSystemPath.Parse(myFile)));
     }
   }
 }

@@ -2,6 +2,7 @@ using System.Text;
 using JetBrains.Application;
 using JetBrains.Application.BuildScript.Application;
 using JetBrains.Application.Environment;
+using JetBrains.Application.Shell;
 using JetBrains.UI.RichText;
 
 namespace JetBrains.dotTrace.Configuration2Xml.Descriptors

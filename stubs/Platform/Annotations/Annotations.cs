@@ -14,4 +14,7 @@ namespace JetBrains.Annotations
 
   [AttributeUsage(AttributeTargets.All)]
   public sealed class PublicAPIAttribute : Attribute { }
+
+  [AttributeUsage(AttributeTargets.Class)]
+  public sealed class MeansImplicitUseAttribute : Attribute { }
 }

@@ -22,7 +22,7 @@ namespace JetBrains.Application.Components
   public class ComponentContainer : IComponentContainer
   {
     private readonly Lifetime myLifetime;
-    private readonly ComponentContainer myParent;
+    private ComponentContainer myParent;
     private readonly List<Type> myTypes = new List<Type>();
     private readonly Dictionary<Type, object> myInstances = new Dictionary<Type, object>();
     private readonly HashSet<Type> myCreating = new HashSet<Type>();
@@ -49,6 +49,31 @@ namespace JetBrains.Application.Components
     /// <summary>
     /// Registers the component types; a type that another registered type hides is left out.
     /// </summary>
+    public ComponentContainer Register(object instance)
+    {
+      RegisterInstance(instance);
+      return this;
+    }
+
+    /// <summary>
+    /// Adds the catalog's components of that kind whose zones are active.
+    /// </summary>
+    public ComponentContainer RegisterCatalog<TAttribute>(JetBrains.Application.Extensibility.ShellPartCatalogSet catalogSet,
+      JetBrains.Application.Catalogs.Filtering.PartSelector selector) where TAttribute : PartAttribute
+    {
+      Register(catalogSet.Catalog.GetComponents<TAttribute>(catalogSet.Catalog.ActiveZones));
+      return this;
+    }
+
+    /// <summary>
+    /// What this container does not hold, the given one gives.
+    /// </summary>
+    public ComponentContainer ChainTo(IComponentContainer parent)
+    {
+      myParent = (ComponentContainer) parent;
+      return this;
+    }
+
     public void Register(IEnumerable<Type> types)
     {
       lock (myLock)
@@ -129,7 +154,7 @@ namespace JetBrains.Application.Components
     {
       var type = parameter.ParameterType;
       if (type == typeof(Lifetime)) return myLifetime;
-      if (type == typeof(ComponentContainer)) return this;
+      if (type == typeof(ComponentContainer) || type == typeof(IComponentContainer)) return this;
       if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IEnumerable<>))
       {
         var items = GetAll(type.GetGenericArguments()[0]).ToArray();
@@ -140,7 +165,7 @@ namespace JetBrains.Application.Components
       if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(ILazy<>))
         return Activator.CreateInstance(typeof(LazyComponent<>).MakeGenericType(type.GetGenericArguments()[0]), this);
       var component = TryGetComponent(type);
-      if (component != null || parameter.IsDefined(typeof(OptionalAttribute)) || parameter.HasDefaultValue)
+      if (component != null || parameter.IsDefined(typeof(OptionalAttribute)) || parameter.IsDefined(typeof(JetBrains.Annotations.CanBeNullAttribute)) || parameter.HasDefaultValue)
         return component ?? (parameter.HasDefaultValue ? parameter.DefaultValue : null);
       throw new InvalidOperationException($"No component {type.FullName} for {parameter.Member.DeclaringType?.FullName}");
     }

@@ -33,6 +33,25 @@ namespace JetBrains.Application.Parts
 
     public Instantiation Instantiation { get; }
   }
+
+  /// <summary>
+  /// A kind of component that lives in a container of its own.
+  /// </summary>
+  public abstract class ComponentAttribute : PartAttribute
+  {
+    protected ComponentAttribute(Instantiation instantiation) : base(instantiation) { }
+  }
+
+  /// <summary>
+  /// The container of this kind of component is nested in that of the given kind.
+  /// </summary>
+  [AttributeUsage(AttributeTargets.Class)]
+  public sealed class ComponentContainerNestedInAttribute : Attribute
+  {
+    public ComponentContainerNestedInAttribute(Type parentAttribute) { ParentAttribute = parentAttribute; }
+
+    public Type ParentAttribute { get; }
+  }
 }
 
 namespace JetBrains.Application

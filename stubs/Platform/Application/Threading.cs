@@ -100,7 +100,14 @@ namespace JetBrains.Application.Threading
     }
   }
 
-  public sealed class JetThreading : IThreading
+  /// <summary>
+  /// The shell's locks: the main thread that holds them is the host's threading.
+  /// </summary>
+  public interface IShellLocks
+  {
+  }
+
+  public sealed class JetThreading : IThreading, IShellLocks
   {
     public JetThreading() { ReentrancyGuard = new ReentrancyGuard(Dispatcher); }
 

@@ -83,4 +83,16 @@ namespace JetBrains.Lifetimes
 
     public void Dispose() => Terminate();
   }
+
+  public static class CollectionLifetimeEx
+  {
+    /// <summary>
+    /// The item stays in the collection while the lifetime lives.
+    /// </summary>
+    public static void Add<T>(this System.Collections.Generic.ICollection<T> collection, Lifetime lifetime, T item)
+    {
+      collection.Add(item);
+      lifetime.OnTermination(() => collection.Remove(item));
+    }
+  }
 }

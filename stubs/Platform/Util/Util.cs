@@ -32,6 +32,11 @@ namespace JetBrains.Util
 
     public bool IsNotEmpty => !IsEmpty;
 
+    /// <summary>
+    /// A path this system could name: not empty, no character that paths may not hold.
+    /// </summary>
+    public bool IsValidOnCurrentOS => !IsEmpty && FullPath.IndexOfAny(Path.GetInvalidPathChars()) < 0;
+
     public byte[] ReadAllBytes() => File.ReadAllBytes(FullPath);
 
     public Stream OpenFileForWriting() => File.Create(FullPath);
@@ -103,6 +108,27 @@ namespace JetBrains.Util
     public static bool IsNullOrEmpty(this FileSystemPath path) => path == null || path.IsEmpty;
   }
 
+  public sealed class Pair<TFirst, TSecond>
+  {
+    public Pair(TFirst first, TSecond second)
+    {
+      First = first;
+      Second = second;
+    }
+
+    public TFirst First { get; }
+    public TSecond Second { get; }
+  }
+
+  public static class XmlUtil
+  {
+    /// <summary>
+    /// The first child element of that name, or null.
+    /// </summary>
+    public static System.Xml.XmlElement SelectSingleElement(this System.Xml.XmlNode node, string name) =>
+      node.SelectSingleNode(name) as System.Xml.XmlElement;
+  }
+
   public static class StringUtil
   {
     public static bool IsNullOrEmpty(string value) => string.IsNullOrEmpty(value);
@@ -121,6 +147,8 @@ namespace JetBrains.Util
     public static Action<string, string> Presenter { get; set; }
 
     public static void ShowError(string text, string caption) => Show(caption, text);
+
+    public static void ShowError(string text) => Show("Error", text);
 
     public static void ShowInfo(string text, string caption) => Show(caption, text);
 

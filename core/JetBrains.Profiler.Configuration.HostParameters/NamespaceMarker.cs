@@ -1,0 +1,6 @@
+namespace JetBrains.Profiler.Configuration.HostParameters
+{
+  internal static class NamespaceMarker
+  {
+  }
+}

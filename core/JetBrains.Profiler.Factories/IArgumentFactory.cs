@@ -1,0 +1,6 @@
+namespace JetBrains.Profiler.Factories
+{
+  public interface IArgumentFactory
+  {
+  }
+}

@@ -1,0 +1,9 @@
+namespace JetBrains.Profiler.Home.Presentation.Services
+{
+  /// <summary>
+  /// Gives the items of the home screens' menu.
+  /// </summary>
+  public interface IMenuProvider
+  {
+  }
+}

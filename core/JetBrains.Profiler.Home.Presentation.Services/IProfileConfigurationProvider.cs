@@ -1,0 +1,9 @@
+using JetBrains.Profiler.Configuration;
+
+namespace JetBrains.Profiler.Home.Presentation.Services
+{
+  public interface IProfileConfigurationProvider
+  {
+    ProfileConfiguration GetConfiguration();
+  }
+}

@@ -1,0 +1,10 @@
+namespace JetBrains.Profiler.Home.Presentation.ViewModels.Interfaces
+{
+  public interface IMainHomeVm
+  {
+  }
+
+  public interface IMenuVm
+  {
+  }
+}

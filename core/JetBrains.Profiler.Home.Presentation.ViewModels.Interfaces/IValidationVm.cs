@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using JetBrains.Common.Util.DataPipes;
+
+namespace JetBrains.Profiler.Home.Presentation.ViewModels.Interfaces
+{
+  public interface IValidationVm
+  {
+    IDataNotifier<IReadOnlyList<string>> Errors { get; }
+  }
+}

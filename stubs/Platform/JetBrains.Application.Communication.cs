@@ -1,0 +1,7 @@
+// Stand-in for a namespace of the maker's platform that the kept files name and use nothing from.
+namespace JetBrains.Application.Communication
+{
+  internal static class NamespaceMarker
+  {
+  }
+}

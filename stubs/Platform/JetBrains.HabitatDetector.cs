@@ -1,0 +1,17 @@
+// Stand-in for the maker's habitat detector: the kinds of processor and system a program runs on.
+namespace JetBrains.HabitatDetector
+{
+  public enum JetArchitecture
+  {
+    X86,
+    X64,
+    Arm64
+  }
+
+  public enum JetPlatform
+  {
+    Windows,
+    Linux,
+    MacOsX
+  }
+}
