@@ -14,4 +14,9 @@ namespace JetBrains.UI.Wpf
   public interface IJetBrainsResourceMappingProvider
   {
   }
+
+  [JetBrains.Application.ShellComponent]
+  public sealed class JetBrainsResourceMappingProvider : IJetBrainsResourceMappingProvider
+  {
+  }
 }

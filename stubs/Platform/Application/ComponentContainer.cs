@@ -165,7 +165,7 @@ namespace JetBrains.Application.Components
       if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(ILazy<>))
         return Activator.CreateInstance(typeof(LazyComponent<>).MakeGenericType(type.GetGenericArguments()[0]), this);
       var component = TryGetComponent(type);
-      if (component != null || parameter.IsDefined(typeof(OptionalAttribute)) || parameter.IsDefined(typeof(JetBrains.Annotations.CanBeNullAttribute)) || parameter.HasDefaultValue)
+      if (component != null || parameter.IsDefined(typeof(OptionalAttribute)) || parameter.HasDefaultValue)
         return component ?? (parameter.HasDefaultValue ? parameter.DefaultValue : null);
       throw new InvalidOperationException($"No component {type.FullName} for {parameter.Member.DeclaringType?.FullName}");
     }
