@@ -7,4 +7,16 @@ namespace JetBrains.UI.Wpf
   {
     ResourceDictionary PlatformResources { get; }
   }
+
+  /// <summary>
+  /// Maps the maker's resource names to resources; the configuration tool has none.
+  /// </summary>
+  public interface IJetBrainsResourceMappingProvider
+  {
+  }
+
+  [JetBrains.Application.ShellComponent]
+  public sealed class JetBrainsResourceMappingProvider : IJetBrainsResourceMappingProvider
+  {
+  }
 }
