@@ -17,6 +17,16 @@ namespace JetBrains.Common.Util.DataPipes
   {
     public static IDataController<T> Create<T>() => new DataProperty<T>();
 
+    public static IDataController<T> Create<T>(T value) => new DataProperty<T>(value);
+
+    public static IDataProvider<bool> True => new DataProperty<bool>(true);
+
+    public static IDataProvider<bool> False => new DataProperty<bool>(false);
+
+    public static IDataSignalController CreateSignal() => new DataSignal();
+
+    public static IAsyncDataController<T> CreateAsync<T>() => new AsyncDataController<T>();
+
     public static IDataProvider<T> ToDataProvider<T>(this IProperty<T> property)
     {
       var result = new DataProperty<T>(property.Value);

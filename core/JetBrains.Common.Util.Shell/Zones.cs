@@ -19,4 +19,11 @@ namespace JetBrains.Common.Util.Shell
   public interface IViewerOpenerZone : IZone
   {
   }
+
+  /// <summary>
+  /// The standalone shell's user interface, as the source view names it.
+  /// </summary>
+  public interface IStandaloneUIEnvZone : IZone
+  {
+  }
 }

@@ -11,3 +11,26 @@ namespace JetBrains.Common.Util
     }
   }
 }
+
+namespace JetBrains.Common.Util
+{
+  using JetBrains.Lifetimes;
+
+  public static class LifetimeCollectionEx
+  {
+    /// <summary>
+    /// Adds the item for as long as the lifetime lasts.
+    /// </summary>
+    public static void Add<T>(this ICollection<T> collection, Lifetime lifetime, T item)
+    {
+      collection.Add(item);
+      lifetime.OnTermination(() => collection.Remove(item));
+    }
+
+    public static void Add<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, Lifetime lifetime, TKey key, TValue value)
+    {
+      dictionary.Add(key, value);
+      lifetime.OnTermination(() => dictionary.Remove(key));
+    }
+  }
+}

@@ -41,3 +41,56 @@ namespace JetBrains.Application.DataContext
     }
   }
 }
+
+namespace JetBrains.Application.DataContext
+{
+  using System;
+  using JetBrains.Application.Parts;
+  using JetBrains.Lifetimes;
+
+  /// <summary>
+  /// What an action is run with: the components and values of the place it was started from.
+  /// </summary>
+  public interface IDataContext
+  {
+    T TryGetComponent<T>() where T : class;
+  }
+
+  /// <summary>
+  /// A rule that computes a named value for a data context.
+  /// </summary>
+  public class DataRule<T> : IDataRule
+  {
+    private readonly Func<IDataContext, T> myGetValue;
+
+    public DataRule(string id, DataConstant<T> constant, Func<IDataContext, T> getValue)
+    {
+      Id = id;
+      Constant = constant;
+      myGetValue = getValue;
+    }
+
+    public string Id { get; }
+    public DataConstant<T> Constant { get; }
+    public object Value => myGetValue(null);
+    public T GetValue(IDataContext context) => myGetValue(context);
+  }
+
+  /// <summary>
+  /// The data rules registered while their lifetimes last.
+  /// </summary>
+  [ShellComponent(Instantiation.DemandAnyThreadSafe)]
+  public class DataContexts
+  {
+    public DataRuleList Rules { get; } = new DataRuleList();
+
+    public void RegisterDataRule(Lifetime lifetime, IDataRule rule)
+    {
+      lock (Rules) Rules.Add(rule);
+      lifetime.OnTermination(() =>
+      {
+        lock (Rules) Rules.Remove(rule);
+      });
+    }
+  }
+}

@@ -146,3 +146,16 @@ namespace JetBrains.DataFlow
       });
   }
 }
+
+namespace JetBrains.DataFlow
+{
+  /// <summary>
+  /// Event arguments that carry one value.
+  /// </summary>
+  public class EventArgs<T> : System.EventArgs
+  {
+    public EventArgs(T value) { Value = value; }
+
+    public T Value { get; }
+  }
+}

@@ -22,5 +22,13 @@ namespace JetBrains.Diagnostics
       else if (level == LoggingLevel.WARN) logger.Warn(text);
       else logger.Info(text);
     }
+
+    /// <summary>
+    /// Written only when the log level is verbose.
+    /// </summary>
+    public static void Trace(this ILogger logger, string message, params object[] args)
+    {
+      if (JetBrains.Util.Logging.Logger.Level >= LoggingLevel.VERBOSE) logger.Info(string.Format(message, args));
+    }
   }
 }

@@ -27,12 +27,24 @@ namespace JetBrains.Util.Media
     public byte G { get; }
     public byte B { get; }
     public byte A { get; }
+
+    public static JetRgbaColor FromRgb(byte r, byte g, byte b) => new JetRgbaColor(r, g, b, 255);
+
+    public static JetRgbaColor FromArgb(byte a, byte r, byte g, byte b) => new JetRgbaColor(r, g, b, a);
   }
 
   public static class JetRgbaColors
   {
     public static readonly JetRgbaColor Black = new JetRgbaColor(0, 0, 0, 255);
     public static readonly JetRgbaColor Transparent = new JetRgbaColor(255, 255, 255, 0);
+    public static readonly JetRgbaColor Green = JetRgbaColor.FromRgb(0, 128, 0);
+    public static readonly JetRgbaColor Blue = JetRgbaColor.FromRgb(0, 0, 255);
+    public static readonly JetRgbaColor DarkCyan = JetRgbaColor.FromRgb(0, 139, 139);
+    public static readonly JetRgbaColor Teal = JetRgbaColor.FromRgb(0, 128, 128);
+    public static readonly JetRgbaColor LightGray = JetRgbaColor.FromRgb(211, 211, 211);
+    public static readonly JetRgbaColor DeepSkyBlue = JetRgbaColor.FromRgb(0, 191, 255);
+    public static readonly JetRgbaColor LightBlue = JetRgbaColor.FromRgb(173, 216, 230);
+    public static readonly JetRgbaColor Red = JetRgbaColor.FromRgb(255, 0, 0);
   }
 
   /// <summary>

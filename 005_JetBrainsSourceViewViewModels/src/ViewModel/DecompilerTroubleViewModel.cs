@@ -2,7 +2,10 @@
 // ReSharper disable InconsistentNaming
 namespace JetBrains.SourceView.ViewModels.ViewModel
 {
+  using System;
   using System.ComponentModel;
+  using Common.Util;
+  using Inner;
   using Interface;
   using SourceModel.SourceViewManager;
 
@@ -81,6 +84,47 @@ namespace JetBrains.SourceView.ViewModels.ViewModel
     {
       myDecompileTroublePage = decompileTroublePage;
       myUIActions = uiActions;
+    }
+
+    public void Init()
+    {
+      // Like its twins, Init fills the texts once; later calls keep them.
+      if (myTitle != null || myContent != null)
+        return;
+      var modulePath = myDecompileTroublePage.ModulePath == null ? null : myDecompileTroublePage.ModulePath.FullPath;
+      var moduleName = myDecompileTroublePage.ModulePath == null ? null : myDecompileTroublePage.ModulePath.Name;
+      switch (myDecompileTroublePage.State)
+      {
+        case DecompileTroubleState.DecompileOff:
+          myTitle = DecompilerTroubleSourcePage_Title_DecompilerOff;
+          myContent = DecompilerTroubleSourcePage_Body_DecompilerOff;
+          myDetailViewModel = new EnableDecompilerViewModel(myDecompileTroublePage.InvalidatePage, myUIActions);
+          break;
+        case DecompileTroubleState.NoModule:
+          myTitle = string.Format(DecompilerTroubleSourcePage_Title_NoModule, moduleName);
+          myContent = string.Format(DecompilerTroubleSourcePage_Body_NoModule, modulePath);
+          myDetailViewModel = new SelectModuleViewModel(myDecompileTroublePage, myUIActions);
+          break;
+        case DecompileTroubleState.NativeModule:
+          myTitle = string.Format(DecompilerTroubleSourcePage_Title_NativeModule, moduleName);
+          myContent = string.Format(DecompilerTroubleSourcePage_Body_NativeModule, modulePath);
+          break;
+        case DecompileTroubleState.VersionMismatch:
+        case DecompileTroubleState.InvalidMvid:
+          myTitle = string.Format(DecompilerTroubleSourcePage_Title_InvalidMvid, moduleName);
+          myContent = string.Format(DecompilerTroubleSourcePage_Body_InvalidMvid, modulePath);
+          break;
+        case DecompileTroubleState.DecompileError:
+          myTitle = DecompilerTroubleSourcePage_Title_DecompileError;
+          myContent = DecompilerTroubleSourcePage_Body_DecompileError;
+          break;
+        default:
+          throw new ArgumentOutOfRangeException();
+      }
+
+      PropertyChanged.Raise(this, () => Title);
+      PropertyChanged.Raise(this, () => Content);
+      PropertyChanged.Raise(this, () => DetailViewModel);
     }
 
     public string Title => myTitle;

@@ -2,10 +2,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
+using JetBrains.Common.Util;
 using JetBrains.Common.Util.ViewModel;
 using JetBrains.Util;
 using JetBrains.SourceView.SourceModel.SourceViewManager;
 using JetBrains.SourceView.SourceServices.Interface;
+using JetBrains.SourceView.ViewModels.ViewModel.Inner;
 using JetBrains.SourceView.ViewModels.ViewModel.Interface;
 
 namespace JetBrains.SourceView.ViewModels.ViewModel
@@ -38,6 +40,28 @@ namespace JetBrains.SourceView.ViewModels.ViewModel
       myUIActions = uiActions;
       // The list is created here, so Items is never null, though it may be empty.
       myItems = new List<object>();
+    }
+
+    public void Init()
+    {
+      // Like its twins, Init fills the page once; later calls keep it.
+      if (myTitle != null || myContent != null)
+        return;
+      var sourceCodes = myPdbTroubleSourcePage.TroubleSourceCodes;
+      var multiFile = sourceCodes.Count > 1;
+      if (myPdbTroubleSourcePage.HasLockedFiles)
+        myTitle = multiFile ? MultiFilePage_Title_MultiFile_Locked : MultiFilePage_Title_SingleFile_Locked;
+      else
+        myTitle = multiFile ? MultiFilePage_Title_MultiFile : MultiFilePage_Title_SingleFile;
+      myContent = multiFile ? MultiFilePage_Body_MultiFile : MultiFilePage_Body_SingleFile;
+
+      // One set of download, browse and search commands for each source file not found.
+      foreach (var sourceCode in sourceCodes)
+        myItems.Add(new PdbTroubleActionViewModel(sourceCode, myPdbTroubleSourcePage.InvalidatePage, myUIActions));
+
+      PropertyChanged.Raise(this, () => Title);
+      PropertyChanged.Raise(this, () => Content);
+      PropertyChanged.Raise(this, () => Items);
     }
 
     public string Title

@@ -14,4 +14,10 @@ namespace JetBrains.Annotations
 
   [AttributeUsage(AttributeTargets.All)]
   public sealed class PublicAPIAttribute : Attribute { }
+
+  [AttributeUsage(AttributeTargets.All)]
+  public sealed class ItemNotNullAttribute : Attribute { }
+
+  [AttributeUsage(AttributeTargets.All)]
+  public sealed class PureAttribute : Attribute { }
 }

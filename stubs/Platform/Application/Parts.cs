@@ -48,6 +48,13 @@ namespace JetBrains.Application
   /// A component that implements it keeps <typeparamref name="T"/> from being created.
   /// </summary>
   public interface IHideImplementation<T> { }
+
+  /// <summary>
+  /// A type of the component model's assembly, which assemblies of components name.
+  /// </summary>
+  public class AssemblyReferenceClass_ComponentModel
+  {
+  }
 }
 
 namespace JetBrains.Application.Environment

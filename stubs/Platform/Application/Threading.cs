@@ -32,6 +32,15 @@ namespace JetBrains.Application.Threading
       myPost = post;
     }
 
+    /// <summary>
+    /// Runs the action now on the main thread, else queues it there.
+    /// </summary>
+    public void BeginOrInvoke(string name, Action action)
+    {
+      if (CheckAccess()) action();
+      else BeginInvoke(name, action);
+    }
+
     public void BeginInvoke(string name, Action action)
     {
       if (myPost != null) myPost(action);

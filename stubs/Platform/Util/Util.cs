@@ -84,10 +84,17 @@ namespace JetBrains.Util
     /// Paths and processes behave as on Unix.
     /// </summary>
     public static bool ShouldBeSimilarToUnixExecution { get; set; }
+
+    public static bool IsRunningUnderWindows => Environment.OSVersion.Platform == PlatformID.Win32NT;
   }
 
   public static class CollectionUtil
   {
+    public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+    {
+      foreach (var item in new List<T>(items)) collection.Add(item);
+    }
+
     public static int IndexOf<T>(this IReadOnlyList<T> list, T item)
     {
       for (var i = 0; i < list.Count; i++)
@@ -176,5 +183,45 @@ namespace JetBrains.Util.Threading.Tasks
   /// </summary>
   internal static class TaskHelpers
   {
+  }
+}
+
+namespace JetBrains.Util
+{
+  /// <summary>
+  /// A span of text offsets [StartOffset, EndOffset).
+  /// </summary>
+  public struct TextRange
+  {
+    public static readonly TextRange InvalidRange = new TextRange(-1, -1);
+
+    public TextRange(int startOffset, int endOffset)
+    {
+      StartOffset = startOffset;
+      EndOffset = endOffset;
+    }
+
+    public int StartOffset { get; }
+    public int EndOffset { get; }
+    public int Length => EndOffset - StartOffset;
+    public bool IsValid => StartOffset >= 0 && StartOffset <= EndOffset;
+
+    /// <summary>
+    /// True for an offset inside the range or at its end.
+    /// </summary>
+    public bool Contains(int offset) => StartOffset <= offset && offset <= EndOffset;
+
+    public bool IsLeftTo(int offset) => EndOffset <= offset;
+
+    public TextRange ExtendRight(int length) => new TextRange(StartOffset, EndOffset + length);
+
+    public TextRange Shift(int delta) => new TextRange(StartOffset + delta, EndOffset + delta);
+
+    public override string ToString() => $"({StartOffset}-{EndOffset})";
+  }
+
+  public static class Lazy
+  {
+    public static Lazy<T> Create<T>(Func<T> factory) => new Lazy<T>(factory);
   }
 }

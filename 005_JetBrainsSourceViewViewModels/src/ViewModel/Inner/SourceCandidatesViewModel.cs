@@ -6,7 +6,7 @@ using JetBrains.Application.UI.Resources;
 using JetBrains.Common.Util;
 using JetBrains.Common.Util.DataPipes;
 using JetBrains.SourceView.SourceServices.Interface;
-using JetBrains.SourceView.ViewModels.Resources.Strings;
+using JetBrains.SourceView.ViewModels.Resources;
 using JetBrains.SourceView.ViewModels.ViewModel.Interface.Inner;
 using JetBrains.Lifetimes;
 
