@@ -115,6 +115,9 @@ namespace JetBrains.SourceView.ViewModels.Data
       // Match up IL and source instructions, and shuffle the data around.
       bool hasInjectInfo = false; 
       var instructions = MeasureInstructions.ConstructMeasureInstructions(fileRanges, methodInstructions, out hasInjectInfo);
+      // The end of the text, after a line break, is the insert point below the last line.
+      if (instructions.Any(i => i.Range.StartLine == lines.Count) && !sourceText.EndsWith("\n") && !sourceText.EndsWith("\r")) sourceCodeBuilder.Append(Environment.NewLine);
+      lineOffsets[lines.Count + 1] = new TextRange(sourceCodeBuilder.Length, sourceCodeBuilder.Length);
       // Insertions go from the bottom of the file upward. Every insertion position is taken from
       // the original line offsets, so text added lower down never shifts a position that is still
       // to be used.
@@ -123,8 +126,8 @@ namespace JetBrains.SourceView.ViewModels.Data
       {
         // Instructions whose lines lie past the last tracked line are skipped instead of raising
         // an index error.
-        if (instruction.Range.StartLine >= lines.Count ||
-            instruction.Range.EndLine >= lines.Count)
+        if (instruction.Range.StartLine > lines.Count ||
+            instruction.Range.EndLine > lines.Count)
           continue;
 
         int lineOffset = instruction.Range.StartLine; // offset the line as we extend lines... 
@@ -175,7 +178,7 @@ namespace JetBrains.SourceView.ViewModels.Data
         {
           // Timing goes to the measured source line. The placeholder lines inserted below it carry
           // -1 and no timing.
-          lines[lineOffset-1] = new LineInfo(lineOffset-1, instruction.MeasureNode.Calls, instruction.MeasureNode.TotalTime);
+          lines[lineOffset-1] = new LineInfo(instruction.Range.StartLine, instruction.MeasureNode.Calls, instruction.MeasureNode.TotalTime);
         }
         
         // Insert interweaved IL instructions.
