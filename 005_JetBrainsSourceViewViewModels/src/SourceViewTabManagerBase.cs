@@ -262,6 +262,11 @@ namespace JetBrains.SourceView.ViewModels
               fullName = shortName;
               break;
             case PdbErrorState.PdbNoSourceInfo:
+            case PdbErrorState.CmArg:
+            case PdbErrorState.CmPdbFileNotFound:
+            case PdbErrorState.CmPdbCantOpenFile:
+            case PdbErrorState.CmAddrNotFound:
+            case PdbErrorState.CmOffsetIlNotFound:
               shortName = TabPageName_PdbErrorPage;
               fullName = shortName;
               break;

@@ -96,10 +96,12 @@ namespace JetBrains.SourceView.ViewModels.ShellComponents
           break;
 
         case GetSourceResult.NothingFound:
+        case GetSourceResult.NotInCache:
           ShowMessageDialog("Download failed", detailedLog, "No files found");
           break;
 
         case GetSourceResult.DownloadingFailed:
+        case GetSourceResult.NotDownloaded:
           ShowMessageDialog("Download failed", detailedLog, "Unable to download the file");
           break;
 

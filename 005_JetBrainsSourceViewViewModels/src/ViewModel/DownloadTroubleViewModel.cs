@@ -76,6 +76,7 @@ namespace JetBrains.SourceView.ViewModels.ViewModel
       {
         // Waiting is shown in the same way as Downloading, so the wait indicator appears while the
         // download is still queued.
+        case DownloadTroubleState.ReadyToDownload:
         case DownloadTroubleState.Waiting:
         case DownloadTroubleState.Downloading:
           // The title constants have no placeholder, so the file name argument is ignored. The

@@ -86,17 +86,22 @@ namespace JetBrains.SourceView.ViewModels.ViewModel
           myHasDebugInfo = false;
           break;
         case PdbErrorState.CmPdbFileNotFound:
+        case PdbErrorState.PdbSymbolsNotFound:
+        case PdbErrorState.DownloadError:
           myTitle = string.Format(PdbErrorSourcePage_Title_FileNotFound, pdbFileName);
           // The body format has one placeholder, so pdbLocalPath is passed but never shown for a
           // missing file.
           myContent = string.Format(PdbErrorSourcePage_Body_FileNotFound, pdbOriginalPath, pdbLocalPath);
           break;
         case PdbErrorState.CmPdbCantOpenFile:
+        case PdbErrorState.NotTrusted:
           myTitle = string.Format(PdbErrorSourcePage_Title_CannotRead, pdbFileName);
           myContent = string.Format(PdbErrorSourcePage_Body_CannotRead, pdbOriginalPath, pdbLocalPath);
           break;
         case PdbErrorState.CmAddrNotFound:
         case PdbErrorState.CmOffsetIlNotFound:
+        case PdbErrorState.PdbNoSourceInfo:
+        case PdbErrorState.PrivateSymbols:
           myTitle = string.Format(PdbErrorSourcePage_Title_NoSources, pdbFileName);
           myContent = string.Format(PdbErrorSourcePage_Body_NoSources, pdbOriginalPath, pdbLocalPath);
           break;
