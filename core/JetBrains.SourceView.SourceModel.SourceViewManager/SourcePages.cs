@@ -27,7 +27,7 @@ namespace JetBrains.SourceView.SourceModel.SourceViewManager
     FunctionSignatureInfo FuncSig { get; }
   }
 
-  public interface IShowPdbSourcePage : IShowSourcePage
+  public interface IShowPdbSourcePage : IShowSourcePage, IHasSourceFilePage
   {
   }
 

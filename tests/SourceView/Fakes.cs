@@ -70,10 +70,17 @@ namespace Tests.SourceView
     public readonly Viewer Viewer = new Viewer();
 
     public TabManager(Lifetime lifetime, Host host, IDevenvGateway gateway = null)
-      : base(lifetime, new SourceService(), new UiActions(host), host,
-        new OpenInVisualStudioComponent(lifetime, Logger.GetLogger("vs"), gateway ?? new DevenvGateway(), new StaExecutor(new JetThreading())))
+      : this(lifetime, host, new OpenInVisualStudioComponent(lifetime, Logger.GetLogger("vs"), gateway ?? new DevenvGateway(), new StaExecutor(new JetThreading())))
     {
     }
+
+    private TabManager(Lifetime lifetime, Host host, OpenInVisualStudioComponent openInVisualStudio)
+      : base(lifetime, new SourceService(), new UiActions(host), host, openInVisualStudio)
+    {
+      OpenInVisualStudio = openInVisualStudio;
+    }
+
+    public OpenInVisualStudioComponent OpenInVisualStudio { get; }
 
     protected override ISourceViewerControl CreateSourceViewControl(Lifetime lifetime) => Viewer;
 
@@ -136,5 +143,6 @@ namespace Tests.SourceView
     public ISourceCodeFile Source { get; set; }
     public IList<IMethodIlInstruction> MethodInstructions { get; set; }
     public FunctionSignatureInfo FuncSig { get; } = new FunctionSignatureInfo("M");
+    public FileSystemPath SourceFileName => Source.LocalFileName;
   }
 }

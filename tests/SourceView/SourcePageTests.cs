@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using JetBrains.Application.DataContext;
+using JetBrains.Common.DevenvGateway.Interface;
+using JetBrains.Common.Util.Snapshot.Data;
+using JetBrains.DataFlow;
+using JetBrains.Lifetimes;
+using JetBrains.SourceView.SourceModel;
+using JetBrains.SourceView.SourceModel.SourceViewManager;
+using JetBrains.SourceView.SourceServices.Interface;
+using JetBrains.SourceView.SourceServices.Interface.TextEditor;
+using JetBrains.SourceView.ViewModels.Actions;
+using JetBrains.SourceView.ViewModels.Data;
+using JetBrains.SourceView.ViewModels.Options;
+using JetBrains.SourceView.ViewModels.ShellComponents;
+using JetBrains.SourceView.ViewModels.ViewModel;
+using JetBrains.SourceView.ViewModels.ViewModel.Interface;
+using JetBrains.SourceView.ViewModels.ViewModel.Interface.Inner;
+using JetBrains.SourceView.ViewModels.ViewModel.Options;
+using JetBrains.Util;
+using Xunit;
+
+namespace Tests.SourceView
+{
+  public class SourcePageTests
+  {
+    private readonly Host myHost = new Host();
+
+    private static SourceCodeFile File(string text) =>
+      new SourceCodeFile(FileSystemPath.Parse("/build/C.cs"), FileSystemPath.Parse("/src/C.cs"), text, new IMeasureRange[0], SourceSuspiciousStatus.ChecksumsMismatch);
+
+    [Fact]
+    public void ASourceTabShowsTheFileAndItsIlOnRequest()
+    {
+      var tabs = new TabManager(Lifetime.Eternal, myHost);
+      var page = new SourcePage { Source = File("class C {}"), MethodInstructions = new List<IMethodIlInstruction> { new MethodIlInstruction(0, "ret") } };
+      var vm = tabs.Open<ISourcePageViewModel>(page);
+      var header = (ISourceHeaderViewModel) vm.TitleViewModel;
+
+      Assert.Equal("Source file checksum mismatches PDB file: collisions are possible", vm.WarningHint.Value);
+      Assert.True(header.IlCodeIsAvailable.Value);
+      header.ShowIlCode.Value = true;
+      Assert.Equal(new[] { (page.Source, false), (page.Source, true) }, tabs.Viewer.Shown.Select(s => (s.Item1, s.Item2)));
+      Assert.Equal(7, tabs.SelectedMethodInfo.Line);
+    }
+
+    [Fact]
+    public void PdbOptionsEditTheSymbolServerAndSaveOnlyAValidUrl()
+    {
+      var settings = new Settings();
+      var pipe = PdbOptionsPipe.Build(Lifetime.Eternal, settings, settings);
+      var options = ((PdbOptionsViewModel) pipe.ViewModel).PdbServerOptions.ToList();
+
+      Assert.Equal(new[] { "Server(s) defined in __NT__SYMBOL__PATH", "Custom source server", "Don't use symbol server" }, options.Select(o => o.Caption));
+      Assert.Equal("a\nb\nc\nd\n...", options[0].ServersDetails);
+      Assert.True(options[2].IsSelected.Value);
+      options[1].IsSelected.Value = true;
+      Assert.Equal("Please specify non-empty URL", options[1].ServerUrlError.Value);
+      Assert.False(pipe.IsValid.Value);
+      options[1].ServerUrl.Value = "http://sources";
+      Assert.True(pipe.IsValid.Value);
+      pipe.SaveSignal.Fire();
+      Assert.Equal(SourceSymbolServerType.Custom, settings.SelectedProvider.Value);
+      Assert.Equal("http://sources", settings.CustomSourceServer.Value);
+      options[0].IsSelected.Value = true;
+      pipe.ResetSignal.Fire();
+      Assert.True(options[1].IsSelected.Value);
+    }
+
+    [Fact]
+    public void OpenInVisualStudioOpensTheSelectedFunctionInTheIdeThatHasItsFile()
+    {
+      var ide = new Ide();
+      var lifetime = new LifetimeDefinition();
+      var tabs = new TabManager(lifetime.Lifetime, myHost, ide);
+      tabs.Open<ISourcePageViewModel>(new SourcePage { Source = File("class C {}"), MethodInstructions = new List<IMethodIlInstruction>() });
+      var handler = new OpenFileInVisualStudioActionHandler();
+      var context = new Context { Component = tabs.OpenInVisualStudio };
+
+      for (var i = 0; i < 50 && !handler.Update(context, null, null); i++) Thread.Sleep(100);
+      handler.Execute(context, null);
+      lifetime.Terminate();
+      Assert.Equal(new[] { "/src/C.cs:7:3" }, ide.Opened);
+    }
+
+    [Fact]
+    public void PagesWithoutSourceSayWhy()
+    {
+      var tabs = new TabManager(Lifetime.Eternal, myHost);
+      var noPdb = tabs.Open<IPdbErrorViewModel>(new PdbErrorPage { State = PdbErrorState.CmArg, DownloadUrls = new[] { "http://symbols" }, ModuleInfo = myHost });
+      var noModule = tabs.Open<IDecompilerTroubleViewModel>(new DecompilerPage { State = DecompileTroubleState.NoModule });
+      var sourceless = new SourcelessNodeViewModel();
+      sourceless.SetErrorType(TreeNodeType.NoModule);
+
+      Assert.Equal("No debug info for assembly", noPdb.Title);
+      Assert.False(noPdb.HasDebugInfo);
+      Assert.Equal("Original module path: /app/Lib.dll", noModule.Content);
+      Assert.Equal("Source code is not available for a function from an undefined assembly", sourceless.Reason);
+      Assert.Throws<ArgumentNullException>(() => new SourceViewDataProvider(Lifetime.Eternal, new SourceService())
+        .GetSourceViewData(File(""), new List<IMethodIlInstruction>(), new FunctionSignatureInfo("M"), false));
+    }
+
+    private sealed class Settings : JetBrains.SourceView.SourceModel.FolderMapping.IFolderMappingManagerNotifyOnChange, IExternalSourcesSupportInfo
+    {
+      public IProperty<string> CustomSourceServer { get; } = new Property<string>("url", "");
+      public IProperty<bool> DownloadSources { get; } = new Property<bool>("download");
+      public IProperty<SourceSymbolServerType> SelectedProvider { get; } = new Property<SourceSymbolServerType>("server");
+      public IEnumerable<string> NtSymbolPathSourceServers { get; } = new[] { "a", "b", "c", "d", "e", "f" };
+      public void Show() { }
+    }
+
+    private sealed class Ide : IDevenvGateway, IDevenvGatewayInstance
+    {
+      public readonly List<string> Opened = new List<string>();
+      public IEnumerable<IDevenvGatewayInstance> GetIdeInstances(Lifetime lifetime) => new[] { this };
+      public bool IsAlive => true;
+      public bool HasProjectItem(string fullPath) => fullPath == "/src/C.cs";
+      public void OpenInEditor(string fullPath, int line, int column) => Opened.Add(fullPath + ":" + line + ":" + column);
+    }
+
+    private sealed class Context : IDataContext
+    {
+      public object Component;
+      public T TryGetComponent<T>() where T : class => Component as T;
+    }
+  }
+}
