@@ -67,3 +67,23 @@ namespace JetBrains.SourceView.SourceModel
     void ShowLicence();
   }
 }
+
+namespace JetBrains.SourceView.SourceModel
+{
+  using System;
+  using JetBrains.Application.Progress;
+  using JetBrains.Application.UI.Progress;
+
+  /// <summary>
+  /// The dialogs and long tasks the source model asks the UI for.
+  /// </summary>
+  public interface ISourceViewUiManager
+  {
+    /// <summary>
+    /// The path the user chose for a file, or null.
+    /// </summary>
+    string AskNewFileLocation(FileSystemPath name);
+    FileSystemPath AskRootFolderToSearchIn(FileSystemPath preselectedFolder);
+    void ExecuteUiTask(string taskName, TaskCancelable cancelable, Action<IProgressIndicator> action);
+  }
+}

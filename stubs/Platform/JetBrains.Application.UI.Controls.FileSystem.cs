@@ -14,6 +14,12 @@ namespace JetBrains.Application.UI.Controls.FileSystem
       Name = name;
     }
 
+    public ChooseFileType(string extension, string name) : this(new[] { extension }, name)
+    {
+    }
+
+    public static readonly ChooseFileType AllFiles = new ChooseFileType("*", "All Files");
+
     public string[] Extensions { get; }
     public string Name { get; }
   }

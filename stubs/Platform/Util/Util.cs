@@ -18,6 +18,8 @@ namespace JetBrains.Util
 
     public string Name => Path.GetFileName(FullPath);
 
+    public string ExtensionWithDot => Path.GetExtension(FullPath);
+
     public FileSystemPath Parent => Parse(Path.GetDirectoryName(FullPath) ?? "");
 
     public FileSystemPath Directory => Parent;
