@@ -163,11 +163,48 @@ namespace JetBrains.Common.Util.DataPipes
     public static IDataProvider<bool> And(this IDataProvider<bool> left, IDataProvider<bool> right) =>
       left.Combine(right, (l, r) => l && r);
 
+    /// <summary>
+    /// A provider that gives the combined value again on each change of either source, even when it
+    /// is equal.
+    /// </summary>
     public static IDataProvider<TResult> Combine<T1, T2, TResult>(this IDataProvider<T1> first, IDataProvider<T2> second, Func<T1, T2, TResult> combine)
     {
-      var result = new DataProperty<TResult>(combine(first.Value, second.Value));
-      first.Subscribe(Lifetime.Eternal, _ => result.Value = combine(first.Value, second.Value), false);
-      second.Subscribe(Lifetime.Eternal, _ => result.Value = combine(first.Value, second.Value), false);
+      var result = new AsyncDataController<TResult>();
+      result.RaiseChanged(combine(first.Value, second.Value));
+      first.Subscribe(Lifetime.Eternal, _ => result.RaiseChanged(combine(first.Value, second.Value)), false);
+      second.Subscribe(Lifetime.Eternal, _ => result.RaiseChanged(combine(first.Value, second.Value)), false);
+      return result;
+    }
+
+    public static IDataProvider<TResult> Combine<T1, T2, T3, T4, TResult>(this IDataProvider<T1> first, IDataProvider<T2> second, IDataProvider<T3> third,
+      IDataProvider<T4> fourth, Func<T1, T2, T3, T4, TResult> combine) =>
+      first.Combine(second, third, (a, b, c) => (a, b, c)).Combine(fourth, (abc, d) => combine(abc.a, abc.b, abc.c, d));
+
+    public static DataPipeLifetime CreateDataPipeLifetime(this Lifetime lifetime) => new DataPipeLifetime(lifetime);
+
+    /// <summary>
+    /// Each value is handed on on the main thread.
+    /// </summary>
+    public static IDataProvider<T> Guarded<T>(this IDataProvider<T> source, JetBrains.Application.Threading.IThreading threading, string name)
+    {
+      var result = new AsyncDataController<T>();
+      result.RaiseChanged(source.Value);
+      source.Subscribe(Lifetime.Eternal, value => threading.Dispatcher.BeginOrInvoke(name, () => result.RaiseChanged(value)), false);
+      return result;
+    }
+
+    /// <summary>
+    /// Values pass on as they come; the stand-in host's main loop runs each handler in turn already.
+    /// </summary>
+    public static IDataProvider<T> DeferUpdate<T>(this IDataProvider<T> source) => source;
+
+    /// <summary>
+    /// A provider that gives a new value each time the signal is raised.
+    /// </summary>
+    public static IDataProvider<TVoid> ToProvider(this IDataSignal signal)
+    {
+      var result = new AsyncDataController<TVoid>();
+      signal.Subscribe(Lifetime.Eternal, () => result.RaiseChanged(TVoid.Instance));
       return result;
     }
 
@@ -326,5 +363,27 @@ namespace JetBrains.Common.Util.DataPipes
         (merged, next) => merged.Combine(next, (a, b) => a.Error != null ? a : b));
 
     public static IDataProvider<bool> ToCanSave(this IDataProvider<ValueEditingState> state) => state.Transform(s => s.Error == null);
+  }
+
+  /// <summary>
+  /// A signal raised by a .NET event while subscribed to.
+  /// </summary>
+  internal sealed class CustomSignal : IDataSignal
+  {
+    private readonly Action<EventHandler> myAdd;
+    private readonly Action<EventHandler> myRemove;
+
+    public CustomSignal(Action<EventHandler> add, Action<EventHandler> remove)
+    {
+      myAdd = add;
+      myRemove = remove;
+    }
+
+    public void Subscribe(Lifetime lifetime, Action handler)
+    {
+      EventHandler attached = (s, e) => handler();
+      myAdd(attached);
+      lifetime.OnTermination(() => myRemove(attached));
+    }
   }
 }

@@ -27,6 +27,8 @@ namespace JetBrains.Common.Util.DataPipes
 
     public static IAsyncDataController<T> CreateAsync<T>() => new AsyncDataController<T>();
 
+    public static IDataSignal CreateCustomSignal(Action<EventHandler> add, Action<EventHandler> remove) => new CustomSignal(add, remove);
+
     public static IDataProvider<T> ToDataProvider<T>(this IProperty<T> property)
     {
       var result = new DataProperty<T>(property.Value);

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using JetBrains.Common.Util;
+using JetBrains.Common.Util.DataPipes;
 using JetBrains.DataFlow;
 using JetBrains.Metadata.Debug.Pdb;
 using JetBrains.SourceView.SourceModel.Pdb;
@@ -63,6 +65,11 @@ namespace JetBrains.SourceView.SourceModel.FolderMapping
   public interface IFolderIndexer
   {
     SearchInFolderResult ProcessSearchInFolderDialog(FileSystemPath sourcePath);
+
+    /// <summary>
+    /// Gives a value each time the index of source files has been rebuilt.
+    /// </summary>
+    IDataProvider<TVoid> ModelUpdated { get; }
   }
 
   /// <summary>
@@ -76,6 +83,7 @@ namespace JetBrains.SourceView.SourceModel.FolderMapping
     void ProcessFindFileDialog(FileSystemPath originalFileName);
     void AddSubstitution(string source, string target, bool enabled);
     void SettingsChanged();
+    event EventHandler OnSettingsChanged;
   }
 
   /// <summary>

@@ -7,3 +7,16 @@ namespace JetBrains.Application.UI.ToolWindowManagement
     object Content { get; }
   }
 }
+
+namespace JetBrains.Application.UI.ToolWindowManagement
+{
+  using JetBrains.DataFlow;
+
+  /// <summary>
+  /// A tool window shown in the shell, and whether it is visible.
+  /// </summary>
+  public class ToolWindowInstance
+  {
+    public IProperty<bool> Visible { get; } = new Property<bool>("ToolWindowInstance.Visible");
+  }
+}

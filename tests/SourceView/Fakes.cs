@@ -41,6 +41,8 @@ namespace Tests.SourceView
     public SearchInFolderResult ProcessSearchInFolderDialog(FileSystemPath sourcePath) => new SearchInFolderResult(Search, "log");
     public void ShowLicence() => Log.Add("licence");
     public bool HasSignature() => true;
+    public IDataProvider<JetBrains.Common.Util.TVoid> ModelUpdated => null;
+    public event EventHandler OnSettingsChanged;
   }
 
   internal sealed class UiActions : SourcePageUiActionsBase

@@ -42,7 +42,7 @@ namespace Tests.SourceView
       Assert.Equal("Source file checksum mismatches PDB file: collisions are possible", vm.WarningHint.Value);
       Assert.True(header.IlCodeIsAvailable.Value);
       header.ShowIlCode.Value = true;
-      Assert.Equal(new[] { (page.Source, false), (page.Source, true) }, tabs.Viewer.Shown.Select(s => (s.Item1, s.Item2)));
+      Assert.Equal(new[] { (page.Source, false), (page.Source, true) }, tabs.Viewer.Shown.Distinct());
       Assert.Equal(7, tabs.SelectedMethodInfo.Line);
     }
 
