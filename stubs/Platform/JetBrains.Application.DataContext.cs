@@ -66,14 +66,15 @@ namespace JetBrains.Application.DataContext
     public DataRule(string id, DataConstant<T> constant, Func<IDataContext, T> getValue)
     {
       Id = id;
-      Constant = constant;
       myGetValue = getValue;
     }
 
     public string Id { get; }
-    public DataConstant<T> Constant { get; }
+
+    /// <summary>
+    /// The value now; the rules here read no context.
+    /// </summary>
     public object Value => myGetValue(null);
-    public T GetValue(IDataContext context) => myGetValue(context);
   }
 
   /// <summary>

@@ -33,7 +33,6 @@ namespace JetBrains.Application.UI.Actions
 {
   public sealed class ActionPresentation
   {
-    public string Text { get; set; }
   }
 
   public delegate bool DelegateUpdate();
