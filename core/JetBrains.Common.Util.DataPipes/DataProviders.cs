@@ -17,9 +17,17 @@ namespace JetBrains.Common.Util.DataPipes
   {
     public static IDataController<T> Create<T>() => new DataProperty<T>();
 
-    public static IDataProvider<T> Create<T>(T value) => new DataProperty<T>(value);
+    public static IDataController<T> Create<T>(T value) => new DataProperty<T>(value);
+
+    public static IDataProvider<bool> True => new DataProperty<bool>(true);
 
     public static IDataProvider<bool> False => new DataProperty<bool>(false);
+
+    public static IDataSignalController CreateSignal() => new DataSignal();
+
+    public static IAsyncDataController<T> CreateAsync<T>() => new AsyncDataController<T>();
+
+    public static IDataSignal CreateCustomSignal(Action<EventHandler> add, Action<EventHandler> remove) => new CustomSignal(add, remove);
 
     public static T PeekValueOrDefault<T>(this IDataProvider<T> source) => source == null ? default(T) : source.Value;
 

@@ -1,24 +1,14 @@
 using System;
-using System.Windows.Input;
 
 namespace JetBrains.Common.Util.ViewModel.Commands
 {
   /// <summary>
-  /// A command that can always run and runs the given action.
+  /// The platform's delegate command under the view models' namespace.
   /// </summary>
-  public class DelegateCommand : ICommand
+  public class DelegateCommand : JetBrains.Application.UI.Commands.DelegateCommand
   {
-    private readonly Action myExecute;
-
-    public DelegateCommand(Action execute)
+    public DelegateCommand(Action execute, Func<bool> canExecute = null) : base(execute, canExecute)
     {
-      myExecute = execute ?? throw new ArgumentNullException(nameof(execute));
     }
-
-    public event EventHandler CanExecuteChanged;
-
-    public bool CanExecute(object parameter) => true;
-
-    public void Execute(object parameter) => myExecute();
   }
 }

@@ -11,3 +11,17 @@ namespace JetBrains.Common.Util
     }
   }
 }
+
+namespace JetBrains.Common.Util
+{
+  using JetBrains.Lifetimes;
+
+  public static class LifetimeCollectionEx
+  {
+    public static void Add<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, Lifetime lifetime, TKey key, TValue value)
+    {
+      dictionary.Add(key, value);
+      lifetime.OnTermination(() => dictionary.Remove(key));
+    }
+  }
+}

@@ -17,4 +17,10 @@ namespace JetBrains.Annotations
 
   [AttributeUsage(AttributeTargets.Class)]
   public sealed class MeansImplicitUseAttribute : Attribute { }
+
+  [AttributeUsage(AttributeTargets.All)]
+  public sealed class ItemNotNullAttribute : Attribute { }
+
+  [AttributeUsage(AttributeTargets.All)]
+  public sealed class PureAttribute : Attribute { }
 }
