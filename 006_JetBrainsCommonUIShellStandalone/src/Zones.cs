@@ -1,14 +1,8 @@
 using JetBrains.Application.BuildScript.Application.Zones;
+using JetBrains.Common.Util.Shell;
 
 namespace JetBrains.Common.UI.Shell.Standalone
 {
-  /// <summary>
-  /// The environment zone of the standalone shell's UI.
-  /// </summary>
-  public interface IStandaloneUIEnvZone : IZone
-  {
-  }
-
   /// <summary>
   /// The standalone shell's WPF UI with document tabs.
   /// </summary>

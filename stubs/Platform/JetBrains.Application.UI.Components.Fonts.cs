@@ -1,6 +1,6 @@
 // Stand-in for the maker's fonts manager: the font code is shown in.
 using JetBrains.DataFlow;
-using JetBrains.Util.Media;
+using JetBrains.Util.RichText;
 
 namespace JetBrains.Application.UI.Components.Fonts
 {

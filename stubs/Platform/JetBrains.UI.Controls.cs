@@ -1,5 +1,6 @@
 // Stand-in for the maker's control rendering parameters.
 using JetBrains.Util.Media;
+using JetBrains.Util.RichText;
 
 namespace JetBrains.UI.Controls
 {

@@ -1,4 +1,4 @@
-// Stand-in for the maker's media types: fonts, colours and points in the platform's own units.
+// Stand-in for the maker's media types: font styles, colours and points in the platform's own units.
 using System;
 using System.Drawing;
 using JetBrains.UI.Utils;
@@ -45,30 +45,6 @@ namespace JetBrains.Util.Media
     public static readonly JetRgbaColor DeepSkyBlue = JetRgbaColor.FromRgb(0, 191, 255);
     public static readonly JetRgbaColor LightBlue = JetRgbaColor.FromRgb(173, 216, 230);
     public static readonly JetRgbaColor Red = JetRgbaColor.FromRgb(255, 0, 0);
-  }
-
-  /// <summary>
-  /// A font by family, size in device-independent pixels (1/96 inch) and style.
-  /// </summary>
-  public sealed class JetFont
-  {
-    public JetFont(string family, double size, JetFontStyles styles)
-    {
-      Family = family;
-      Size = size;
-      Styles = styles;
-    }
-
-    public string Family { get; }
-    public double Size { get; }
-    public JetFontStyles Styles { get; }
-
-    public Font ToWindowsFormsFont(DpiResolution dpi)
-    {
-      var style = ((Styles & JetFontStyles.Bold) != 0 ? FontStyle.Bold : FontStyle.Regular) |
-                  ((Styles & JetFontStyles.Italic) != 0 ? FontStyle.Italic : FontStyle.Regular);
-      return new Font(Family, (float) (Size * dpi.DpiY / 96), style, GraphicsUnit.Pixel);
-    }
   }
 
   /// <summary>

@@ -18,7 +18,7 @@ using JetBrains.SourceView.ViewModels.ShellComponents;
 using JetBrains.Threading.ThreadManager;
 using JetBrains.Util;
 using JetBrains.Util.Logging;
-using JetBrains.Util.Media;
+using JetBrains.Util.RichText;
 
 namespace Tests.SourceView
 {
