@@ -9,6 +9,11 @@ namespace JetBrains.Common.Util.Logging
   public static class LoggingInitializer
   {
     /// <summary>
+    /// Information and above, unless the command line's /LogLevel says otherwise.
+    /// </summary>
+    public static void Initialize([NotNull] IProductCommandLine commandLine) => Initialize(commandLine, LoggingLevel.INFO, false, null, null);
+
+    /// <summary>
     /// Sets the logging level: the command line's "/LogLevel=LEVEL" key, else the given level.
     /// </summary>
     public static void Initialize([NotNull] IProductCommandLine commandLine, LoggingLevel defaultLevel, bool append,

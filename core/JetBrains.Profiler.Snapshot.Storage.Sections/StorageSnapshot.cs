@@ -23,6 +23,11 @@ namespace JetBrains.Profiler.Snapshot.Storage.Sections
     public uint Magic { get; }
     public IReadOnlyList<SnapshotSection> Sections => mySections;
 
+    /// <summary>
+    /// The sections as an array.
+    /// </summary>
+    public SnapshotSection[] Groups => mySections.ToArray();
+
     internal void Add(SnapshotSection section) => mySections.Add(section);
 
     public void Dispose()

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using JetBrains.Application.Progress;
 using JetBrains.Common.Util.Snapshot;
 using JetBrains.Profiler.Snapshot.Common;
 using JetBrains.Profiler.Snapshot.Storage.Impl;
@@ -43,6 +44,50 @@ namespace JetBrains.Profiler.Snapshot.Storage
     public static SnapshotWriter Create(FileSystemPath indexFile, uint magic) => new SnapshotWriter(indexFile, magic);
 
     public static string PartName(FileSystemPath indexFile, int number) => $"{indexFile.Name}.{number:D4}";
+
+    /// <summary>
+    /// The bytes of the index file and of the part files that exist.
+    /// </summary>
+    public static long GetLength(IProgressIndicator progress, FileSystemPath indexFile)
+    {
+      using (var snapshot = Open(indexFile, FileShare.Read | FileShare.Delete, StreamType.UserStream))
+      {
+        var length = new FileInfo(indexFile.FullPath).Length;
+        foreach (var section in snapshot.Sections)
+          if (section.Part.ExistsFile) length += new FileInfo(section.Part.FullPath).Length;
+        return length;
+      }
+    }
+
+    /// <summary>
+    /// Deletes the index file and, when asked, the part files it names.
+    /// </summary>
+    public static void Delete(IProgressIndicator progress, FileSystemPath indexFile, bool withParts)
+    {
+      if (withParts)
+        using (var snapshot = Open(indexFile, FileShare.Read | FileShare.Delete, StreamType.UserStream))
+          foreach (var section in snapshot.Sections)
+            File.Delete(section.Part.FullPath);
+      File.Delete(indexFile.FullPath);
+    }
+
+    /// <summary>
+    /// Writes a copy of the snapshot at the target, with part files named after the target.
+    /// </summary>
+    public static void Copy(IProgressIndicator progress, FileSystemPath indexFile, FileSystemPath target)
+    {
+      using (var snapshot = Open(indexFile, FileShare.Read | FileShare.Delete, StreamType.UserStream))
+      using (var writer = Create(target, snapshot.Magic))
+      {
+        progress.Start(snapshot.Sections.Count);
+        foreach (var section in snapshot.Sections)
+        {
+          var bytes = File.ReadAllBytes(section.Part.FullPath);
+          writer.AddSection(section.Type, section.Version, w => w.Write(bytes));
+          progress.Advance();
+        }
+      }
+    }
   }
 
   /// <summary>

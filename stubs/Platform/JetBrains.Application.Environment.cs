@@ -13,6 +13,16 @@ namespace JetBrains.Application.Environment
   public interface IProductCommandLine
   {
     IReadOnlyList<string> Arguments { get; }
+
+    /// <summary>
+    /// The arguments that are no /Key=Value pair.
+    /// </summary>
+    IReadOnlyList<string> NonKeyedParameters { get; }
+
+    /// <summary>
+    /// The value of /Key=Value (or -Key=Value); null when absent.
+    /// </summary>
+    string TryGetKeyValue(string key);
   }
 
   public sealed class ProductCommandLine : IProductCommandLine
@@ -20,6 +30,16 @@ namespace JetBrains.Application.Environment
     public ProductCommandLine(IEnumerable<string> arguments) { Arguments = arguments.ToList(); }
 
     public IReadOnlyList<string> Arguments { get; }
+
+    public IReadOnlyList<string> NonKeyedParameters => Arguments.Where(a => KeyOf(a) == null).ToList();
+
+    public string TryGetKeyValue(string key) =>
+      Arguments.Where(a => KeyOf(a) == key).Select(a => a.Substring(a.IndexOf('=') + 1)).FirstOrDefault();
+
+    private static string KeyOf(string argument) =>
+      (argument.StartsWith("/") || argument.StartsWith("-")) && argument.IndexOf('=') > 1
+        ? argument.Substring(1, argument.IndexOf('=') - 1)
+        : null;
   }
 
   /// <summary>

@@ -4,6 +4,7 @@ namespace JetBrains.Application.License2
   public enum EvaluationUsageMode
   {
     Evaluation,
-    EmbeddingLicense
+    EmbeddingLicense,
+    Eap
   }
 }

@@ -53,3 +53,27 @@ namespace JetBrains.Application.UI.ActionSystem.ActionBar
     IReadOnlyList<IActionMenu> Items { get; }
   }
 }
+
+namespace JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu
+{
+  /// <summary>
+  /// The group goes last into <typeparamref name="TGroup"/>.
+  /// </summary>
+  public interface IInsertLast<TGroup> where TGroup : IAction
+  {
+  }
+
+  /// <summary>
+  /// The action goes into <typeparamref name="TGroup"/> just before <typeparamref name="TBefore"/>.
+  /// </summary>
+  public interface IInsertBefore<TGroup, TBefore> where TGroup : IAction
+  {
+  }
+
+  /// <summary>
+  /// A divider between the items of a group.
+  /// </summary>
+  public sealed class Separator : IAction
+  {
+  }
+}

@@ -9,6 +9,16 @@ namespace JetBrains.Application.UI.Components.Theming
     Dark
   }
 
+  /// <summary>
+  /// The colours of a theme by name.
+  /// </summary>
+  public sealed class ColorTheme
+  {
+    public string Name { get; set; }
+    public System.Collections.Generic.Dictionary<string, JetBrains.Util.Media.JetRgbaColor> Colors { get; } =
+      new System.Collections.Generic.Dictionary<string, JetBrains.Util.Media.JetRgbaColor>();
+  }
+
   public interface IColorThemeManager
   {
     /// <summary>

@@ -5,6 +5,7 @@ namespace JetBrains.Application.Updates
   public sealed class ProductDetails
   {
     public static readonly ProductDetails DotTraceTimelineViewer = new ProductDetails("dotTraceTimelineViewer");
+    public static readonly ProductDetails DotTracePerformanceViewer = new ProductDetails("dotTracePerformanceViewer");
 
     private ProductDetails(string id) { Id = id; }
 

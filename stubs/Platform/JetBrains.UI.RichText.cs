@@ -21,6 +21,8 @@ namespace JetBrains.UI.RichText
   {
     public static readonly RichText Empty = new RichText("", new TextStyle(JetFontStyles.Regular, JetRgbaColors.Black, JetRgbaColors.Transparent));
 
+    public static implicit operator RichText(string text) => new RichText(text, Empty.Style);
+
     public RichText(string text, TextStyle style)
     {
       Text = text;

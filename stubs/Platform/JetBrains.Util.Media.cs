@@ -89,8 +89,24 @@ namespace JetBrains.Util.Media
     public int Y { get; }
   }
 
+  public struct JetPhysicalSize
+  {
+    public JetPhysicalSize(int width, int height)
+    {
+      Width = width;
+      Height = height;
+    }
+
+    public int Width { get; }
+    public int Height { get; }
+  }
+
   public struct JetPhysicalRect
   {
+    public JetPhysicalRect(JetPhysicalPoint location, JetPhysicalSize size) : this(location.X, location.Y, size.Width, size.Height)
+    {
+    }
+
     public JetPhysicalRect(int left, int top, int width, int height)
     {
       Left = left;

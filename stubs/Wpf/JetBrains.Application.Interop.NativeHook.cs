@@ -19,7 +19,14 @@ namespace JetBrains.Application.Interop.NativeHook
     public IntPtr WParam { get; }
   }
 
-  public sealed class WindowsHookManager
+  /// <summary>
+  /// The input messages of the main thread.
+  /// </summary>
+  public interface IWindowsHookManager
+  {
+  }
+
+  public sealed class WindowsHookManager : IWindowsHookManager
   {
     private readonly JetDispatcher myDispatcher;
 

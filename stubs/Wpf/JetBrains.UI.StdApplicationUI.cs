@@ -11,6 +11,9 @@ namespace JetBrains.UI.StdApplicationUI
     /// </summary>
     public static IWin32Window TryGetActiveWin32Window(IMainWindow mainWindow) => mainWindow as IWin32Window;
 
-    public static IWin32Window TryGetPrimaryWin32Window(IMainWindow mainWindow) => mainWindow as IWin32Window;
+    public static IWin32Window TryGetPrimaryWin32Window(this IMainWindow mainWindow) => mainWindow as IWin32Window;
+
+    public static System.IntPtr TryGetPrimaryWin32WindowHandle(this IMainWindow mainWindow) =>
+      (mainWindow as IWin32Window)?.Handle ?? System.IntPtr.Zero;
   }
 }

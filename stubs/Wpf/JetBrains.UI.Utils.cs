@@ -4,6 +4,18 @@ using System.Windows.Forms;
 
 namespace JetBrains.UI.Utils
 {
+  public static class Helpers
+  {
+    /// <summary>
+    /// Draws on the window at the given place; the window's own background shows where nothing is drawn.
+    /// </summary>
+    public static void ShowLayered(System.IntPtr handle, JetBrains.Util.Media.JetPhysicalRect rect, System.Action<System.Drawing.Graphics> paint)
+    {
+      using (var graphics = System.Drawing.Graphics.FromHwnd(handle))
+        paint(graphics);
+    }
+  }
+
   public static class DpiResolutions
   {
     public static DpiResolution FromWindowsFormsControl(Control control)

@@ -1,7 +1,7 @@
 using JetBrains.Application;
 using JetBrains.Application.BuildScript.Application.Zones;
 using JetBrains.Application.Environment;
-using JetBrains.Standalone.TabWell.BuildScript.Compile;
+using JetBrains.Application.Shell;
 using JetBrains.UI.RichText;
 
 namespace JetBrains.dotTrace.Starter

@@ -137,6 +137,9 @@ namespace JetBrains.Application.Components
         items.CopyTo(array, 0);
         return array;
       }
+      if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Lazy<>))
+        return GetType().GetMethod(nameof(CreateLazy), BindingFlags.NonPublic | BindingFlags.Instance)
+          .MakeGenericMethod(type.GetGenericArguments()[0]).Invoke(this, null);
       if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(ILazy<>))
         return Activator.CreateInstance(typeof(LazyComponent<>).MakeGenericType(type.GetGenericArguments()[0]), this);
       var component = TryGetComponent(type);
@@ -144,6 +147,8 @@ namespace JetBrains.Application.Components
         return component ?? (parameter.HasDefaultValue ? parameter.DefaultValue : null);
       throw new InvalidOperationException($"No component {type.FullName} for {parameter.Member.DeclaringType?.FullName}");
     }
+
+    private Lazy<T> CreateLazy<T>() => new Lazy<T>(GetComponent<T>);
 
     private sealed class LazyComponent<T> : ILazy<T>
     {

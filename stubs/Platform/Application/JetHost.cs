@@ -27,7 +27,27 @@ namespace JetBrains.Application
     public enum ShutdownErrorStatus
     {
       Normal = 0,
+      SUCCESS = 0,
       Error = 1
+    }
+
+    private readonly System.Collections.Generic.List<Func<bool>> myVetoes = new System.Collections.Generic.List<Func<bool>>();
+
+    /// <summary>
+    /// While the lifetime lasts, a request without status asks the callback first; false keeps
+    /// the application running.
+    /// </summary>
+    public void AddCloseVeto(Lifetime lifetime, Func<bool> canClose) => lifetime.Bracket(() => myVetoes.Add(canClose), () => myVetoes.Remove(canClose));
+
+    /// <summary>
+    /// The user asks to close the application; it ends unless a close-up controller objects.
+    /// </summary>
+    public bool ShutdownRequested()
+    {
+      foreach (var canClose in myVetoes.ToArray())
+        if (!canClose()) return false;
+      ShutdownRequested(ShutdownErrorStatus.Normal);
+      return true;
     }
 
     public ApplicationShutdownRequests(LifetimeDefinition shellLifetime) { myShellLifetime = shellLifetime; }
@@ -41,6 +61,20 @@ namespace JetBrains.Application
       if (Status == null) Status = status;
       myShellLifetime.Terminate();
     }
+  }
+}
+
+namespace JetBrains.Application
+{
+  /// <summary>
+  /// Decides whether a request to close the application may go on.
+  /// </summary>
+  public class ApplicationCloseUpController
+  {
+    public ApplicationCloseUpController(Lifetime lifetime, ApplicationShutdownRequests shutdowner) =>
+      shutdowner.AddCloseVeto(lifetime, CanClose);
+
+    public virtual bool CanClose() => true;
   }
 }
 

@@ -20,6 +20,16 @@ namespace JetBrains.Application.Parts
     DemandInitialization
   }
 
+  /// <summary>
+  /// A component of an opened snapshot's container; the snapshot manager creates them.
+  /// </summary>
+  public sealed class SnapshotComponentAttribute : PartAttribute
+  {
+    public SnapshotComponentAttribute(string id = "", Instantiation instantiation = Instantiation.DemandAnyThreadSafe) : base(instantiation) { Id = id; }
+
+    public string Id { get; }
+  }
+
   public static class InstantiationEx
   {
     public static bool IsDemand(this Instantiation instantiation) =>

@@ -5,6 +5,17 @@ namespace JetBrains.Application.Progress
   {
     void Start(int units);
     void Advance(double units = 1);
+
+    /// <summary>
+    /// What the task does now, as a progress window shows it.
+    /// </summary>
+    string TaskName { get; set; }
+  }
+
+  public enum TaskCancelable
+  {
+    No,
+    Yes
   }
 
   /// <summary>
@@ -14,6 +25,7 @@ namespace JetBrains.Application.Progress
   {
     public ProgressIndicator(JetBrains.Lifetimes.Lifetime lifetime) { lifetime.OnTermination(() => Changed = null); }
 
+    public string TaskName { get; set; }
     public double Units { get; private set; }
     public double Done { get; private set; }
     public event System.Action Changed;
@@ -47,6 +59,8 @@ namespace JetBrains.Application.Progress
       myParentUnits = parentUnits;
     }
 
+    public string TaskName { get; set; }
+
     public void Start(int units) => myUnits = units;
 
     public void Advance(double units = 1) => myParent.Advance(myUnits > 0 ? units * myParentUnits / myUnits : 0);
@@ -55,6 +69,8 @@ namespace JetBrains.Application.Progress
   public sealed class NullProgressIndicator : IProgressIndicator
   {
     public static IProgressIndicator Create() => new NullProgressIndicator();
+
+    public string TaskName { get; set; }
 
     public void Start(int units) { }
 

@@ -23,6 +23,11 @@ namespace JetBrains.Application.Threading
 
     public bool CheckAccess() => myThread == null || myThread == Thread.CurrentThread;
 
+    public void AssertAccess()
+    {
+      if (!CheckAccess()) throw new InvalidOperationException("Must be called on the main thread.");
+    }
+
     /// <summary>
     /// Hands queued actions to another main loop that runs on the given thread.
     /// </summary>
@@ -98,6 +103,14 @@ namespace JetBrains.Application.Threading
       if (!myDispatcher.CheckAccess())
         throw new InvalidOperationException("Must be called on the main thread under the reentrancy guard.");
     }
+  }
+
+  /// <summary>
+  /// The pool of worker threads that background tasks run on.
+  /// </summary>
+  [JetBrains.Application.ShellComponent]
+  public sealed class WorkerThreadShop
+  {
   }
 
   public sealed class JetThreading : IThreading

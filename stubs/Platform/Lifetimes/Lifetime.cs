@@ -43,6 +43,8 @@ namespace JetBrains.Lifetimes
 
     public static LifetimeDefinition Define(string id) => new LifetimeDefinition();
 
+    public static LifetimeDefinition Define(Lifetime lifetimeParent, string id = null) => lifetimeParent.CreateNested();
+
     /// <summary>
     /// Runs the opening action now and the closing one when the lifetime ends.
     /// </summary>

@@ -12,9 +12,60 @@ namespace JetBrains.Util
   }
 }
 
+namespace JetBrains.Util
+{
+  public static class LoggerSilentEx
+  {
+    /// <summary>
+    /// Logs the exception and shows nothing.
+    /// </summary>
+    public static void LogExceptionSilently(this ILogger logger, Exception exception) => logger.Error(exception);
+  }
+}
+
 namespace JetBrains.Util.Logging
 {
   using JetBrains.Diagnostics;
+
+  /// <summary>
+  /// Whose code threw an exception that was caught.
+  /// </summary>
+  public enum ExceptionOrigin
+  {
+    CurrentProject,
+    OuterComponent
+  }
+
+  public static class LoggerCatchEx
+  {
+    /// <summary>
+    /// The function's result; when it throws, the exception is logged and the result is default.
+    /// </summary>
+    public static T Catch<T>(this ILogger logger, Func<T> func, ExceptionOrigin origin)
+    {
+      try
+      {
+        return func();
+      }
+      catch (Exception e)
+      {
+        logger.Error(e);
+        return default(T);
+      }
+    }
+
+    public static void CatchSilent(this ILogger logger, Action action)
+    {
+      try
+      {
+        action();
+      }
+      catch (Exception e)
+      {
+        logger.Warn(e.Message);
+      }
+    }
+  }
 
   public static class Logger
   {

@@ -58,6 +58,22 @@ namespace JetBrains.Util
 
     public FileSystemPath Combine(string relative) => Parse(Path.Combine(FullPath, relative));
 
+    public string NameWithoutExtension => Path.GetFileNameWithoutExtension(FullPath);
+
+    public enum Existence
+    {
+      Missing,
+      File,
+      Directory
+    }
+
+    public Existence Exists => ExistsFile ? Existence.File : ExistsDirectory ? Existence.Directory : Existence.Missing;
+
+    /// <summary>
+    /// The extension is given without its leading dot.
+    /// </summary>
+    public FileSystemPath ChangeExtension(string extension) => Parse(Path.ChangeExtension(FullPath, extension));
+
     public override string ToString() => FullPath;
 
     public override bool Equals(object obj) => obj is FileSystemPath other && other.FullPath == FullPath;
@@ -73,6 +89,28 @@ namespace JetBrains.Util
   {
     Default,
     INTERN
+  }
+
+  public struct Pair<TFirst, TSecond>
+  {
+    public Pair(TFirst first, TSecond second)
+    {
+      First = first;
+      Second = second;
+    }
+
+    public TFirst First { get; }
+    public TSecond Second { get; }
+  }
+
+  public static class Pair
+  {
+    public static Pair<TFirst, TSecond> Of<TFirst, TSecond>(TFirst first, TSecond second) => new Pair<TFirst, TSecond>(first, second);
+  }
+
+  public static class PropertyValueEx
+  {
+    public static T GetValue<T>(this JetBrains.DataFlow.IProperty<T> property) => property.Value;
   }
 
   public static class PlatformUtil
@@ -123,6 +161,25 @@ namespace JetBrains.Util
     public static void ShowError(string text, string caption) => Show(caption, text);
 
     public static void ShowInfo(string text, string caption) => Show(caption, text);
+
+    public static void ShowError(string text) => Show("Error", text);
+
+    public static void ShowInfo(string text) => Show("Information", text);
+
+    public static bool? ShowYesNoCancel(string text) => ShowYesNoCancel(text, "Question", IntPtr.Zero);
+
+    /// <summary>
+    /// Asks on the console: an answer starting with y gives true, with n false, anything else
+    /// (Cancel) null.
+    /// </summary>
+    public static bool? ShowYesNoCancel(string text, string caption, IntPtr owner)
+    {
+      Show(caption, text + " [y/n/C]");
+      var answer = Console.ReadLine()?.Trim() ?? "";
+      if (answer.StartsWith("y", StringComparison.OrdinalIgnoreCase)) return true;
+      if (answer.StartsWith("n", StringComparison.OrdinalIgnoreCase)) return false;
+      return null;
+    }
 
     /// <summary>
     /// Asks on the console; an empty answer or a closed input gives the default button.

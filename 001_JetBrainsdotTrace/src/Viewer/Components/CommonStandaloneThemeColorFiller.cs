@@ -4,7 +4,7 @@ using JetBrains.Standalone.Shell.Components.Theming;
 
 namespace JetBrains.dotTrace.Viewer.Components
 {
-  [ShellComponent(Parts.Instantiation.ContainerAsyncPrimaryThread)]
+  [ShellComponent(Application.Parts.Instantiation.ContainerAsyncPrimaryThread)]
   public class CommonStandaloneThemeColorFiller : StandaloneThemeColorFiller
   {
     /// <summary>

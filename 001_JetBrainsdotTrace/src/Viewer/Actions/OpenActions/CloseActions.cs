@@ -1,4 +1,5 @@
 using System;
+using JetBrains.Application;
 using JetBrains.Application.DataContext;
 using JetBrains.Application.Environment;
 using JetBrains.Application.UI.ActionsRevised.Menu;

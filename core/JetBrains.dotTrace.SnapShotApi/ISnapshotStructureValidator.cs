@@ -1,0 +1,7 @@
+namespace JetBrains.dotTrace.SnapShotApi
+{
+  public interface ISnapshotStructureValidator
+  {
+    bool IsSnapshotValid { get; }
+  }
+}

@@ -1,0 +1,10 @@
+namespace JetBrains.dotTrace.SnapShotViews.Model
+{
+  public enum ViewType
+  {
+    CallTree,
+    CalleeTree,
+    Detailed,
+    Plain
+  }
+}

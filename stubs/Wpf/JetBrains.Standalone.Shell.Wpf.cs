@@ -1,0 +1,146 @@
+// Stand-in for the maker's WPF standalone launcher: it runs the component host on WPF's main loop
+// with a main window that shows the main menu and toolbar the application's trait names.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Interop;
+using System.Windows.Threading;
+using JetBrains.Application;
+using JetBrains.Application.Catalogs;
+using JetBrains.Application.Components;
+using JetBrains.Application.DataContext;
+using JetBrains.Application.Environment;
+using JetBrains.Application.Environment.HostParameters;
+using JetBrains.Application.Hosting;
+using JetBrains.Application.Shell;
+using JetBrains.Application.StdApplicationUI;
+using JetBrains.Application.Threading;
+using JetBrains.Application.UI.Actions;
+using JetBrains.Application.UI.ActionsRevised.Menu;
+using JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu;
+using JetBrains.Lifetimes;
+using Dispatcher = System.Windows.Threading.Dispatcher;
+using IWin32Window = System.Windows.Forms.IWin32Window;
+
+namespace JetBrains.Standalone.Shell.Wpf
+{
+  public static class StandaloneLauncher
+  {
+    /// <summary>
+    /// Runs the host in the environment zone until the main window closes.
+    /// </summary>
+    public static int RunApplication<TEnvironmentZone>(string hostName, string productName)
+    {
+      var engine = new WpfEngine(productName);
+      return JetHost.New
+        .OnEngine(engine)
+        .OnPackagesInFlatFolderOfAssembly(Assembly.GetEntryAssembly())
+        .Hosted(HostInfo.CreateForCurrentWave(hostName))
+        .InEnvironmentZone<TEnvironmentZone>()
+        .CustomAdd(new CustomComponentHostMixin(() => engine.MainWindow))
+        .CreateAndRun()
+        .ErrorCode;
+    }
+  }
+
+  public sealed class WpfEngine : IHostEngine
+  {
+    private readonly string myProductName;
+
+    public WpfEngine(string productName) { myProductName = productName; }
+
+    public ShellMainWindow MainWindow { get; private set; }
+
+    public void Start(JetThreading threading)
+    {
+      var dispatcher = Dispatcher.CurrentDispatcher;
+      threading.Dispatcher.Attach(Thread.CurrentThread, action => dispatcher.BeginInvoke(action));
+      MainWindow = new ShellMainWindow {Title = myProductName};
+    }
+
+    public void Run(ComponentContainer shell, Lifetime shellLifetime)
+    {
+      var shutdown = shell.GetComponent<ApplicationShutdownRequests>();
+      MainWindow.Build(shell);
+      // Closing the window is a request like the Exit command: a close-up controller may keep it open.
+      MainWindow.Closing += (_, args) => args.Cancel = shellLifetime.IsAlive && !shutdown.ShutdownRequested();
+      shellLifetime.OnTermination(() => MainWindow.Dispatcher.BeginInvoke(new Action(() =>
+      {
+        MainWindow.Close();
+        Dispatcher.CurrentDispatcher.InvokeShutdown();
+      })));
+      MainWindow.Show();
+      Dispatcher.Run();
+    }
+  }
+
+  public sealed class ShellMainWindow : Window, IMainWindow, IWin32Window
+  {
+    public IntPtr Handle => new WindowInteropHelper(this).Handle;
+
+    /// <summary>
+    /// The main menu and toolbar: each action group of the trait's roots becomes a menu, each action
+    /// an item that runs it in a context of the shell's data rules.
+    /// </summary>
+    public void Build(ComponentContainer shell)
+    {
+      var trait = shell.GetComponent<IStandaloneApplicationTrait>();
+      var catalog = shell.GetComponent<PartCatalog>();
+      var actions = catalog.Types.Where(t => typeof(IAction).IsAssignableFrom(t) && t.IsClass && catalog.IsActive(t, catalog.ActiveZones)).ToList();
+      var dataContexts = shell.GetComponent<DataContexts>();
+      var menu = new Menu();
+      var toolbar = new ToolBar();
+      foreach (var item in Items(actions, trait.MainMenuActionID, dataContexts)) menu.Items.Add(item);
+      foreach (var item in Items(actions, trait.MainToolbarActionID, dataContexts)) toolbar.Items.Add(item);
+      var panel = new DockPanel();
+      DockPanel.SetDock(menu, Dock.Top);
+      DockPanel.SetDock(toolbar, Dock.Top);
+      panel.Children.Add(menu);
+      panel.Children.Add(toolbar);
+      panel.Children.Add(new ContentControl());
+      Content = panel;
+    }
+
+    private static IEnumerable<object> Items(List<Type> actions, string groupId, DataContexts dataContexts)
+    {
+      var group = actions.FirstOrDefault(t => t.Name == groupId);
+      return group == null ? Enumerable.Empty<object>() : Children(actions, group).Select(t => Item(actions, t, dataContexts));
+    }
+
+    private static IEnumerable<Type> Children(List<Type> actions, Type group)
+    {
+      bool InsertedInto(Type t, Type generic) =>
+        t.GetInterfaces().Any(i => i.IsGenericType && i.GetGenericTypeDefinition() == generic && i.GetGenericArguments()[0] == group);
+      var parameters = group.GetConstructors().SelectMany(c => c.GetParameters()).Select(p => p.ParameterType);
+      return actions.Where(t => InsertedInto(t, typeof(IInsertFirst<>))).Concat(parameters)
+        .Concat(actions.Where(t => InsertedInto(t, typeof(IInsertLast<>))));
+    }
+
+    private static object Item(List<Type> actions, Type type, DataContexts dataContexts)
+    {
+      if (type == typeof(JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu.Separator)) return new System.Windows.Controls.Separator();
+      var group = type.GetCustomAttribute<ActionGroupAttribute>();
+      if (group != null)
+      {
+        var submenu = new MenuItem {Header = group.Text ?? type.Name};
+        foreach (var child in Children(actions, type)) submenu.Items.Add(Item(actions, child, dataContexts));
+        return submenu;
+      }
+      var item = new MenuItem {Header = type.GetCustomAttribute<ActionAttribute>()?.Text ?? type.Name};
+      item.Click += (_, __) =>
+      {
+        var context = dataContexts.CreateContext();
+        var action = Activator.CreateInstance(type);
+        if (action is IExecutableAction executable && executable.Update(context, new ActionPresentation(), () => false))
+          executable.Execute(context, () => { });
+        else if (action is ICheckableAction checkable && checkable.Update(context, new CheckedActionPresentation()))
+          checkable.Execute(context);
+      };
+      return item;
+    }
+  }
+}
