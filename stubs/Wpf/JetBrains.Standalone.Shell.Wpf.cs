@@ -22,6 +22,7 @@ using JetBrains.Application.Threading;
 using JetBrains.Application.UI.Actions;
 using JetBrains.Application.UI.ActionsRevised.Menu;
 using JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu;
+using JetBrains.Common.Util.DataPipes;
 using JetBrains.Lifetimes;
 using Dispatcher = System.Windows.Threading.Dispatcher;
 using IWin32Window = System.Windows.Forms.IWin32Window;
@@ -78,6 +79,15 @@ namespace JetBrains.Standalone.Shell.Wpf
     }
   }
 
+  /// <summary>
+  /// The layout of the main window's docked content, which follows the application's state.
+  /// </summary>
+  public interface ILayoutSettingsManager
+  {
+    IDataProvider<string> CurrentLayout { get; }
+    WindowState DefaultWindowState { get; }
+  }
+
   public sealed class ShellMainWindow : Window, IMainWindow, IWin32Window
   {
     public IntPtr Handle => new WindowInteropHelper(this).Handle;
@@ -101,8 +111,14 @@ namespace JetBrains.Standalone.Shell.Wpf
       DockPanel.SetDock(toolbar, Dock.Top);
       panel.Children.Add(menu);
       panel.Children.Add(toolbar);
-      panel.Children.Add(new ContentControl());
+      var content = new ContentControl();
+      panel.Children.Add(content);
       Content = panel;
+      var layouts = shell.TryGetComponent<ILayoutSettingsManager>();
+      if (layouts == null) return;
+      WindowState = layouts.DefaultWindowState;
+      layouts.CurrentLayout.Subscribe(shell.GetComponent<ApplicationShutdownRequests>().ShellLifetime,
+        layout => Dispatcher.BeginInvoke(new Action(() => content.Tag = layout)));
     }
 
     private static IEnumerable<object> Items(List<Type> actions, string groupId, DataContexts dataContexts)

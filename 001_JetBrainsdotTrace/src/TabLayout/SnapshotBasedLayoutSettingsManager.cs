@@ -4,6 +4,7 @@ using JetBrains.Application.Threading;
 using JetBrains.Common.Util.DataPipes;
 using JetBrains.Lifetimes;
 using JetBrains.Standalone.Shell.StdApplicationUI.Docking;
+using JetBrains.Standalone.Shell.Wpf;
 using JetBrains.Util;
 
 namespace JetBrains.Common.UI.Shell.Standalone.TabLayout
@@ -19,7 +20,7 @@ namespace JetBrains.Common.UI.Shell.Standalone.TabLayout
   /// The window layout follows the mode: the empty layout, the snapshot's layout, or the layout of
   /// an invalid snapshot.
   /// </summary>
-  public abstract class SnapshotBasedLayoutSettingsManager
+  public abstract class SnapshotBasedLayoutSettingsManager : ILayoutSettingsManager
   {
     protected SnapshotBasedLayoutSettingsManager(Lifetime lifetime, ProductSettingsLocation settingsLocation,
       IDataProvider<Pair<LayoutMode, string>> layoutMode, IThreading threading)

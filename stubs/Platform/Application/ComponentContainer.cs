@@ -129,7 +129,7 @@ namespace JetBrains.Application.Components
     {
       var type = parameter.ParameterType;
       if (type == typeof(Lifetime)) return myLifetime;
-      if (type == typeof(ComponentContainer)) return this;
+      if (type == typeof(ComponentContainer) || type == typeof(IComponentContainer)) return this;
       if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IEnumerable<>))
       {
         var items = GetAll(type.GetGenericArguments()[0]).ToArray();

@@ -1,0 +1,152 @@
+using System;
+using System.IO;
+using System.Linq;
+using JetBrains.Application.Environment;
+using JetBrains.dotTrace.Snapshot.Performance.Section;
+using JetBrains.dotTrace.SnapShotApi.Performance;
+using JetBrains.dotTrace.Viewer.Impl;
+using JetBrains.DotTrace.Features.Util;
+using JetBrains.Profiler.Snapshot.Storage;
+using JetBrains.Util;
+using Xunit;
+using ProbeResult = JetBrains.dotTrace.Viewer.Impl.ProbingSnapshotReader.ProbeResult;
+
+namespace Tests.PerformanceViewer
+{
+  /// <summary>
+  /// Opening snapshot files: the command line, the probe of each kind of file and what the opener
+  /// does with its result.
+  /// </summary>
+  public class SnapshotFileTests : IDisposable
+  {
+    private readonly string myFolder = Path.Combine(Path.GetTempPath(), "viewer-test-" + Guid.NewGuid().ToString("N"));
+
+    public void Dispose()
+    {
+      if (Directory.Exists(myFolder)) Directory.Delete(myFolder, true);
+    }
+
+    private string InFolder(string name) => Path.Combine(myFolder, name);
+
+    /// <summary>
+    /// A file of each kind the probe tells apart, made with the storage classes.
+    /// </summary>
+    private FileSystemPath Make(ProbeResult kind)
+    {
+      var path = InFolder(kind + ".dtp");
+      switch (kind)
+      {
+        case ProbeResult.Mismatch:
+          return Viewer.WriteSnapshot(path, callTreeVersion: 1);
+        case ProbeResult.TimelineFormat:
+          return Viewer.WriteSnapshot(path, SnapshotUtil.TimelineMagic);
+        case ProbeResult.CancelReading:
+          Directory.CreateDirectory(myFolder);
+          File.WriteAllText(path, "no snapshot");
+          return FileSystemPath.Parse(path);
+        case ProbeResult.NoAccess:
+          Directory.CreateDirectory(path);
+          return FileSystemPath.Parse(path);
+        case ProbeResult.CantRead:
+          var index = Viewer.WriteSnapshot(path);
+          File.WriteAllBytes(index.FullPath, File.ReadAllBytes(index.FullPath).Take(10).ToArray());
+          return index;
+        case ProbeResult.MultifileNotFound:
+          var multi = Viewer.WriteSnapshot(path);
+          File.Delete(multi.FullPath + ".0001");
+          return multi;
+        default:
+          return Viewer.WriteSnapshot(path);
+      }
+    }
+
+    [Theory]
+    [InlineData("Continue")]
+    [InlineData("Mismatch")]
+    [InlineData("CancelReading")]
+    [InlineData("NoAccess")]
+    [InlineData("CantRead")]
+    [InlineData("TimelineFormat")]
+    [InlineData("MultifileNotFound")]
+    public void TheProbeTellsEachKindOfFile(string kindName)
+    {
+      var kind = (ProbeResult) Enum.Parse(typeof(ProbeResult), kindName);
+      var reader = new ProbingSnapshotReader();
+
+      Assert.Equal(kind, reader.ProbeLoad(Make(kind)));
+      Assert.Equal(kind == ProbeResult.Continue, reader.AuxMessage == "");
+    }
+
+    [Fact]
+    public void TheCommandLineOpensItsSnapshotUnderTheGivenName()
+    {
+      var snapshot = Viewer.WriteSnapshot(InFolder("run.dtp"));
+      using (var viewer = new Viewer(snapshot.FullPath, "/SnapshotName=First run", "/Reason=ext"))
+      {
+        Assert.Null(viewer.Manager.CurrentSnapshot.Value);
+        viewer.RunQueued();
+
+        var opened = (PerformanceSnapshot) viewer.Manager.CurrentSnapshot.Value;
+        Assert.Equal(snapshot, opened.IndexFile);
+        Assert.Equal("First run", opened.PresentableName());
+        Assert.Equal("app", opened.CallTree.Nodes[0].Name);
+      }
+    }
+
+    [Fact]
+    public void AnOlderSnapshotIsOpenedAsItsConvertedCopy()
+    {
+      using (var viewer = new Viewer())
+      {
+        var source = Make(ProbeResult.Mismatch);
+        Assert.True(viewer.Shell.GetComponent<SnapshotOpener>().Open(source));
+
+        var opened = (PerformanceSnapshot) viewer.Manager.CurrentSnapshot.Value;
+        Assert.Equal(InFolder("Mismatch.Converted.dtp"), opened.IndexFile.FullPath);
+        Assert.Equal(2, opened.CallTree.Nodes.Count);
+        Assert.Equal(ProbeResult.Continue, new ProbingSnapshotReader().ProbeLoad(opened.IndexFile));
+      }
+    }
+
+    [Theory]
+    [InlineData("CancelReading", "The format of the snapshot file is not recognized|'CancelReading.dtp' is not a snapshot")]
+    [InlineData("TimelineFormat", "Unable to open the snapshot.|You are trying to open a Timeline snapshot")]
+    [InlineData("NoAccess", "Cannot read snapshot file|")]
+    [InlineData("CantRead", "Cannot read snapshot file|")]
+    [InlineData("MultifileNotFound", "The snapshot part 'MultifileNotFound.dtp.0001' is missing|")]
+    public void AFileThatCannotOpenGivesItsMessage(string kindName, string message)
+    {
+      var kind = (ProbeResult) Enum.Parse(typeof(ProbeResult), kindName);
+      using (var viewer = new Viewer())
+      {
+        Assert.True(viewer.Shell.GetComponent<SnapshotOpener>().Open(Make(kind)));
+
+        Assert.StartsWith(message, Assert.Single(viewer.Ui.Errors));
+        Assert.Null(viewer.Manager.CurrentSnapshot.Value);
+      }
+    }
+
+    [Fact]
+    public void TheOpenedSnapshotIsNotOpenedAgain()
+    {
+      using (var viewer = new Viewer())
+      {
+        var opener = viewer.Shell.GetComponent<SnapshotOpener>();
+        var snapshot = Make(ProbeResult.Continue);
+        Assert.True(opener.Open(snapshot));
+        var opened = viewer.Manager.CurrentSnapshot.Value;
+
+        Assert.False(opener.Open(snapshot));
+        Assert.Same(opened, viewer.Manager.CurrentSnapshot.Value);
+      }
+    }
+
+    [Fact]
+    public void OnlyTimelineSnapshotsGoToTheTimelineViewer()
+    {
+      Assert.True(SnapshotFormatHelpers.IsTimelineSnapshot(Make(ProbeResult.TimelineFormat)));
+      Assert.False(SnapshotFormatHelpers.IsTimelineSnapshot(Make(ProbeResult.Continue)));
+      Assert.False(SnapshotFormatHelpers.IsTimelineSnapshot(FileSystemPath.Parse(InFolder("missing.dtp"))));
+    }
+  }
+}
