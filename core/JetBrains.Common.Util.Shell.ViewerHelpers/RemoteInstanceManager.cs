@@ -44,8 +44,8 @@ namespace JetBrains.Common.Util.Shell.ViewerHelpers
 
     public void Register(Lifetime lifetime, string name, Func<string> value)
     {
-      lifetime.Bracket(() => myProperties[name] = value, () => myProperties.Remove(name));
       lifetime.OnTermination(Publish);
+      lifetime.Bracket(() => myProperties[name] = value, () => myProperties.Remove(name));
       Publish();
     }
 

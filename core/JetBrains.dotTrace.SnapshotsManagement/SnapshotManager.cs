@@ -43,8 +43,6 @@ namespace JetBrains.dotTrace.SnapshotsManagement
       myRecentSnapshots = recentSnapshots;
       dataContexts.RegisterDataRule(lifetime, "Snapshot", DataConstants.Snapshot, _ => CurrentSnapshot.Value as PerformanceSnapshot);
       dataContexts.RegisterDataRule(lifetime, "RecentSnapshot", DataConstants.RecentSnapshot, _ => CurrentSnapshot.Value == null ? null : myRecentSnapshot);
-      dataContexts.RegisterDataRule(lifetime, "Components", ApplicationDataConstants.ComponentContainerForFactoring,
-        _ => (IComponentContainer) (CurrentSnapshot.Value as PerformanceSnapshot)?.ComponentContainer ?? shell);
     }
 
     /// <summary>

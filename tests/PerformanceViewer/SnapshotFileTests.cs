@@ -17,6 +17,7 @@ namespace Tests.PerformanceViewer
   /// Opening snapshot files: the command line, the probe of each kind of file and what the opener
   /// does with its result.
   /// </summary>
+  [Collection("Viewer")]
   public class SnapshotFileTests : IDisposable
   {
     private readonly string myFolder = Path.Combine(Path.GetTempPath(), "viewer-test-" + Guid.NewGuid().ToString("N"));
