@@ -6,6 +6,11 @@ namespace JetBrains.dotTrace.TreeModelApi
   {
     IAbstractTreeNode Parent { get; set; }
 
+    /// <summary>
+    /// What the node shows.
+    /// </summary>
+    object Data { get; }
+
     ICollection Children { get; }
 
     IAbstractTreeNode GetChildAtIndex(int index);

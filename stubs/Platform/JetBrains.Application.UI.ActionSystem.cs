@@ -13,7 +13,9 @@ namespace JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu
   public enum ActionGroupInsertStyles
   {
     None = 0,
-    Submenu = 1
+    Submenu = 1,
+    InsertAround = 2,
+    HardConstraintFirstPossible = 4
   }
 
   /// <summary>
@@ -30,8 +32,9 @@ namespace JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu
       Styles = styles;
     }
 
-    public string Text { get; }
+    public string Text { get; set; }
     public ActionGroupInsertStyles Styles { get; }
+    public int Id { get; set; }
   }
 
   /// <summary>
@@ -67,6 +70,14 @@ namespace JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu
   /// The action goes into <typeparamref name="TGroup"/> just before <typeparamref name="TBefore"/>.
   /// </summary>
   public interface IInsertBefore<TGroup, TBefore> where TGroup : IAction
+  {
+  }
+
+  /// <summary>
+  /// The action shows only in internal builds.
+  /// </summary>
+  [AttributeUsage(AttributeTargets.Class)]
+  public sealed class InternalActionAttribute : Attribute
   {
   }
 

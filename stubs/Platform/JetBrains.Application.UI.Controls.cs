@@ -4,6 +4,54 @@ using System.Drawing;
 
 namespace JetBrains.Application.UI.Controls
 {
+  public enum MenuItemStyle
+  {
+    None,
+    Enabled,
+    Pale
+  }
+
+  /// <summary>
+  /// An item of a popup menu: text, icon and what clicking it does.
+  /// </summary>
+  public sealed class SimpleMenuItem
+  {
+    public SimpleMenuItem(string text, JetBrains.UI.Icons.IconId icon, Action clicked)
+    {
+      Text = text;
+      Icon = icon;
+      Clicked = clicked;
+    }
+
+    public string Text { get; }
+    public JetBrains.UI.Icons.IconId Icon { get; }
+    public Action Clicked { get; }
+    public MenuItemStyle Style { get; set; } = MenuItemStyle.Enabled;
+    public string Tooltip { get; set; }
+    public bool IsSeparator { get; private set; }
+
+    public static SimpleMenuItem CreateSeparator() => new SimpleMenuItem("", null, () => { }) {IsSeparator = true, Style = MenuItemStyle.None};
+  }
+
+  [Flags]
+  public enum KeyboardAccelerationFlags
+  {
+    None = 0,
+    Mnemonics = 1
+  }
+
+  /// <summary>
+  /// The caption of a control that is no window of its own.
+  /// </summary>
+  public sealed class WindowlessControlAutomation
+  {
+    private WindowlessControlAutomation(string text) { Text = text; }
+
+    public string Text { get; }
+
+    public static WindowlessControlAutomation Create(string text) => new WindowlessControlAutomation(text);
+  }
+
   public class ContextMenuEventArgs : EventArgs
   {
     public ContextMenuEventArgs(Point location, bool byMouse)

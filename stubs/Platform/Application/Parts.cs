@@ -97,6 +97,11 @@ namespace JetBrains.Application.BuildScript.Application.Zones
   }
 
   public interface IRequire<TZone> { }
+
+  /// <summary>
+  /// Active in the maker's internal builds only; never here.
+  /// </summary>
+  public interface IInternalVisibilityZone : IZone { }
 }
 
 namespace JetBrains.Application.BuildScript.Application

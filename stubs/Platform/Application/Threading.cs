@@ -98,6 +98,22 @@ namespace JetBrains.Application.Threading
 
     public ReentrancyGuard(JetDispatcher dispatcher) { myDispatcher = dispatcher; }
 
+    /// <summary>
+    /// The guard of the main loop that started last.
+    /// </summary>
+    public static ReentrancyGuard Current { get; private set; }
+
+    internal void MakeCurrent() => Current = this;
+
+    /// <summary>
+    /// Runs the action now on the main thread, or queues it there.
+    /// </summary>
+    public void ExecuteOrQueue(string name, Action action, JetBrains.Util.Threading.Tasks.TaskPriority priority = JetBrains.Util.Threading.Tasks.TaskPriority.Normal)
+    {
+      if (myDispatcher.CheckAccess()) action();
+      else myDispatcher.BeginInvoke(name, action);
+    }
+
     public void AssertGuarded()
     {
       if (!myDispatcher.CheckAccess())
@@ -113,9 +129,19 @@ namespace JetBrains.Application.Threading
   {
   }
 
+  public static class ThreadingEx
+  {
+    public static void ExecuteOrQueue(this IThreading threading, string name, Action action) =>
+      threading.ReentrancyGuard.ExecuteOrQueue(name, action);
+  }
+
   public sealed class JetThreading : IThreading
   {
-    public JetThreading() { ReentrancyGuard = new ReentrancyGuard(Dispatcher); }
+    public JetThreading()
+    {
+      ReentrancyGuard = new ReentrancyGuard(Dispatcher);
+      ReentrancyGuard.MakeCurrent();
+    }
 
     public JetDispatcher Dispatcher { get; } = new JetDispatcher();
 

@@ -126,6 +126,21 @@ namespace JetBrains.Util
 
   public static class CollectionUtil
   {
+    public static void ForEach<T>(IEnumerable<T> items, Action<T> action)
+    {
+      foreach (var item in items) action(item);
+    }
+
+    /// <summary>
+    /// The items in the order the comparison gives.
+    /// </summary>
+    public static IEnumerable<T> TopoSort<T>(this IEnumerable<T> items, Comparison<T> comparison)
+    {
+      var list = new List<T>(items);
+      list.Sort(comparison);
+      return list;
+    }
+
     public static int IndexOf<T>(this IReadOnlyList<T> list, T item)
     {
       for (var i = 0; i < list.Count; i++)
@@ -231,6 +246,13 @@ namespace JetBrains.Util.Threading.Tasks
   /// <summary>
   /// The namespace of the maker's task helpers; the kept files name it and call none of them.
   /// </summary>
+  public enum TaskPriority
+  {
+    Low,
+    Normal,
+    High
+  }
+
   internal static class TaskHelpers
   {
   }

@@ -18,7 +18,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
   {
     public bool Update(IDataContext context, ActionPresentation presentation, DelegateUpdate nextUpdate)
     {
-      PerformanceSnapshot data = context.GetData<PerformanceSnapshot>(DataConstants.Snapshot);
+      PerformanceSnapshot data = context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot);
       return data != null;
     }
 
@@ -34,7 +34,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
         // tab is created.
         if (uint.TryParse(form.Value, out id))
         {
-          PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(DataConstants.Snapshot);
+          PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot);
           PerformanceTabTracker performanceTabTracker = ((PerformanceTabTracker) snapshot.ComponentContainer.GetComponent<PerformanceTabTracker>());
           var root = snapshot.ComponentContainer.GetComponent<ViewingServices.Persistence.ITabRootBuilder>().BuildThreadTabRoot(id);
           // The new tab is selected and focused straight away.

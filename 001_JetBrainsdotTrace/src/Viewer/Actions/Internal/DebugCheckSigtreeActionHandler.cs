@@ -31,19 +31,19 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
     /// Depth-first recursion: inner nodes print their name if they are classes and recurse, leaves
     /// are methods.
     /// </summary>
-    private static void ExploreNode(Common.Util.SignatureTree.INamespaceTreeNode node, PerformanceSnapshot host)
+    private static void ExploreNode(JetBrains.Common.Util.SignatureTree.INamespaceTreeNode node, PerformanceSnapshot host)
     {
       if (!node.IsLeaf)
       {
         if (node.IsClass)
           Console.WriteLine(node.FullName);
 
-        foreach (Common.Util.SignatureTree.INamespaceTreeNode child in node.Children)
+        foreach (JetBrains.Common.Util.SignatureTree.INamespaceTreeNode child in node.Children)
           ExploreNode(child, host);
       }
       else
       {
-        Common.Util.Metadata.FunctionId fid = DotTrace.DalInterface.Performance.Fuids.FuidConverter.ToDotTraceFid(node.MethodViewData.Id);
+        JetBrains.Common.Util.Metadata.FunctionId fid = DotTrace.DalInterface.Performance.Fuids.FuidConverter.ToDotTraceFid(node.MethodViewData.Id);
         // The synthetic root id and the invalid id have no real nodes to load, so they are
         // skipped.
         if (fid != Profiler.Snapshot.Interface.Section.KnownFunctionId.RootId &&
@@ -52,7 +52,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
       }
     }
 
-    private static void IsAchievable(Common.Util.Metadata.FunctionId id, PerformanceSnapshot host)
+    private static void IsAchievable(JetBrains.Common.Util.Metadata.FunctionId id, PerformanceSnapshot host)
     {
       // Loads every node of the function; only the count is printed, so this is a load check
       // rather than a lookup.

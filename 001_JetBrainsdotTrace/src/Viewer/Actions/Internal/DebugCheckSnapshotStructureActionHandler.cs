@@ -18,12 +18,12 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
   {
     public bool Update(Application.DataContext.IDataContext context, Application.UI.Actions.ActionPresentation presentation, Application.UI.Actions.DelegateUpdate nextUpdate)
     {
-      return context.GetData<PerformanceSnapshot>(DataConstants.Snapshot) != null;
+      return context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot) != null;
     }
 
     public void Execute(Application.DataContext.IDataContext context, Application.UI.Actions.DelegateExecute nextExecute)
     {
-      PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(DataConstants.Snapshot);
+      PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot);
       if (snapshot == null)
         return;
 

@@ -21,7 +21,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
   {
     public bool Update(IDataContext context, Application.UI.Actions.ActionPresentation presentation, Application.UI.Actions.DelegateUpdate nextUpdate)
     {
-      return context.GetData<PerformanceSnapshot>(DataConstants.Snapshot) != null;
+      return context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot) != null;
     }
 
     public void Execute(IDataContext context, Application.UI.Actions.DelegateExecute nextExecute)
@@ -49,7 +49,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
           return;
         }
 
-        PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(DataConstants.Snapshot);
+        PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot);
         CallTreeSectionOffset csectOffset = CallTreeSectionOffset.Construct(offset, section);
         CallTreeSectionNode node = snapshot.LoadFunctionNode(csectOffset);
 

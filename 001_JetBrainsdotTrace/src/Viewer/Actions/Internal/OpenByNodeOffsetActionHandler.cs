@@ -25,7 +25,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
   {
     public bool Update(IDataContext context, ActionPresentation presentation, DelegateUpdate nextUpdate)
     {
-      return context.GetData<PerformanceSnapshot>(DataConstants.Snapshot) != null;
+      return context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot) != null;
     }
 
     public void Execute(IDataContext context, DelegateExecute nextExecute)
@@ -54,7 +54,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
           return;
         }
 
-        PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(DataConstants.Snapshot);
+        PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot);
         if (snapshot == null)
           return;
         CallTreeSectionOffset csectOffset = CallTreeSectionOffset.Construct(offset, section);
@@ -68,7 +68,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
     /// </summary>
     private static void Execute(CallTreeSectionNode node, IDataContext context)
     {
-      PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(DataConstants.Snapshot);
+      PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot);
       var view = context.GetData<ISnapshotView>(PerformanceDataConstants.SnapshotView);
       if (snapshot == null || view == null)
         return;

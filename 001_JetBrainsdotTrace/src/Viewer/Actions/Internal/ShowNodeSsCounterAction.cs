@@ -31,7 +31,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
 
     public void Execute(IDataContext context, DelegateExecute nextExecute)
     {
-      PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(DataConstants.Snapshot);
+      PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot);
       ISnapshotView snapshotView = context.GetData<ISnapshotView>(PerformanceDataConstants.SnapshotView);
       ICallTreeNode<IMeasureNode> node = (snapshotView != null ? snapshotView.FocusedNode : null) != null ? snapshotView.FocusedNode.Data as ICallTreeNode<IMeasureNode> : null;
       ICallTreeNode<IMeasureNode> root = snapshotView.Root;

@@ -1,0 +1,8 @@
+namespace JetBrains.dotTrace.SnapShotApi.Nodes
+{
+  public interface IMeasureNode
+  {
+    long TimeMicroseconds { get; }
+    int Calls { get; }
+  }
+}

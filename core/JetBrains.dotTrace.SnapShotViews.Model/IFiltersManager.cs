@@ -1,0 +1,14 @@
+using JetBrains.DataFlow;
+
+namespace JetBrains.dotTrace.SnapShotViews.Model
+{
+  public interface IFiltersManager
+  {
+    /// <summary>
+    /// Calls that take no time are hidden.
+    /// </summary>
+    IProperty<bool> FilterZeroPercent { get; }
+
+    IProperty<bool> ShowRelativeBacktraces { get; }
+  }
+}
