@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using JetBrains.Application;
@@ -111,6 +112,11 @@ namespace JetBrains.Standalone.Shell.Wpf
       DockPanel.SetDock(toolbar, Dock.Top);
       panel.Children.Add(menu);
       panel.Children.Add(toolbar);
+      // An action's shortcut runs it from anywhere in the window, with or without a menu item.
+      foreach (var type in actions)
+        foreach (var shortcut in type.GetCustomAttribute<ActionAttribute>()?.IdeaShortcuts ?? new string[0])
+          InputBindings.Add(new KeyBinding(new ActionCommand(() => Run(type, dataContexts)),
+            (KeyGesture) new KeyGestureConverter().ConvertFromInvariantString(shortcut.Replace("Control", "Ctrl"))));
       var content = new ContentControl();
       panel.Children.Add(content);
       Content = panel;
@@ -147,16 +153,35 @@ namespace JetBrains.Standalone.Shell.Wpf
         return submenu;
       }
       var item = new MenuItem {Header = type.GetCustomAttribute<ActionAttribute>()?.Text ?? type.Name};
-      item.Click += (_, __) =>
-      {
-        var context = dataContexts.CreateContext();
-        var action = Activator.CreateInstance(type);
-        if (action is IExecutableAction executable && executable.Update(context, new ActionPresentation(), () => false))
-          executable.Execute(context, () => { });
-        else if (action is ICheckableAction checkable && checkable.Update(context, new CheckedActionPresentation()))
-          checkable.Execute(context);
-      };
+      item.Click += (_, __) => Run(type, dataContexts);
       return item;
+    }
+
+    /// <summary>
+    /// Runs the action when its update allows it.
+    /// </summary>
+    private static void Run(Type type, DataContexts dataContexts)
+    {
+      if (type.GetConstructor(Type.EmptyTypes) == null) return;
+      var context = dataContexts.CreateContext();
+      var action = Activator.CreateInstance(type);
+      if (action is IExecutableAction executable && executable.Update(context, new ActionPresentation(), () => false))
+        executable.Execute(context, () => { });
+      else if (action is ICheckableAction checkable && checkable.Update(context, new CheckedActionPresentation()))
+        checkable.Execute(context);
+    }
+
+    private sealed class ActionCommand : System.Windows.Input.ICommand
+    {
+      private readonly Action myAction;
+
+      public ActionCommand(Action action) { myAction = action; }
+
+      public event EventHandler CanExecuteChanged { add { } remove { } }
+
+      public bool CanExecute(object parameter) => true;
+
+      public void Execute(object parameter) => myAction();
     }
   }
 }
