@@ -2,9 +2,7 @@ namespace JetBrains.dotTrace.SnapShotViews.Model
 {
   public enum ViewType
   {
-    CallTree,
     CalleeTree,
-    Detailed,
-    Plain
+    Detailed
   }
 }

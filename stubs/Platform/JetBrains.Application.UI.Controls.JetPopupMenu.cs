@@ -10,7 +10,6 @@ namespace JetBrains.Application.UI.Controls.JetPopupMenu
   {
     public enum ShowWhen
     {
-      NoDelay,
       WithDelay
     }
 

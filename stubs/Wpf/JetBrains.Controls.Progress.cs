@@ -1,7 +1,6 @@
-// Stand-in for the maker's modal progress runner: the task runs at once on the thread the affinity
-// names (the calling one for the main thread), without a progress window.
+// Stand-in for the maker's modal progress runner: the task runs at once on the calling (main)
+// thread, without a progress window.
 using System;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using JetBrains.Application.BuildScript.Application;
 using JetBrains.Application.Interop.NativeHook;
@@ -15,26 +14,18 @@ namespace JetBrains.Controls.Progress
 {
   public enum TaskThreadAffinity
   {
-    MainThread,
-    BackgroundThread
+    MainThread
   }
 
   public sealed class UITaskExecutorRuns
   {
-    private readonly TaskThreadAffinity myAffinity;
-
     public UITaskExecutorRuns(TaskThreadAffinity affinity, IThreading threading, IWindowsHookManager hookManager,
       WorkerThreadShop threadShop, IWin32Window parent, Action<Lifetime, bool, object> onSession,
       IColorThemeManager theming, IWindowBranding branding, IMainWindow mainWindow)
     {
-      myAffinity = affinity;
     }
 
-    public void ExecuteTask(string title, TaskCancelable cancelable, Action<IProgressIndicator> task)
-    {
-      var progress = new NullProgressIndicator {TaskName = title};
-      if (myAffinity == TaskThreadAffinity.MainThread) task(progress);
-      else Task.Run(() => task(progress)).Wait();
-    }
+    public void ExecuteTask(string title, TaskCancelable cancelable, Action<IProgressIndicator> task) =>
+      task(new NullProgressIndicator {TaskName = title});
   }
 }

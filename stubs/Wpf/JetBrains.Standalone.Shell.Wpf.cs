@@ -70,9 +70,11 @@ namespace JetBrains.Standalone.Shell.Wpf
       MainWindow.Build(shell);
       // Closing the window is a request like the Exit command: a close-up controller may keep it open.
       MainWindow.Closing += (_, args) => args.Cancel = shellLifetime.IsAlive && !shutdown.ShutdownRequested();
+      var closed = false;
+      MainWindow.Closed += (_, __) => closed = true;
       shellLifetime.OnTermination(() => MainWindow.Dispatcher.BeginInvoke(new Action(() =>
       {
-        MainWindow.Close();
+        if (!closed) MainWindow.Close();
         Dispatcher.CurrentDispatcher.InvokeShutdown();
       })));
       MainWindow.Show();

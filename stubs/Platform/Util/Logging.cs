@@ -32,8 +32,7 @@ namespace JetBrains.Util.Logging
   /// </summary>
   public enum ExceptionOrigin
   {
-    CurrentProject,
-    OuterComponent
+    CurrentProject
   }
 
   public static class LoggerCatchEx

@@ -248,9 +248,7 @@ namespace JetBrains.Util.Threading.Tasks
   /// </summary>
   public enum TaskPriority
   {
-    Low,
-    Normal,
-    High
+    Normal
   }
 
   internal static class TaskHelpers
