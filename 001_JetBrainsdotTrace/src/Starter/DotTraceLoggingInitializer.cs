@@ -5,7 +5,7 @@ using JetBrains.Common.Util.Logging;
 
 namespace JetBrains.dotTrace.Starter
 {
-  [EnvironmentComponent]
+  [EnvironmentComponent(Application.Parts.Instantiation.ContainerAsyncAnyThreadSafe)]
   public class DotTraceLoggingInitializer : ApplyCommandLineKeysToLogger
   {
     /// <summary>

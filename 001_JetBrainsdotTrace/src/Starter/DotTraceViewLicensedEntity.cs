@@ -5,7 +5,7 @@ using JetBrains.DotTrace.DataStructures;
 
 namespace JetBrains.dotTrace.Starter
 {
-  [EnvironmentComponent]
+  [EnvironmentComponent(Application.Parts.Instantiation.ContainerAsyncAnyThreadSafe)]
   internal class DotTraceViewLicensedEntity : DotTraceLicensedEntity
   {
     /// <summary>
