@@ -8,6 +8,6 @@ namespace JetBrains.dotTrace
   {
     [STAThread]
     public static int Main(string[] args) =>
-      StandaloneLauncher.RunApplication<IDotTraceEnvironmentZone>("dotTraceView", "dotTrace Performance Viewer (Legacy)");
+      StandaloneLauncher.RunApplication<IDotTraceEnvironmentZone>("PerformanceViewer");
   }
 }

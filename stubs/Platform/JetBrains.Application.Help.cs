@@ -7,12 +7,10 @@ namespace JetBrains.Application.Help
   }
 
   /// <summary>
-  /// Opens the help topic in the web browser.
+  /// The help server is outside this machine: the action names the topic it would open.
   /// </summary>
   public abstract class HelpAction : JetBrains.Application.UI.ActionsRevised.Menu.IExecutableAction
   {
-    public const string HelpRoot = "https://www.jetbrains.com/help/profiler/";
-
     protected HelpAction(string helpId) { HelpId = helpId; }
 
     public string HelpId { get; }
@@ -21,6 +19,6 @@ namespace JetBrains.Application.Help
       JetBrains.Application.UI.Actions.DelegateUpdate nextUpdate) => true;
 
     public void Execute(JetBrains.Application.DataContext.IDataContext context, JetBrains.Application.UI.Actions.DelegateExecute nextExecute) =>
-      System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(HelpRoot + HelpId + ".html") {UseShellExecute = true});
+      JetBrains.Util.MessageBox.ShowInfo("Help topic: " + HelpId);
   }
 }

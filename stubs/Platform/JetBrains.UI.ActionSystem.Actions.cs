@@ -1,4 +1,5 @@
-// Stand-in for the maker's help menu actions: licence entry (the licence server stand-in refuses every key), feedback and product page.
+// Stand-in for the maker's help menu actions: licence entry (the licence server stand-in refuses
+// every key), feedback and product page (both outside this machine).
 using JetBrains.Application.DataContext;
 using JetBrains.Application.UI.Actions;
 using JetBrains.Application.UI.ActionsRevised.Menu;
@@ -30,14 +31,15 @@ namespace JetBrains.UI.ActionSystem.Actions
   }
 
   /// <summary>
-  /// Opens the product page in the web browser.
+  /// The product's web page is outside this machine: nothing is opened.
   /// </summary>
   [Action("Product &Web Page")]
   public sealed class ProductPageAction : IExecutableAction
   {
-    public bool Update(IDataContext context, ActionPresentation presentation, DelegateUpdate nextUpdate) => true;
+    public bool Update(IDataContext context, ActionPresentation presentation, DelegateUpdate nextUpdate) => false;
 
-    public void Execute(IDataContext context, DelegateExecute nextExecute) =>
-      System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("https://www.jetbrains.com/profiler/") {UseShellExecute = true});
+    public void Execute(IDataContext context, DelegateExecute nextExecute)
+    {
+    }
   }
 }

@@ -11,6 +11,7 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using JetBrains.Application;
+using JetBrains.Application.BuildScript.Application;
 using JetBrains.Application.Catalogs;
 using JetBrains.Application.Components;
 using JetBrains.Application.DataContext;
@@ -35,9 +36,9 @@ namespace JetBrains.Standalone.Shell.Wpf
     /// <summary>
     /// Runs the host in the environment zone until the main window closes.
     /// </summary>
-    public static int RunApplication<TEnvironmentZone>(string hostName, string productName)
+    public static int RunApplication<TEnvironmentZone>(string hostName)
     {
-      var engine = new WpfEngine(productName);
+      var engine = new WpfEngine();
       return JetHost.New
         .OnEngine(engine)
         .OnPackagesInFlatFolderOfAssembly(Assembly.GetEntryAssembly())
@@ -51,17 +52,13 @@ namespace JetBrains.Standalone.Shell.Wpf
 
   public sealed class WpfEngine : IHostEngine
   {
-    private readonly string myProductName;
-
-    public WpfEngine(string productName) { myProductName = productName; }
-
     public ShellMainWindow MainWindow { get; private set; }
 
     public void Start(JetThreading threading)
     {
       var dispatcher = Dispatcher.CurrentDispatcher;
       threading.Dispatcher.Attach(Thread.CurrentThread, action => dispatcher.BeginInvoke(action));
-      MainWindow = new ShellMainWindow {Title = myProductName};
+      MainWindow = new ShellMainWindow();
     }
 
     public void Run(ComponentContainer shell, Lifetime shellLifetime)
@@ -101,6 +98,7 @@ namespace JetBrains.Standalone.Shell.Wpf
     /// </summary>
     public void Build(ComponentContainer shell)
     {
+      Title = shell.GetComponent<IWindowBranding>().ProductDisplayName;
       var trait = shell.GetComponent<IStandaloneApplicationTrait>();
       var catalog = shell.GetComponent<PartCatalog>();
       var actions = catalog.Types.Where(t => typeof(IAction).IsAssignableFrom(t) && t.IsClass && catalog.IsActive(t, catalog.ActiveZones)).ToList();
