@@ -38,7 +38,7 @@ namespace JetBrains.Application.UI.Progress
       {
         try
         {
-          task(new NullProgressIndicator {TaskName = name});
+          task(NullProgressIndicator.Create());
           return true;
         }
         catch (OperationCanceledException)

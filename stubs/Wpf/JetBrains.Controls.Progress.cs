@@ -17,6 +17,22 @@ namespace JetBrains.Controls.Progress
     MainThread
   }
 
+  /// <summary>
+  /// The progress of a task and what it does now.
+  /// </summary>
+  public sealed class TaskProgress : IProgressIndicator
+  {
+    public string TaskName { get; set; }
+
+    public void Start(int units)
+    {
+    }
+
+    public void Advance(double units = 1)
+    {
+    }
+  }
+
   public sealed class UITaskExecutorRuns
   {
     public UITaskExecutorRuns(TaskThreadAffinity affinity, IThreading threading, IWindowsHookManager hookManager,
@@ -25,7 +41,6 @@ namespace JetBrains.Controls.Progress
     {
     }
 
-    public void ExecuteTask(string title, TaskCancelable cancelable, Action<IProgressIndicator> task) =>
-      task(new NullProgressIndicator {TaskName = title});
+    public void ExecuteTask(string title, TaskCancelable cancelable, Action<TaskProgress> task) => task(new TaskProgress {TaskName = title});
   }
 }

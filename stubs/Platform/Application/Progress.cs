@@ -5,11 +5,6 @@ namespace JetBrains.Application.Progress
   {
     void Start(int units);
     void Advance(double units = 1);
-
-    /// <summary>
-    /// What the task does now, as a progress window shows it.
-    /// </summary>
-    string TaskName { get; set; }
   }
 
   public enum TaskCancelable
@@ -25,7 +20,6 @@ namespace JetBrains.Application.Progress
   {
     public ProgressIndicator(JetBrains.Lifetimes.Lifetime lifetime) { lifetime.OnTermination(() => Changed = null); }
 
-    public string TaskName { get; set; }
     public double Units { get; private set; }
     public double Done { get; private set; }
     public event System.Action Changed;
@@ -59,8 +53,6 @@ namespace JetBrains.Application.Progress
       myParentUnits = parentUnits;
     }
 
-    public string TaskName { get; set; }
-
     public void Start(int units) => myUnits = units;
 
     public void Advance(double units = 1) => myParent.Advance(myUnits > 0 ? units * myParentUnits / myUnits : 0);
@@ -69,8 +61,6 @@ namespace JetBrains.Application.Progress
   public sealed class NullProgressIndicator : IProgressIndicator
   {
     public static IProgressIndicator Create() => new NullProgressIndicator();
-
-    public string TaskName { get; set; }
 
     public void Start(int units) { }
 
