@@ -1,17 +1,9 @@
-using JetBrains.Application;
-using JetBrains.Application.Parts;
-
 namespace JetBrains.DotTrace.Features.ShellComponents.BothSides.Settings
 {
   /// <summary>
-  /// Where snapshots are kept; nothing here asks it.
+  /// The profiler's snapshot settings.
   /// </summary>
-  public interface IDotTraceSnapshotsSettingsProvider
-  {
-  }
-
-  [ShellComponent(Instantiation.DemandAnyThreadSafe)]
-  public class DotTraceSnapshotsSettingsProvider : IDotTraceSnapshotsSettingsProvider
+  public interface IDotTraceSnapshotsSettingsProvider : ISnapshotsSettingsProvider
   {
   }
 }

@@ -6,10 +6,6 @@ using JetBrains.Util;
 
 namespace JetBrains.SourceView.SourceServices.Interface
 {
-  public interface IDotCommonSourceViewZone : IZone
-  {
-  }
-
   /// <summary>
   /// A span of source text (1-based lines and columns, end column exclusive) and the IL offsets
   /// [Offset, EndOffset) compiled from it.

@@ -45,19 +45,23 @@ namespace JetBrains.Application.DataContext
 namespace JetBrains.Application.DataContext
 {
   using System;
+  using System.Collections.Generic;
+  using System.Linq;
+  using JetBrains.Application.Components;
   using JetBrains.Application.Parts;
   using JetBrains.Lifetimes;
+  using ShellComponentAttribute = JetBrains.Application.ShellComponentAttribute;
 
   /// <summary>
-  /// What an action is run with: the components and values of the place it was started from.
+  /// The data an action sees: values by constant.
   /// </summary>
   public interface IDataContext
   {
-    T TryGetComponent<T>() where T : class;
+    T GetData<T>(DataConstant<T> constant) where T : class;
   }
 
   /// <summary>
-  /// A rule that computes a named value for a data context.
+  /// A rule that computes a named value; the rules here read no context.
   /// </summary>
   public class DataRule<T> : IDataRule
   {
@@ -65,33 +69,76 @@ namespace JetBrains.Application.DataContext
 
     public DataRule(string id, DataConstant<T> constant, Func<IDataContext, T> getValue)
     {
-      Id = id;
+      Id = constant.Id;
       myGetValue = getValue;
     }
 
     public string Id { get; }
 
-    /// <summary>
-    /// The value now; the rules here read no context.
-    /// </summary>
     public object Value => myGetValue(null);
   }
 
   /// <summary>
-  /// The data rules registered while their lifetimes last.
+  /// The data rules of the shell: each gives a constant's value when a context is asked for it.
   /// </summary>
   [ShellComponent(Instantiation.DemandAnyThreadSafe)]
   public class DataContexts
   {
-    public DataRuleList Rules { get; } = new DataRuleList();
+    private readonly Dictionary<string, Func<IDataContext, object>> myRules = new Dictionary<string, Func<IDataContext, object>>();
 
-    public void RegisterDataRule(Lifetime lifetime, IDataRule rule)
+    public void RegisterDataRule<T>(Lifetime lifetime, string name, DataConstant<T> constant, Func<IDataContext, T> rule) where T : class =>
+      lifetime.Bracket(() => myRules[constant.Id] = c => rule(c), () => myRules.Remove(constant.Id));
+
+    public void RegisterDataRule(Lifetime lifetime, IDataRule rule) =>
+      lifetime.Bracket(() => myRules[rule.Id] = c => rule.Value, () => myRules.Remove(rule.Id));
+
+    /// <summary>
+    /// A context with the given values over the registered rules.
+    /// </summary>
+    public IDataContext CreateContext(params KeyValuePair<object, object>[] values) => new Context(this, values.ToDictionary(p => p.Key, p => p.Value));
+
+    private sealed class Context : IDataContext
     {
-      lock (Rules) Rules.Add(rule);
-      lifetime.OnTermination(() =>
+      private readonly DataContexts myRules;
+      private readonly Dictionary<object, object> myValues;
+
+      public Context(DataContexts rules, Dictionary<object, object> values)
       {
-        lock (Rules) Rules.Remove(rule);
-      });
+        myRules = rules;
+        myValues = values;
+      }
+
+      public T GetData<T>(DataConstant<T> constant) where T : class
+      {
+        if (myValues.TryGetValue(constant, out var value)) return value as T;
+        return myRules.myRules.TryGetValue(constant.Id, out var rule) ? rule(this) as T : null;
+      }
     }
+  }
+
+  public static class ApplicationDataConstants
+  {
+    /// <summary>
+    /// The container the actions take their components from.
+    /// </summary>
+    public static readonly DataConstant<IComponentContainer> ComponentContainerForFactoring = new DataConstant<IComponentContainer>("ComponentContainerForFactoring");
+  }
+
+  public sealed class ComponentContainerForFactoring : IComponentContainer
+  {
+    private readonly IComponentContainer myContainer;
+
+    public ComponentContainerForFactoring(IComponentContainer container) { myContainer = container; }
+
+    public T TryGetComponent<T>() where T : class => myContainer.TryGetComponent<T>();
+  }
+
+  public static class DataContextComponentEx
+  {
+    public static T TryGetComponent<T>(this IDataContext context) where T : class =>
+      context.GetData(ApplicationDataConstants.ComponentContainerForFactoring)?.TryGetComponent<T>();
+
+    public static T GetComponent<T>(this IDataContext context) where T : class =>
+      context.TryGetComponent<T>() ?? throw new InvalidOperationException($"No component {typeof(T).FullName} in the data context");
   }
 }

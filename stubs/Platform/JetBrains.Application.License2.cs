@@ -4,7 +4,8 @@ namespace JetBrains.Application.License2
   public enum EvaluationUsageMode
   {
     Evaluation,
-    EmbeddingLicense
+    EmbeddingLicense,
+    Eap
   }
 
   /// <summary>

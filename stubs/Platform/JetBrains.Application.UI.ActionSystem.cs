@@ -13,7 +13,9 @@ namespace JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu
   public enum ActionGroupInsertStyles
   {
     None = 0,
-    Submenu = 1
+    Submenu = 1,
+    InsertAround = 2,
+    HardConstraintFirstPossible = 4
   }
 
   /// <summary>
@@ -30,8 +32,9 @@ namespace JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu
       Styles = styles;
     }
 
-    public string Text { get; }
+    public string Text { get; set; }
     public ActionGroupInsertStyles Styles { get; }
+    public int Id { get; set; }
   }
 
   /// <summary>
@@ -51,5 +54,37 @@ namespace JetBrains.Application.UI.ActionSystem.ActionBar
   {
     string Text { get; }
     IReadOnlyList<IActionMenu> Items { get; }
+  }
+}
+
+namespace JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu
+{
+  /// <summary>
+  /// The group goes last into <typeparamref name="TGroup"/>.
+  /// </summary>
+  public interface IInsertLast<TGroup> where TGroup : IAction
+  {
+  }
+
+  /// <summary>
+  /// The action goes into <typeparamref name="TGroup"/> just before <typeparamref name="TBefore"/>.
+  /// </summary>
+  public interface IInsertBefore<TGroup, TBefore> where TGroup : IAction
+  {
+  }
+
+  /// <summary>
+  /// The action shows only in internal builds.
+  /// </summary>
+  [AttributeUsage(AttributeTargets.Class)]
+  public sealed class InternalActionAttribute : Attribute
+  {
+  }
+
+  /// <summary>
+  /// A divider between the items of a group.
+  /// </summary>
+  public sealed class Separator : IAction
+  {
   }
 }

@@ -1,5 +1,7 @@
-// Stand-in for the maker's action system: an action's attribute and the executable contract.
+// Stand-in for the maker's actions: the attribute that makes a class a menu command and the
+// contracts a command implements.
 using System;
+using System.Reflection;
 using JetBrains.Application.DataContext;
 using JetBrains.Application.UI.Actions;
 
@@ -8,34 +10,39 @@ namespace JetBrains.Application.UI.ActionsRevised.Menu
   [AttributeUsage(AttributeTargets.Class)]
   public sealed class ActionAttribute : Attribute
   {
-    public ActionAttribute(Type resourceType, string textResourceName)
+    public ActionAttribute(string text) { Text = text; }
+
+    /// <summary>
+    /// The text is the named static property of the resource type.
+    /// </summary>
+    public ActionAttribute(Type resourceType, string resourceName)
     {
-      ResourceType = resourceType;
-      TextResourceName = textResourceName;
+      Text = resourceType.GetProperty(resourceName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null) as string ?? resourceName;
     }
 
-    public Type ResourceType { get; }
-    public string TextResourceName { get; }
+    public string Text { get; }
     public int Id { get; set; }
+    public Type Icon { get; set; }
+    public string[] IdeaShortcuts { get; set; }
+    public string[] VsShortcuts { get; set; }
   }
 
-  /// <summary>
-  /// Update tells whether the action is enabled in the context; Execute runs it.
-  /// </summary>
   public interface IExecutableAction
   {
     bool Update(IDataContext context, ActionPresentation presentation, DelegateUpdate nextUpdate);
     void Execute(IDataContext context, DelegateExecute nextExecute);
   }
-}
 
-namespace JetBrains.Application.UI.Actions
-{
-  public sealed class ActionPresentation
+  public interface ICheckableAction
   {
+    bool Update(IDataContext context, CheckedActionPresentation presentation);
+    void Execute(IDataContext context);
   }
 
-  public delegate bool DelegateUpdate();
-
-  public delegate void DelegateExecute();
+  /// <summary>
+  /// The action's update runs on the main thread.
+  /// </summary>
+  public interface INeedMainThreadToUpdateAction
+  {
+  }
 }

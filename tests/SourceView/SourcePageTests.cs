@@ -1,3 +1,4 @@
+using JetBrains.Application.Components;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -120,10 +121,13 @@ namespace Tests.SourceView
       public void OpenInEditor(string fullPath, int line, int column) => Opened.Add(fullPath + ":" + line + ":" + column);
     }
 
-    private sealed class Context : IDataContext
+    private sealed class Context : IDataContext, IComponentContainer
     {
       public object Component;
       public T TryGetComponent<T>() where T : class => Component as T;
+
+      public T GetData<T>(DataConstant<T> constant) where T : class =>
+        constant.Id == ApplicationDataConstants.ComponentContainerForFactoring.Id ? (T) (object) this : null;
     }
   }
 }

@@ -7,6 +7,12 @@ namespace JetBrains.Application.Progress
     void Advance(double units = 1);
   }
 
+  public enum TaskCancelable
+  {
+    No,
+    Yes
+  }
+
   /// <summary>
   /// Counts the units done of those started; a lifetime that ends stops it.
   /// </summary>

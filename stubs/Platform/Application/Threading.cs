@@ -23,6 +23,11 @@ namespace JetBrains.Application.Threading
 
     public bool CheckAccess() => myThread == null || myThread == Thread.CurrentThread;
 
+    public void AssertAccess()
+    {
+      if (!CheckAccess()) throw new InvalidOperationException("Must be called on the main thread.");
+    }
+
     /// <summary>
     /// Hands queued actions to another main loop that runs on the given thread.
     /// </summary>
@@ -102,6 +107,22 @@ namespace JetBrains.Application.Threading
 
     public ReentrancyGuard(JetDispatcher dispatcher) { myDispatcher = dispatcher; }
 
+    /// <summary>
+    /// The guard of the main loop that started last.
+    /// </summary>
+    public static ReentrancyGuard Current { get; private set; }
+
+    internal void MakeCurrent() => Current = this;
+
+    /// <summary>
+    /// Runs the action now on the main thread, or queues it there.
+    /// </summary>
+    public void ExecuteOrQueue(string name, Action action, JetBrains.Util.Threading.Tasks.TaskPriority priority = JetBrains.Util.Threading.Tasks.TaskPriority.Normal)
+    {
+      if (myDispatcher.CheckAccess()) action();
+      else myDispatcher.BeginInvoke(name, action);
+    }
+
     public void AssertGuarded()
     {
       if (!myDispatcher.CheckAccess())
@@ -116,9 +137,27 @@ namespace JetBrains.Application.Threading
   {
   }
 
+  /// <summary>
+  /// The pool of worker threads that background tasks run on.
+  /// </summary>
+  [JetBrains.Application.ShellComponent]
+  public sealed class WorkerThreadShop
+  {
+  }
+
+  public static class ThreadingEx
+  {
+    public static void ExecuteOrQueue(this IThreading threading, string name, Action action) =>
+      threading.ReentrancyGuard.ExecuteOrQueue(name, action);
+  }
+
   public sealed class JetThreading : IThreading, IShellLocks
   {
-    public JetThreading() { ReentrancyGuard = new ReentrancyGuard(Dispatcher); }
+    public JetThreading()
+    {
+      ReentrancyGuard = new ReentrancyGuard(Dispatcher);
+      ReentrancyGuard.MakeCurrent();
+    }
 
     public JetDispatcher Dispatcher { get; } = new JetDispatcher();
 

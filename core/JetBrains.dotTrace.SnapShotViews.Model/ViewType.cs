@@ -1,0 +1,8 @@
+namespace JetBrains.dotTrace.SnapShotViews.Model
+{
+  public enum ViewType
+  {
+    CalleeTree,
+    Detailed
+  }
+}
