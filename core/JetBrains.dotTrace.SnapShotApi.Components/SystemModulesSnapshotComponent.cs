@@ -1,4 +1,6 @@
+using System;
 using JetBrains.Application.Parts;
+using JetBrains.dotTrace.SnapShotApi.Signatures;
 
 namespace JetBrains.dotTrace.SnapShotApi.Components
 {
@@ -8,5 +10,11 @@ namespace JetBrains.dotTrace.SnapShotApi.Components
   [SnapshotComponent("", Instantiation.DemandAnyThreadSafe)]
   public class SystemModulesSnapshotComponent
   {
+    /// <summary>
+    /// A function of the runtime's own libraries (the System and Microsoft namespaces), not the
+    /// profiled program's code.
+    /// </summary>
+    public bool IsSystemFunction(FunctionSignature signature) =>
+      signature.FullName.StartsWith("System.", StringComparison.Ordinal) || signature.FullName.StartsWith("Microsoft.", StringComparison.Ordinal);
   }
 }

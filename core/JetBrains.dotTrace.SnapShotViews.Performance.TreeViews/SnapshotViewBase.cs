@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using JetBrains.dotTrace.SnapShotApi.Nodes;
 using JetBrains.dotTrace.SnapShotViews.Model;
 using JetBrains.dotTrace.SnapShotViews.Performance.Find;
@@ -7,7 +9,7 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.TreeViews
 {
   public abstract class SnapshotViewBase : ISnapshotView
   {
-    public IAbstractTreeNode FocusedNode { get; set; }
+    public virtual IAbstractTreeNode FocusedNode { get; set; }
     public abstract ICallTreeNode<IMeasureNode> Root { get; }
     public virtual CalleeViewTreeNodeFinderWithThreshold FindProvider => null;
     public virtual ISnapshotViewNavigator Navigator => null;
@@ -19,5 +21,17 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.TreeViews
   /// </summary>
   public abstract class CallTreeViewBase : SnapshotViewBase
   {
+    /// <summary>
+    /// The callees a call tree shows under a call, the longest first; with the 0% filter on, those
+    /// that took no time are left out.
+    /// </summary>
+    public static IEnumerable<ICallTreeNode<IMeasureNode>> VisibleChildren(ICallTreeNode<IMeasureNode> node, bool filterZeroPercent) =>
+      node.GetChildren().Where(c => !filterZeroPercent || c.Measure.TimeMicroseconds > 0).OrderByDescending(c => c.Measure.TimeMicroseconds);
+
+    /// <summary>
+    /// An important call spends in itself (not in its callees) at least a tenth of the total time.
+    /// </summary>
+    public static bool IsImportant(ICallTreeNode<IMeasureNode> node, long totalMicroseconds) =>
+      (node.Measure.TimeMicroseconds - node.GetChildren().Sum(c => c.Measure.TimeMicroseconds)) * 10 >= totalMicroseconds && totalMicroseconds > 0;
   }
 }

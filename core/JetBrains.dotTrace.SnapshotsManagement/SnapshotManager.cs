@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using JetBrains.Annotations;
 using JetBrains.Application;
 using JetBrains.Application.Catalogs;
@@ -93,7 +95,7 @@ namespace JetBrains.dotTrace.SnapshotsManagement
     {
       try
       {
-        return Load(lifetime, indexFile, null);
+        return Load(lifetime, indexFile, null, true);
       }
       catch (Exception e)
       {
@@ -102,10 +104,15 @@ namespace JetBrains.dotTrace.SnapshotsManagement
       }
     }
 
-    private PerformanceSnapshot Load(Lifetime lifetime, FileSystemPath indexFile, string presentableName)
+    /// <summary>
+    /// A snapshot opened aside (the other side of a comparison) gets only the components asked of it,
+    /// none that start with the container (its own tabs, its close prompt).
+    /// </summary>
+    private PerformanceSnapshot Load(Lifetime lifetime, FileSystemPath indexFile, string presentableName, bool aside = false)
     {
       var snapshot = new PerformanceSnapshot(lifetime, indexFile, presentableName, myShell);
-      snapshot.ComponentContainer.Register(myCatalog.GetComponents<SnapshotComponentAttribute>(myCatalog.ActiveZones));
+      snapshot.ComponentContainer.Register(myCatalog.GetComponents<SnapshotComponentAttribute>(myCatalog.ActiveZones)
+        .Where(t => !aside || t.GetCustomAttribute<SnapshotComponentAttribute>().Instantiation.IsDemand()));
       snapshot.ComponentContainer.Compose();
       return snapshot;
     }

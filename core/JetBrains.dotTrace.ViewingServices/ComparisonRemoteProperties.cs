@@ -3,6 +3,7 @@ using JetBrains.Application.Parts;
 using JetBrains.Common.Util.Shell.ViewerHelpers;
 using JetBrains.dotTrace.SnapShotApi.Performance;
 using JetBrains.dotTrace.SnapShotViews.Performance.TabRoots;
+using JetBrains.dotTrace.ViewingServices.Persistence;
 using JetBrains.Util;
 
 namespace JetBrains.dotTrace.ViewingServices
@@ -35,7 +36,7 @@ namespace JetBrains.dotTrace.ViewingServices
       /// <summary>
       /// The view of the snapshot opened here; null when it cannot be made.
       /// </summary>
-      public ITabRoot CreateRoot(PerformanceSnapshot snapshot) => new MultiFunctionalTabRoot(snapshot.PresentableName());
+      public ITabRoot CreateRoot(PerformanceSnapshot snapshot) => snapshot.ComponentContainer.GetComponent<TabRootBuilder>().BuildSnapshotTabRoot();
     }
   }
 }

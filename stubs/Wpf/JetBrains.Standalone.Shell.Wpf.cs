@@ -117,7 +117,8 @@ namespace JetBrains.Standalone.Shell.Wpf
         foreach (var shortcut in type.GetCustomAttribute<ActionAttribute>()?.IdeaShortcuts ?? new string[0])
           InputBindings.Add(new KeyBinding(new ActionCommand(() => Run(type, dataContexts)),
             (KeyGesture) new KeyGestureConverter().ConvertFromInvariantString(shortcut.Replace("Control", "Ctrl"))));
-      var content = new ContentControl();
+      // The docked content: the document tabs.
+      var content = new ContentControl {Content = shell.TryGetComponent<JetBrains.Standalone.TabWell.StdApplicationUI.Docking.DockingManager>()?.Tabs};
       panel.Children.Add(content);
       Content = panel;
       var layouts = shell.TryGetComponent<ILayoutSettingsManager>();

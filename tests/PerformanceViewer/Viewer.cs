@@ -36,11 +36,12 @@ namespace Tests.PerformanceViewer
   internal sealed class Viewer : IDisposable
   {
     /// <summary>
-    /// The layout managers need WPF's window states, which Mono has not.
+    /// The layout managers need WPF's window states, which Mono has not; the tab views need the
+    /// main window's document tabs.
     /// </summary>
     public static readonly PartCatalog Catalog = new PartCatalog(
       new[] {typeof(SnapshotRemoteProperties), typeof(SnapshotManager), typeof(JetHost)}.SelectMany(t => t.Assembly.GetTypes())
-        .Where(t => !t.Name.EndsWith("LayoutSettingsManager")));
+        .Where(t => !t.Name.EndsWith("LayoutSettingsManager") && t.Name != "PerformanceTabViews"));
 
     private readonly LifetimeDefinition myLifetime = new LifetimeDefinition();
 

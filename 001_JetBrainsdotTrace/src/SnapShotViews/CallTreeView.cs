@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using JetBrains.Annotations;
+using JetBrains.DataFlow;
+using JetBrains.dotTrace.SnapShotApi.Components;
+using JetBrains.dotTrace.SnapShotApi.Nodes;
+using JetBrains.dotTrace.SnapShotViews.Model;
+using JetBrains.dotTrace.SnapShotViews.Performance.TabRoots;
+using JetBrains.dotTrace.TreeControl;
+using JetBrains.dotTrace.TreeControl.TreeControlSupport;
+using JetBrains.dotTrace.TreeModelApi;
+using JetBrains.Lifetimes;
+using JetBrains.Util.NetFX.Interop.GraphicsContainers;
+
+namespace JetBrains.dotTrace.SnapShotViews.Performance.TreeViews
+{
+  /// <summary>
+  /// A tab's calls in the tree control: a row a call, its callees below it, the longest first; a
+  /// diff tab shows the first side's calls with the other side's time beside them. The rows are
+  /// made again when the 0% filter changes.
+  /// </summary>
+  public class CallTreeView : CallTreeViewBase
+  {
+    private readonly IReadOnlyList<ICallTreeNode<IMeasureNode>> myRoots;
+    [CanBeNull] private readonly IReadOnlyList<ICallTreeNode<IMeasureNode>> myOtherRoots;
+    private readonly CallRowNode myHiddenRoot = new CallRowNode();
+    private readonly long myTotal;
+    private bool myFilterZeroPercent;
+
+    public CallTreeView(Lifetime lifetime, ITabRoot tabRoot, IFiltersManager filters, SystemModulesSnapshotComponent systemModules)
+    {
+      var diff = tabRoot as DiffTabRoot;
+      myRoots = diff?.First.Roots ?? ((CallTreeTabRoot) tabRoot).Roots;
+      myOtherRoots = diff?.Second.Roots;
+      myTotal = myRoots.Sum(r => r.Measure.TimeMicroseconds);
+      Control = new NavigatableTreeControl(myHiddenRoot, false);
+      filters.FilterZeroPercent.Change.Advise(lifetime, args =>
+      {
+        myFilterZeroPercent = args.New;
+        Fill();
+      });
+      UnfilteredNodeWalker = new TreeNodeWalker(n => Call(n) is PerformanceTreeNodeBase call && !systemModules.IsSystemFunction(call.Signature), _ => true);
+      InterestedNodeWalker = new TreeNodeWalker(n => Call(n) != null && IsImportant(Call(n), myTotal), _ => true);
+      SubtreeRootWalker = new SubtreeRootWalker(Control);
+    }
+
+    public NavigatableTreeControl Control { get; }
+    public ITreeNodeWalker UnfilteredNodeWalker { get; }
+    public ITreeNodeWalker InterestedNodeWalker { get; }
+    public ITreeNodeWalker SiblingWalker { get; } = new SiblingWalker();
+    public ITreeNodeWalker SubtreeRootWalker { get; }
+
+    public override ICallTreeNode<IMeasureNode> Root => myRoots.FirstOrDefault();
+
+    /// <summary>
+    /// Focusing a row expands the rows above it.
+    /// </summary>
+    public override IAbstractTreeNode FocusedNode
+    {
+      get => Control.FocusedNode;
+      set
+      {
+        for (var parent = (value as AbstractTreeNode)?.Parent; parent != null; parent = parent.Parent) parent.Expanded = true;
+        Control.FocusedNode = (AbstractTreeNode) value;
+      }
+    }
+
+    [CanBeNull]
+    public static ICallTreeNode<IMeasureNode> Call(IAbstractTreeNode node) => node?.Data as ICallTreeNode<IMeasureNode>;
+
+    private void Fill()
+    {
+      Control.StartTransaction();
+      myHiddenRoot.FlushChildren();
+      Add(myHiddenRoot, myRoots.Where(r => !myFilterZeroPercent || r.Measure.TimeMicroseconds > 0), myOtherRoots);
+      myHiddenRoot.Expanded = true;
+      Control.EndTransaction();
+      Control.FocusedNode = myHiddenRoot.Children.Count > 0 ? myHiddenRoot.Children[0] : null;
+    }
+
+    private void Add(CallRowNode parent, IEnumerable<ICallTreeNode<IMeasureNode>> calls, [CanBeNull] IReadOnlyList<ICallTreeNode<IMeasureNode>> others)
+    {
+      foreach (var call in calls)
+      {
+        var row = (CallRowNode) parent.AddChild();
+        row.Data = call;
+        var name = (call as PerformanceTreeNodeBase)?.Signature.FullName;
+        var other = others?.FirstOrDefault(o => (o as PerformanceTreeNodeBase)?.Signature.FullName == name);
+        row.Text = Text(call, name) + (others == null ? "" : $" vs {Milliseconds(other)} ms");
+        Add(row, VisibleChildren(call, myFilterZeroPercent), others == null ? null : other?.GetChildren().ToList() ?? new List<ICallTreeNode<IMeasureNode>>());
+      }
+    }
+
+    private string Text(ICallTreeNode<IMeasureNode> call, string name) =>
+      $"{(myTotal == 0 ? 0 : 100.0 * call.Measure.TimeMicroseconds / myTotal):0.00}% {name} - {Milliseconds(call)} ms, {call.Measure.Calls} calls";
+
+    private static string Milliseconds([CanBeNull] ICallTreeNode<IMeasureNode> call) => ((call?.Measure.TimeMicroseconds ?? 0) / 1000.0).ToString("0.###");
+
+    /// <summary>
+    /// A row that draws its text.
+    /// </summary>
+    private sealed class CallRowNode : TreeViewRowNode
+    {
+      public string Text = "";
+
+      public override string ToString() => Text;
+
+      public override AbstractTreeNode CreateChild() => new CallRowNode();
+
+      protected override int ContentPreferredWidth => TextRenderer(Text);
+      protected override int ContentPreferredWidthFast => Text.Length * 7;
+
+      protected override void DrawContent(Rectangle bounds, IGraphicsContainer gc)
+      {
+        using (var brush = new SolidBrush(GetForeColor()))
+          gc.Graphics.DrawString(Text, TreeControl.Font, brush, bounds.Location);
+      }
+
+      private int TextRenderer(string text) => System.Windows.Forms.TextRenderer.MeasureText(text, TreeControl.Font).Width;
+
+      public override bool HasImage => false;
+      public override bool HasMouse { get; protected set; }
+      public override Point MouseLocation { get; protected set; }
+    }
+  }
+}
