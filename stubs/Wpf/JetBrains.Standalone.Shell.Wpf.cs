@@ -24,6 +24,8 @@ using JetBrains.Application.Threading;
 using JetBrains.Application.UI.Actions;
 using JetBrains.Application.UI.ActionsRevised.Menu;
 using JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu;
+using JetBrains.Application.UI.Controls;
+using JetBrains.Application.UI.Controls.JetPopupMenu;
 using JetBrains.Common.Util.DataPipes;
 using JetBrains.Lifetimes;
 using Dispatcher = System.Windows.Threading.Dispatcher;
@@ -121,6 +123,18 @@ namespace JetBrains.Standalone.Shell.Wpf
       var content = new ContentControl {Content = shell.TryGetComponent<JetBrains.Standalone.TabWell.StdApplicationUI.Docking.DockingManager>()?.Tabs};
       panel.Children.Add(content);
       Content = panel;
+      // Popup menus open at the pointer; an item that is not enabled shows greyed.
+      JetPopupMenus.Presenter = popup => Dispatcher.BeginInvoke(new Action(() =>
+      {
+        var menu = new ContextMenu();
+        foreach (var item in popup.Items)
+        {
+          var menuItem = new MenuItem {Header = item.Text, IsEnabled = item.Style == MenuItemStyle.Enabled, ToolTip = item.Tooltip};
+          menuItem.Click += (_, __) => item.Clicked();
+          menu.Items.Add(item.IsSeparator ? (object) new System.Windows.Controls.Separator() : menuItem);
+        }
+        menu.IsOpen = true;
+      }));
       var layouts = shell.TryGetComponent<ILayoutSettingsManager>();
       if (layouts == null) return;
       WindowState = layouts.DefaultWindowState;

@@ -6,6 +6,7 @@ using JetBrains.DataFlow;
 using JetBrains.dotTrace.SnapShotApi.Components;
 using JetBrains.dotTrace.SnapShotApi.Nodes;
 using JetBrains.dotTrace.SnapShotViews.Model;
+using JetBrains.dotTrace.SnapShotViews.Performance.Find;
 using JetBrains.dotTrace.SnapShotViews.Performance.TabRoots;
 using JetBrains.dotTrace.TreeControl;
 using JetBrains.dotTrace.TreeControl.TreeControlSupport;
@@ -20,7 +21,7 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.TreeViews
   /// diff tab shows the first side's calls with the other side's time beside them. The rows are
   /// made again when the 0% filter changes.
   /// </summary>
-  public class CallTreeView : CallTreeViewBase
+  public class CallTreeView : CallTreeViewBase, ISnapshotViewNavigator
   {
     private readonly IReadOnlyList<ICallTreeNode<IMeasureNode>> myRoots;
     [CanBeNull] private readonly IReadOnlyList<ICallTreeNode<IMeasureNode>> myOtherRoots;
@@ -52,6 +53,21 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.TreeViews
     public ITreeNodeWalker SubtreeRootWalker { get; }
 
     public override ICallTreeNode<IMeasureNode> Root => myRoots.FirstOrDefault();
+    public override CalleeViewTreeNodeFinderWithThreshold FindProvider { get; } = new CalleeViewTreeNodeFinderWithThreshold();
+    public override ISnapshotViewNavigator Navigator => this;
+
+    /// <summary>
+    /// Focuses the first row that stands for the first stored node found.
+    /// </summary>
+    public void Navigate(CalleeViewTreeNodeFinderWithThreshold finder)
+    {
+      var found = finder.Found.FirstOrDefault();
+      var row = Rows(myHiddenRoot).FirstOrDefault(r => Call(r).GetStorageNodes().Contains(found));
+      if (row != null) FocusedNode = row;
+    }
+
+    private static IEnumerable<AbstractTreeNode> Rows(AbstractTreeNode parent) =>
+      parent.Children.Cast<AbstractTreeNode>().SelectMany(r => new[] {r}.Concat(Rows(r)));
 
     /// <summary>
     /// Focusing a row expands the rows above it.

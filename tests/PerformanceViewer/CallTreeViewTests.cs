@@ -1,0 +1,226 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using JetBrains.Application.DataContext;
+using JetBrains.Application.UI.Actions;
+using JetBrains.Application.UI.Controls.JetPopupMenu;
+using JetBrains.DotTrace.Features.Actions.Common;
+using JetBrains.dotTrace.Snapshot.Performance.Section;
+using JetBrains.dotTrace.SnapShotApi.Components;
+using JetBrains.dotTrace.SnapShotApi.Performance;
+using JetBrains.dotTrace.SnapShotViews.Model;
+using JetBrains.dotTrace.SnapShotViews.Performance;
+using JetBrains.dotTrace.SnapShotViews.Performance.PerformanceTab;
+using JetBrains.dotTrace.SnapShotViews.Performance.TabRoots;
+using JetBrains.dotTrace.SnapShotViews.Performance.TreeViews;
+using JetBrains.dotTrace.TreeControl;
+using JetBrains.dotTrace.Viewer.Actions;
+using JetBrains.dotTrace.Viewer.Actions.DiffAction;
+using JetBrains.dotTrace.Viewer.Actions.Internal;
+using JetBrains.dotTrace.ViewingServices.Persistence;
+using JetBrains.Lifetimes;
+using JetBrains.Util;
+using Tests.TreeControl;
+using Xunit;
+using DataConstants = JetBrains.dotTrace.SnapShotViews.Model.DataConstants;
+
+namespace Tests.PerformanceViewer
+{
+  /// <summary>
+  /// The call tree of an opened snapshot in the tree control's view, and the View, Navigate,
+  /// compare and internal actions on it, driven through a data context as the main window's menu
+  /// gives it.
+  /// </summary>
+  [Collection("Viewer")]
+  public class CallTreeViewTests : IDisposable
+  {
+    private readonly string myFolder = Path.Combine(Path.GetTempPath(), "viewer-test-" + Guid.NewGuid().ToString("N"));
+    private readonly Viewer myViewer = new Viewer();
+    private readonly LifetimeDefinition myLifetime = new LifetimeDefinition();
+    private readonly List<string> myMessages = new List<string>();
+    private readonly PerformanceSnapshot mySnapshot;
+
+    /// <summary>
+    /// app (1000) > Thread 1 (700) > Main (700) > File.Read (500), Idle (0); Thread 2 (300) > Run (300).
+    /// </summary>
+    public CallTreeViewTests()
+    {
+      var path = Viewer.WriteSnapshot(Path.Combine(myFolder, "s.dtp"), nodes: new[]
+      {
+        new CallTreeRecord(-1, "app", 1000, 1), new CallTreeRecord(0, "Thread 1 (Main)", 700, 1),
+        new CallTreeRecord(1, "My.Program.Main", 700, 1), new CallTreeRecord(2, "System.IO.File.Read", 500, 3),
+        new CallTreeRecord(2, "My.Program.Idle", 0, 2), new CallTreeRecord(0, "Thread 2 (Worker)", 300, 1),
+        new CallTreeRecord(5, "My.Worker.Run", 300, 1)
+      });
+      myViewer.Manager.Open(path, null, "test");
+      mySnapshot = (PerformanceSnapshot) myViewer.Manager.CurrentSnapshot.Value;
+      MessageBox.Presenter = (caption, text) => myMessages.Add(text);
+    }
+
+    public void Dispose()
+    {
+      MessageBox.Presenter = null;
+      JetPopupMenus.Presenter = null;
+      myLifetime.Terminate();
+      myViewer.Dispose();
+      Directory.Delete(myFolder, true);
+    }
+
+    private PerformanceTabTracker Tabs => mySnapshot.ComponentContainer.GetComponent<PerformanceTabTracker>();
+    private IFiltersManager Filters => myViewer.Shell.GetComponent<IFiltersManager>();
+
+    private CallTreeView View(ITabRoot root = null)
+    {
+      Display.Ensure();
+      return new CallTreeView(myLifetime.Lifetime, root ?? Tabs.ActiveTabDataSink.Value.TabRoot, Filters,
+        mySnapshot.ComponentContainer.GetComponent<SystemModulesSnapshotComponent>());
+    }
+
+    private static IEnumerable<AbstractTreeNode> Rows(AbstractTreeNode parent) =>
+      parent.Children.Cast<AbstractTreeNode>().SelectMany(r => new[] {r}.Concat(Rows(r)));
+
+    private static List<string> Texts(CallTreeView view) => Rows(view.Control.Root).Select(r => r.ToString()).ToList();
+
+    private static AbstractTreeNode Row(CallTreeView view, string name) => Rows(view.Control.Root).Single(r => r.ToString().Contains(" " + name + " "));
+
+    private IDataContext Context(CallTreeView view) => myViewer.Shell.GetComponent<DataContexts>().CreateContext(
+      new KeyValuePair<object, object>(PerformanceDataConstants.SnapshotView, view),
+      new KeyValuePair<object, object>(DataConstants.UnfilteredNodeWalker, view?.UnfilteredNodeWalker),
+      new KeyValuePair<object, object>(DataConstants.InterestedNodeWalker, view?.InterestedNodeWalker),
+      new KeyValuePair<object, object>(DataConstants.SiblingWalker, view?.SiblingWalker),
+      new KeyValuePair<object, object>(DataConstants.SubtreeRootWalker, view?.SubtreeRootWalker));
+
+    private static bool Update(NavigateGroup action, IDataContext context) => action.Update(context, new ActionPresentation(), () => false);
+
+    [Fact]
+    public void AnOpenedSnapshotShowsItsCallTreeLongestFirstWithoutZeroCalls()
+    {
+      var root = Assert.IsType<CallTreeTabRoot>(Tabs.ActiveTabDataSink.Value.TabRoot);
+
+      Assert.Equal("s", root.Name);
+      Assert.Equal(new[]
+      {
+        "100.00% app - 1 ms, 1 calls", "70.00% Thread 1 (Main) - 0.7 ms, 1 calls", "70.00% My.Program.Main - 0.7 ms, 1 calls",
+        "50.00% System.IO.File.Read - 0.5 ms, 3 calls", "30.00% Thread 2 (Worker) - 0.3 ms, 1 calls", "30.00% My.Worker.Run - 0.3 ms, 1 calls"
+      }, Texts(View(root)));
+    }
+
+    [Fact]
+    public void ShowCallsConsumingZeroPercentTogglesTheFilterAndTheRows()
+    {
+      var view = View();
+      var action = new ShowHideZeroPercentActionHandler();
+      var presentation = new CheckedActionPresentation();
+
+      Assert.True(action.Update(Context(view), presentation));
+      Assert.False(presentation.Checked);
+      action.Execute(Context(view));
+      Assert.True(action.Update(Context(view), presentation));
+      Assert.True(presentation.Checked);
+      Assert.Contains("0.00% My.Program.Idle - 0 ms, 2 calls", Texts(view));
+      action.Execute(Context(view));
+      Assert.DoesNotContain(Texts(view), t => t.Contains("Idle"));
+
+      // Without a call tree view the item is disabled and shown checked.
+      Assert.False(action.Update(Context(null), presentation));
+      Assert.True(presentation.Checked);
+    }
+
+    [Fact]
+    public void NavigationStepsOverSystemCallsToImportantCallsSiblingsAndTheSubtreeRoot()
+    {
+      var view = View();
+      var context = Context(view);
+
+      view.FocusedNode = Row(view, "My.Program.Main");
+      new NavigateNextUnfilteredNodeAction().Execute(context, null);
+      Assert.Same(Row(view, "Thread 2 (Worker)"), view.FocusedNode);
+      new NavigatePrevUnfilteredNodeAction().Execute(context, null);
+      Assert.Same(Row(view, "My.Program.Main"), view.FocusedNode);
+
+      view.FocusedNode = Row(view, "app");
+      new CallTreeNavigateNextInterestingNodeAction().Execute(context, null);
+      Assert.Same(Row(view, "My.Program.Main"), view.FocusedNode);
+      new CallTreeNavigateNextInterestingNodeAction().Execute(context, null);
+      Assert.Same(Row(view, "System.IO.File.Read"), view.FocusedNode);
+      new NavigatePrevImportantNodeAction().Execute(context, null);
+      Assert.Same(Row(view, "My.Program.Main"), view.FocusedNode);
+
+      view.FocusedNode = Row(view, "Thread 1 (Main)");
+      new Navigate2NextSiblingActionHandler().Execute(context, null);
+      Assert.Same(Row(view, "Thread 2 (Worker)"), view.FocusedNode);
+      new Navigate2PrevSiblingActionHandler().Execute(context, null);
+      Assert.Same(Row(view, "Thread 1 (Main)"), view.FocusedNode);
+
+      view.FocusedNode = Row(view, "System.IO.File.Read");
+      new Navigate2SubtreeRootActionHandler().Execute(context, null);
+      Assert.Same(Row(view, "app"), view.FocusedNode);
+    }
+
+    [Fact]
+    public void WalkersFindNothingPastTheEndsAndTheFocusStays()
+    {
+      var view = View();
+      var context = Context(view);
+
+      view.FocusedNode = Row(view, "app");
+      Assert.False(Update(new NavigatePrevUnfilteredNodeAction(), context));
+      Assert.False(Update(new NavigatePrevImportantNodeAction(), context));
+      Assert.False(Update(new Navigate2PrevSiblingActionHandler(), context));
+      Assert.False(Update(new Navigate2NextSiblingActionHandler(), context));
+      Assert.True(Update(new NavigateNextUnfilteredNodeAction(), context));
+
+      view.FocusedNode = Row(view, "My.Worker.Run");
+      new NavigateNextUnfilteredNodeAction().Execute(context, null);
+      new CallTreeNavigateNextInterestingNodeAction().Execute(context, null);
+      Assert.Same(Row(view, "My.Worker.Run"), view.FocusedNode);
+      Assert.Null(view.InterestedNodeWalker.GetNextNode(view.FocusedNode));
+    }
+
+    [Fact]
+    public void CompareOffersTheOtherCallTreeTabsAndOpensTheirDiff()
+    {
+      var compare = new CompareSnapshotsActionHandler();
+      var first = Tabs.ActiveTabDataSink.Value;
+      JetPopupMenu shown = null;
+      JetPopupMenus.Presenter = menu => shown = menu;
+
+      // The only tab and no other viewer: the question whether to open another snapshot; No ends it.
+      Console.SetIn(new StringReader("n"));
+      compare.Execute(Context(null), null);
+      Assert.Null(shown);
+      Assert.Contains(myMessages, m => m.StartsWith("This is the only open snapshot"));
+
+      Tabs.CreateTab(mySnapshot.ComponentContainer.GetComponent<ITabRootBuilder>().BuildThreadTabRoot(2), ViewType.CalleeTree, false);
+      Assert.True(compare.Update(Context(null), new ActionPresentation(), null));
+      compare.Execute(Context(null), null);
+      Assert.Equal("Thread 2", shown.Items[0].Text);
+      shown.Items[0].Clicked();
+      myViewer.RunQueued();
+
+      var diff = Assert.IsType<DiffTabRoot>(Tabs.ActiveTabDataSink.Value.TabRoot);
+      Assert.Equal("s vs Thread 2", diff.Name);
+      Assert.Equal("100.00% app - 1 ms, 1 calls vs 0 ms", Texts(View(diff))[0]);
+      // A diff is no side of another diff.
+      Assert.False(compare.Update(Context(null), new ActionPresentation(), null));
+      Tabs.ActiveTabDataSink.Value = first;
+      compare.Execute(Context(null), null);
+      Assert.DoesNotContain(shown.Items, i => i.Text == diff.ShortName);
+    }
+
+    [Fact]
+    public void InternalActionsCountTheFocusedCallAndFindANodeByItsOffset()
+    {
+      var view = View();
+      view.FocusedNode = Row(view, "System.IO.File.Read");
+
+      new ShowNodeSsCounterAction().Execute(Context(view), null);
+      Assert.Equal("Content: 1\nCounter: 1 in Tab and Ss", myMessages.Last());
+
+      view.FindProvider.FindPaths(mySnapshot.Nodes[6]);
+      view.Navigator.Navigate(view.FindProvider);
+      Assert.Same(Row(view, "My.Worker.Run"), view.FocusedNode);
+    }
+  }
+}
