@@ -2,8 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using JetBrains.Application.Components;
 using JetBrains.Application.DataContext;
+using JetBrains.Application.Interop.NativeHook;
+using JetBrains.Application.StdApplicationUI;
+using JetBrains.Application.UI.Components;
+using JetBrains.Application.UI.Validation;
 using JetBrains.Application.UI.Actions;
+using JetBrains.Application.UI.ActionsRevised.Menu;
 using JetBrains.Application.UI.Controls.JetPopupMenu;
 using JetBrains.DotTrace.Features.Actions.Common;
 using JetBrains.dotTrace.Snapshot.Performance.Section;
@@ -19,10 +26,13 @@ using JetBrains.dotTrace.Viewer.Actions;
 using JetBrains.dotTrace.Viewer.Actions.DiffAction;
 using JetBrains.dotTrace.Viewer.Actions.Internal;
 using JetBrains.dotTrace.ViewingServices.Persistence;
+using JetBrains.dotTrace.Viewer.Actions.OpenActions;
 using JetBrains.Lifetimes;
+using JetBrains.UI.Controls.Dialogs;
 using JetBrains.Util;
 using Tests.TreeControl;
 using Xunit;
+using MessageBox = JetBrains.Util.MessageBox;
 using DataConstants = JetBrains.dotTrace.SnapShotViews.Model.DataConstants;
 
 namespace Tests.PerformanceViewer
@@ -221,6 +231,74 @@ namespace Tests.PerformanceViewer
       view.FindProvider.FindPaths(mySnapshot.Nodes[6]);
       view.Navigator.Navigate(view.FindProvider);
       Assert.Same(Row(view, "My.Worker.Run"), view.FocusedNode);
+    }
+  
+    /// <summary>
+    /// Runs the action with its offset prompt answered by the input, and the view given.
+    /// </summary>
+    private void Prompted(IExecutableAction action, string input, CallTreeView view)
+    {
+      var prompts = new ComponentContainer(myLifetime.Lifetime, "Prompts", myViewer.Shell);
+      prompts.RegisterInstance(new PromptWinFormHelper(new NoMainWindow(), new NoHooks(), myViewer.Shell.GetComponent<IUIApplication>(), new FormValidators()));
+      var context = myViewer.Shell.GetComponent<DataContexts>().CreateContext(
+        new KeyValuePair<object, object>(ApplicationDataConstants.ComponentContainerForFactoring, prompts),
+        new KeyValuePair<object, object>(PerformanceDataConstants.SnapshotView, view));
+      using (var timer = new Timer {Interval = 20})
+      {
+        timer.Tick += (_, __) =>
+        {
+          var form = Application.OpenForms.OfType<PromptWinForm>().FirstOrDefault();
+          if (form == null) return;
+          timer.Stop();
+          form.Controls.OfType<TextBox>().Single().Text = input;
+          form.DialogResult = DialogResult.OK;
+        };
+        timer.Start();
+        action.Execute(context, null);
+      }
+    }
+
+    [Theory]
+    [InlineData("1A2F", "Hey, guy, the proper format was described in the form!!!", "Parameters are not parseable")]
+    [InlineData("1A2F/3/x", "Hey, guy, the proper format was described in the form!!!", null)]
+    [InlineData("0x1A/1", "Parameters are not parseable", "Parameters are not parseable")]
+    [InlineData("1A/one", "Parameters are not parseable", "Parameters are not parseable")]
+    public void TheOffsetPromptRefusesWhatIsNoHexOffsetAndDecimalSection(string input, string findError, string openError)
+    {
+      var view = View();
+      Prompted(new FindByNodeOffsetActionHandler(), input, view);
+      Assert.Equal(findError, myMessages.LastOrDefault());
+      myMessages.Clear();
+      if (openError == null) return;
+      Prompted(new OpenByNodeOffsetActionHandler(), input, view);
+      Assert.Equal(openError, myMessages.LastOrDefault());
+    }
+
+    [Fact]
+    public void TheOffsetPromptFindsTheNodeInTheViewOrOpensItsTab()
+    {
+      var view = View();
+
+      Prompted(new FindByNodeOffsetActionHandler(), "6/1", view);
+      Assert.Same(Row(view, "My.Worker.Run"), view.FocusedNode);
+      Prompted(new OpenByNodeOffsetActionHandler(), "3/1", view);
+      Assert.Equal("Read", Tabs.ActiveTabDataSink.Value.TabRoot.Name);
+    }
+
+    [Fact]
+    public void OpenInTimelineViewerIsOfferedForTheOpenSnapshot()
+    {
+      Assert.True(new OpenInTimelineViewer().Update(Context(null), new ActionPresentation(), null));
+      myViewer.Manager.Close();
+      Assert.False(new OpenInTimelineViewer().Update(Context(null), new ActionPresentation(), null));
+    }
+
+    private sealed class NoMainWindow : IMainWindow
+    {
+    }
+
+    private sealed class NoHooks : IWindowsHookManager
+    {
     }
   }
 }
