@@ -1,5 +1,4 @@
 using JetBrains.Application.UI.ActionsRevised.Menu;
-using JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu;
 
 namespace JetBrains.dotTrace.SnapShotViews.Performance.Actions
 {
@@ -7,7 +6,8 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.Actions
   /// Shows every call of the selected function, merged, in a new tab.
   /// </summary>
   [Action("Open Merged in New Tab")]
-  public class OpenNewTabMergedActionHandler : IAction
+  public class OpenNewTabMergedActionHandler : OpenNewTabActionHandler
   {
+    public OpenNewTabMergedActionHandler() : base(true) { }
   }
 }

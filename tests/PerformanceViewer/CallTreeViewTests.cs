@@ -220,7 +220,7 @@ namespace Tests.PerformanceViewer
     }
 
     [Fact]
-    public void InternalActionsCountTheFocusedCallAndFindANodeByItsOffset()
+    public void InternalActionsCountTheFocusedCallFindANodeByItsOffsetAndCheckTheSignatureTree()
     {
       var view = View();
       view.FocusedNode = Row(view, "System.IO.File.Read");
@@ -231,6 +231,15 @@ namespace Tests.PerformanceViewer
       view.FindProvider.FindPaths(mySnapshot.Nodes[6]);
       view.Navigator.Navigate(view.FindProvider);
       Assert.Same(Row(view, "My.Worker.Run"), view.FocusedNode);
+
+      // The signature tree prints each class and reaches each method's nodes.
+      var output = new StringWriter();
+      var console = Console.Out;
+      Console.SetOut(output);
+      new DebugCheckSigtreeActionHandler().Execute(Context(view), null);
+      Console.SetOut(console);
+      Assert.Equal(new[] {"My.Program", "My.Worker", "System.IO.File"}, output.ToString().Split('\n').Where(l => l.Contains(".")).Select(l => l.Trim()).OrderBy(l => l));
+      Assert.Equal(7, output.ToString().Split('\n').Count(l => l.Trim() == "Loaded 1 nodes"));
     }
   
     /// <summary>

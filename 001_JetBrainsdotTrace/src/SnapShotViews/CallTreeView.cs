@@ -6,6 +6,7 @@ using JetBrains.DataFlow;
 using JetBrains.dotTrace.SnapShotApi.Components;
 using JetBrains.dotTrace.SnapShotApi.Nodes;
 using JetBrains.dotTrace.SnapShotViews.Model;
+using JetBrains.dotTrace.SnapShotViews.Model.TreeStructures;
 using JetBrains.dotTrace.SnapShotViews.Performance.Find;
 using JetBrains.dotTrace.SnapShotViews.Performance.TabRoots;
 using JetBrains.dotTrace.TreeControl;
@@ -55,6 +56,7 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.TreeViews
     public override ICallTreeNode<IMeasureNode> Root => myRoots.FirstOrDefault();
     public override CalleeViewTreeNodeFinderWithThreshold FindProvider { get; } = new CalleeViewTreeNodeFinderWithThreshold();
     public override ISnapshotViewNavigator Navigator => this;
+    public override object TreeStructureProvider { get; } = new CalleeTreeStructureProvider();
 
     /// <summary>
     /// Focuses the first row that stands for the first stored node found.
