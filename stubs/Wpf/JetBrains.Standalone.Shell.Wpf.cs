@@ -103,7 +103,9 @@ namespace JetBrains.Standalone.Shell.Wpf
       Title = shell.GetComponent<IWindowBranding>().ProductDisplayName;
       var trait = shell.GetComponent<IStandaloneApplicationTrait>();
       var catalog = shell.GetComponent<PartCatalog>();
-      var actions = catalog.Types.Where(t => typeof(IAction).IsAssignableFrom(t) && t.IsClass && catalog.IsActive(t, catalog.ActiveZones)).ToList();
+      // Groups are actions, and so is every class marked as one (its shortcut is bound too).
+      var actions = catalog.Types.Where(t => (typeof(IAction).IsAssignableFrom(t) || t.GetCustomAttribute<ActionAttribute>() != null) && t.IsClass &&
+        catalog.IsActive(t, catalog.ActiveZones)).ToList();
       var dataContexts = shell.GetComponent<DataContexts>();
       var menu = new Menu();
       var toolbar = new ToolBar();
