@@ -11,6 +11,7 @@ using JetBrains.Application.UI.Components;
 using JetBrains.Application.UI.Validation;
 using JetBrains.Application.UI.Actions;
 using JetBrains.Application.UI.ActionsRevised.Menu;
+using JetBrains.Application.UI.Controls;
 using JetBrains.Application.UI.Controls.JetPopupMenu;
 using JetBrains.DotTrace.Features.Actions.Common;
 using JetBrains.dotTrace.Snapshot.Performance.Section;
@@ -217,6 +218,41 @@ namespace Tests.PerformanceViewer
       Tabs.ActiveTabDataSink.Value = first;
       compare.Execute(Context(null), null);
       Assert.DoesNotContain(shown.Items, i => i.Text == diff.ShortName);
+    }
+
+    [Fact]
+    public void CompareOffersViewsOfOtherViewersOfTheSameModeAndOpensTheirSnapshotAside()
+    {
+      var other = Viewer.WriteSnapshot(Path.Combine(myFolder, "r.dtp"));
+      var folder = Path.Combine(Path.GetTempPath(), "ViewerInstances");
+      Directory.CreateDirectory(folder);
+      var viewers = new[] {"Sampling", "Tracing"}.Select(mode =>
+      {
+        var process = System.Diagnostics.Process.Start("sleep", "30");
+        File.WriteAllLines(Path.Combine(folder, process.Id + ".properties"), new[] {"Snapshot=r " + mode, "SnapshotType=" + mode, "SnapshotFullPath=" + other.FullPath});
+        return process;
+      }).ToList();
+      JetPopupMenu shown = null;
+      JetPopupMenus.Presenter = menu => shown = menu;
+      try
+      {
+        new CompareSnapshotsActionHandler().Execute(Context(null), null);
+        Assert.Equal(MenuItemStyle.Pale, shown.Items.Single(i => i.Text == "Remote snapshot r Tracing has inproper type (not a sampling)").Style);
+        Assert.Equal(MenuItemStyle.Pale, shown.Items.Single(i => i.Text == "Remote snapshot r Sampling").Style);
+        Assert.DoesNotContain(shown.Items, i => i.Text.StartsWith("Open another snapshot"));
+        shown.Items.Single(i => i.Text == "r Sampling").Clicked();
+        myViewer.RunQueued();
+
+        Assert.Equal("s vs r", Assert.IsType<DiffTabRoot>(Tabs.ActiveTabDataSink.Value.TabRoot).Name);
+      }
+      finally
+      {
+        foreach (var process in viewers)
+        {
+          process.Kill();
+          File.Delete(Path.Combine(folder, process.Id + ".properties"));
+        }
+      }
     }
 
     [Fact]
