@@ -1,5 +1,8 @@
+using JetBrains.Application.DataContext;
+using JetBrains.Application.UI.Actions;
 using JetBrains.Application.UI.ActionsRevised.Menu;
-using JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu;
+using JetBrains.dotTrace.SnapShotViews.Performance.Actions.ClipboardActions;
+using JetBrains.Util;
 
 namespace JetBrains.dotTrace.SnapShotViews.Performance.Actions
 {
@@ -7,7 +10,15 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.Actions
   /// The properties of the selected call.
   /// </summary>
   [Action("&Properties")]
-  public class QuickInfoActionHandler : IAction
+  public class QuickInfoActionHandler : IExecutableAction
   {
+    public bool Update(IDataContext context, ActionPresentation presentation, DelegateUpdate nextUpdate) =>
+      CopySignatureToClipboardActionHandler.FocusedCall(context) != null;
+
+    public void Execute(IDataContext context, DelegateExecute nextExecute)
+    {
+      var call = CopySignatureToClipboardActionHandler.FocusedCall(context);
+      MessageBox.ShowInfo($"{call.Signature.FullName}\nTime: {call.TimeMicroseconds / 1000.0:0.###} ms\nCalls: {call.Calls}", "Properties");
+    }
   }
 }

@@ -19,6 +19,7 @@ using JetBrains.dotTrace.SnapShotApi.Components;
 using JetBrains.dotTrace.SnapShotApi.Performance;
 using JetBrains.dotTrace.SnapShotViews.Model;
 using JetBrains.dotTrace.SnapShotViews.Performance;
+using JetBrains.dotTrace.SnapShotViews.Performance.Actions;
 using JetBrains.dotTrace.SnapShotViews.Performance.PerformanceTab;
 using JetBrains.dotTrace.SnapShotViews.Performance.TabRoots;
 using JetBrains.dotTrace.SnapShotViews.Performance.TreeViews;
@@ -115,6 +116,18 @@ namespace Tests.PerformanceViewer
         "100.00% app - 1 ms, 1 calls", "70.00% Thread 1 (Main) - 0.7 ms, 1 calls", "70.00% My.Program.Main - 0.7 ms, 1 calls",
         "50.00% System.IO.File.Read - 0.5 ms, 3 calls", "30.00% Thread 2 (Worker) - 0.3 ms, 1 calls", "30.00% My.Worker.Run - 0.3 ms, 1 calls"
       }, Texts(View(root)));
+    }
+
+    [Fact]
+    public void ThePropertiesOfTheFocusedCallShowItsNameTimeAndCalls()
+    {
+      var view = View();
+      Assert.False(new QuickInfoActionHandler().Update(Context(null), new ActionPresentation(), null));
+
+      view.FocusedNode = Row(view, "System.IO.File.Read");
+      Assert.True(new QuickInfoActionHandler().Update(Context(view), new ActionPresentation(), null));
+      new QuickInfoActionHandler().Execute(Context(view), null);
+      Assert.Equal("System.IO.File.Read\nTime: 0.5 ms\nCalls: 3", myMessages.Last());
     }
 
     [Fact]
