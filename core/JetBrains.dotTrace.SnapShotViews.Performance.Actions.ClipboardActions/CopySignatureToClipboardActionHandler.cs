@@ -14,7 +14,9 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.Actions.ClipboardActions
   {
     public bool Update(IDataContext context, ActionPresentation presentation, DelegateUpdate nextUpdate) => FocusedCall(context) != null;
 
-    public void Execute(IDataContext context, DelegateExecute nextExecute) => Clipboard.SetText(FocusedCall(context).Signature.FullName);
+    public void Execute(IDataContext context, DelegateExecute nextExecute) => Clipboard.SetText(Text(FocusedCall(context)));
+
+    protected virtual string Text(PerformanceTreeNodeBase call) => call.Signature.FullName;
 
     internal static PerformanceTreeNodeBase FocusedCall(IDataContext context) =>
       context.GetData(PerformanceDataConstants.SnapshotView)?.FocusedNode?.Data as PerformanceTreeNodeBase;

@@ -1,7 +1,4 @@
 using System.Text;
-using System.Windows.Forms;
-using JetBrains.Application.DataContext;
-using JetBrains.Application.UI.Actions;
 using JetBrains.Application.UI.ActionsRevised.Menu;
 using JetBrains.dotTrace.SnapShotApi.Nodes;
 
@@ -11,16 +8,13 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.Actions.ClipboardActions
   /// Copies the focused call and its callees, one a line, indented by depth, with time and calls.
   /// </summary>
   [Action("Copy &Subtree to Clipboard")]
-  public class CopySubtreeToClipboardActionHandler : IExecutableAction
+  public class CopySubtreeToClipboardActionHandler : CopySignatureToClipboardActionHandler
   {
-    public bool Update(IDataContext context, ActionPresentation presentation, DelegateUpdate nextUpdate) =>
-      CopySignatureToClipboardActionHandler.FocusedCall(context) != null;
-
-    public void Execute(IDataContext context, DelegateExecute nextExecute)
+    protected override string Text(PerformanceTreeNodeBase call)
     {
       var text = new StringBuilder();
-      Append(text, CopySignatureToClipboardActionHandler.FocusedCall(context), 0);
-      Clipboard.SetText(text.ToString());
+      Append(text, call, 0);
+      return text.ToString();
     }
 
     private static void Append(StringBuilder text, PerformanceTreeNodeBase node, int depth)

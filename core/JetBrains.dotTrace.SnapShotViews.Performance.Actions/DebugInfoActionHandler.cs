@@ -1,9 +1,6 @@
 using System.Linq;
-using JetBrains.Application.DataContext;
-using JetBrains.Application.UI.Actions;
 using JetBrains.Application.UI.ActionsRevised.Menu;
-using JetBrains.dotTrace.SnapShotViews.Performance.Actions.ClipboardActions;
-using JetBrains.Util;
+using JetBrains.dotTrace.SnapShotApi.Nodes;
 
 namespace JetBrains.dotTrace.SnapShotViews.Performance.Actions
 {
@@ -11,13 +8,11 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.Actions
   /// The storage details of the selected call: the offset and parent offset of each stored node.
   /// </summary>
   [Action("Debug Info")]
-  public class DebugInfoActionHandler : IExecutableAction
+  public class DebugInfoActionHandler : QuickInfoActionHandler
   {
-    public bool Update(IDataContext context, ActionPresentation presentation, DelegateUpdate nextUpdate) =>
-      CopySignatureToClipboardActionHandler.FocusedCall(context) != null;
+    protected override string Caption => "Debug Info";
 
-    public void Execute(IDataContext context, DelegateExecute nextExecute) =>
-      MessageBox.ShowInfo(string.Join("\n", CopySignatureToClipboardActionHandler.FocusedCall(context).GetStorageNodes()
-        .Select(n => $"{n.Offset} (parent {n.LeftOffset}): {n.Record.Name}")), "Debug Info");
+    protected override string Text(PerformanceTreeNodeBase call) =>
+      string.Join("\n", call.GetStorageNodes().Select(n => $"{n.Offset} (parent {n.LeftOffset}): {n.Record.Name}"));
   }
 }

@@ -1,6 +1,7 @@
 using JetBrains.Application.DataContext;
 using JetBrains.Application.UI.Actions;
 using JetBrains.Application.UI.ActionsRevised.Menu;
+using JetBrains.dotTrace.SnapShotApi.Nodes;
 using JetBrains.dotTrace.SnapShotViews.Performance.Actions.ClipboardActions;
 using JetBrains.Util;
 
@@ -15,10 +16,11 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.Actions
     public bool Update(IDataContext context, ActionPresentation presentation, DelegateUpdate nextUpdate) =>
       CopySignatureToClipboardActionHandler.FocusedCall(context) != null;
 
-    public void Execute(IDataContext context, DelegateExecute nextExecute)
-    {
-      var call = CopySignatureToClipboardActionHandler.FocusedCall(context);
-      MessageBox.ShowInfo($"{call.Signature.FullName}\nTime: {call.TimeMicroseconds / 1000.0:0.###} ms\nCalls: {call.Calls}", "Properties");
-    }
+    public void Execute(IDataContext context, DelegateExecute nextExecute) =>
+      MessageBox.ShowInfo(Text(CopySignatureToClipboardActionHandler.FocusedCall(context)), Caption);
+
+    protected virtual string Caption => "Properties";
+
+    protected virtual string Text(PerformanceTreeNodeBase call) => $"{call.Signature.FullName}\nTime: {call.TimeMicroseconds / 1000.0:0.###} ms\nCalls: {call.Calls}";
   }
 }
