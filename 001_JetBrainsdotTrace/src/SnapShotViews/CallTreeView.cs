@@ -126,7 +126,7 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.TreeViews
 
       public override AbstractTreeNode CreateChild() => new CallRowNode();
 
-      protected override int ContentPreferredWidth => TextRenderer(Text);
+      protected override int ContentPreferredWidth => System.Windows.Forms.TextRenderer.MeasureText(Text, TreeControl.Font).Width;
       protected override int ContentPreferredWidthFast => Text.Length * 7;
 
       protected override void DrawContent(Rectangle bounds, IGraphicsContainer gc)
@@ -134,8 +134,6 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.TreeViews
         using (var brush = new SolidBrush(GetForeColor()))
           gc.Graphics.DrawString(Text, TreeControl.Font, brush, bounds.Location);
       }
-
-      private int TextRenderer(string text) => System.Windows.Forms.TextRenderer.MeasureText(text, TreeControl.Font).Width;
 
       public override bool HasImage => false;
       public override bool HasMouse { get; protected set; }
