@@ -24,6 +24,8 @@ using JetBrains.Application.Threading;
 using JetBrains.Application.UI.Actions;
 using JetBrains.Application.UI.ActionsRevised.Menu;
 using JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu;
+using JetBrains.Application.UI.Controls;
+using JetBrains.Application.UI.Controls.JetPopupMenu;
 using JetBrains.Common.Util.DataPipes;
 using JetBrains.Lifetimes;
 using Dispatcher = System.Windows.Threading.Dispatcher;
@@ -101,7 +103,9 @@ namespace JetBrains.Standalone.Shell.Wpf
       Title = shell.GetComponent<IWindowBranding>().ProductDisplayName;
       var trait = shell.GetComponent<IStandaloneApplicationTrait>();
       var catalog = shell.GetComponent<PartCatalog>();
-      var actions = catalog.Types.Where(t => typeof(IAction).IsAssignableFrom(t) && t.IsClass && catalog.IsActive(t, catalog.ActiveZones)).ToList();
+      // Groups are actions, and so is every class marked as one (its shortcut is bound too).
+      var actions = catalog.Types.Where(t => (typeof(IAction).IsAssignableFrom(t) || t.GetCustomAttribute<ActionAttribute>() != null) && t.IsClass &&
+        catalog.IsActive(t, catalog.ActiveZones)).ToList();
       var dataContexts = shell.GetComponent<DataContexts>();
       var menu = new Menu();
       var toolbar = new ToolBar();
@@ -117,9 +121,22 @@ namespace JetBrains.Standalone.Shell.Wpf
         foreach (var shortcut in type.GetCustomAttribute<ActionAttribute>()?.IdeaShortcuts ?? new string[0])
           InputBindings.Add(new KeyBinding(new ActionCommand(() => Run(type, dataContexts)),
             (KeyGesture) new KeyGestureConverter().ConvertFromInvariantString(shortcut.Replace("Control", "Ctrl"))));
-      var content = new ContentControl();
+      // The docked content: the document tabs.
+      var content = new ContentControl {Content = shell.TryGetComponent<JetBrains.Standalone.TabWell.StdApplicationUI.Docking.DockingManager>()?.Tabs};
       panel.Children.Add(content);
       Content = panel;
+      // Popup menus open at the pointer; an item that is not enabled shows greyed.
+      JetPopupMenus.Presenter = popup => Dispatcher.BeginInvoke(new Action(() =>
+      {
+        var menu = new ContextMenu();
+        foreach (var item in popup.Items)
+        {
+          var menuItem = new MenuItem {Header = item.Text, IsEnabled = item.Style == MenuItemStyle.Enabled, ToolTip = item.Tooltip};
+          menuItem.Click += (_, __) => item.Clicked();
+          menu.Items.Add(item.IsSeparator ? (object) new System.Windows.Controls.Separator() : menuItem);
+        }
+        menu.IsOpen = true;
+      }));
       var layouts = shell.TryGetComponent<ILayoutSettingsManager>();
       if (layouts == null) return;
       WindowState = layouts.DefaultWindowState;
