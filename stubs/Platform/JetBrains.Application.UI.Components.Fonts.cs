@@ -9,3 +9,17 @@ namespace JetBrains.Application.UI.Components.Fonts
     IProperty<JetFont> DefaultCodeFont { get; }
   }
 }
+
+namespace JetBrains.Application.UI.Components.Fonts
+{
+  using JetBrains.Application.Parts;
+
+  /// <summary>
+  /// The code font the user set; none is set here.
+  /// </summary>
+  [ShellComponent(Instantiation.DemandAnyThreadSafe)]
+  public sealed class FontsManager : IFontsManager
+  {
+    public IProperty<JetFont> DefaultCodeFont { get; } = new Property<JetFont>("DefaultCodeFont");
+  }
+}

@@ -24,6 +24,7 @@ using JetBrains.Profiler.Snapshot.Interface;
 using JetBrains.Profiler.Snapshot.Performance.Sections;
 using JetBrains.Profiler.Snapshot.Storage;
 using JetBrains.Profiler.Snapshot.Storage.Sections;
+using JetBrains.SourceView.ViewModels.ShellComponents;
 using JetBrains.Util;
 using JetBrains.Util.Logging;
 
@@ -40,7 +41,7 @@ namespace Tests.PerformanceViewer
     /// main window's document tabs.
     /// </summary>
     public static readonly PartCatalog Catalog = new PartCatalog(
-      new[] {typeof(SnapshotRemoteProperties), typeof(SnapshotManager), typeof(JetHost)}.SelectMany(t => t.Assembly.GetTypes())
+      new[] {typeof(SnapshotRemoteProperties), typeof(SnapshotManager), typeof(JetHost), typeof(OpenInVisualStudioComponent)}.SelectMany(t => t.Assembly.GetTypes())
         .Where(t => !t.Name.EndsWith("LayoutSettingsManager") && t.Name != "PerformanceTabViews"));
 
     private readonly LifetimeDefinition myLifetime = new LifetimeDefinition();

@@ -9,6 +9,7 @@ using JetBrains.dotTrace.SnapShotViews.Model;
 using JetBrains.dotTrace.SnapShotViews.Performance;
 using JetBrains.dotTrace.SnapShotViews.Performance.PerformanceTab;
 using JetBrains.dotTrace.SnapShotViews.Performance.TreeViews;
+using JetBrains.dotTrace.Viewer.SourceView;
 using JetBrains.Lifetimes;
 using JetBrains.Standalone.TabWell.StdApplicationUI.Docking;
 using JetBrains.UI.Utils;
@@ -18,7 +19,8 @@ namespace JetBrains.dotTrace.Viewer.Components
 {
   /// <summary>
   /// Shows each tab of the snapshot as a document window of the main window with its call tree
-  /// view, and gives the active tab's view and walkers to actions.
+  /// view, and gives the active tab's view and walkers to actions; the source view window follows
+  /// the focused call.
   /// </summary>
   [SnapshotComponent("", Instantiation.ContainerSyncPrimaryThread)]
   public class PerformanceTabViews
@@ -26,7 +28,8 @@ namespace JetBrains.dotTrace.Viewer.Components
     private readonly Dictionary<PerformanceTabData, CallTreeView> myViews = new Dictionary<PerformanceTabData, CallTreeView>();
 
     public PerformanceTabViews(Lifetime lifetime, PerformanceSnapshot snapshot, PerformanceTabTracker tracker, IFiltersManager filters,
-      SystemModulesSnapshotComponent systemModules, DataContexts dataContexts, DockingManager docking)
+      SystemModulesSnapshotComponent systemModules, DataContexts dataContexts, DockingManager docking,
+      SourceViewWindow sourceView)
     {
       CallTreeView Active() => tracker.ActiveTabDataSink.Value is PerformanceTabData tab && myViews.TryGetValue(tab, out var view) ? view : null;
       dataContexts.RegisterDataRule<ISnapshotView>(lifetime, "SnapshotView", PerformanceDataConstants.SnapshotView, _ => Active());
@@ -40,6 +43,7 @@ namespace JetBrains.dotTrace.Viewer.Components
         if (tab == null || myViews.ContainsKey(tab)) return;
         var view = myViews[tab] = new CallTreeView(lifetime, tab.TabRoot, filters, systemModules);
         view.Control.OnDpiChange(DpiResolutions.FromWindowsFormsControl(view.Control));
+        sourceView.Follow(lifetime, view);
         var window = docking.CreateDocumentWindow(lifetime, tab.TabRoot.Name, snapshot.IndexFile.FullPath);
         window.Content = new WindowsFormsHost {Child = view.Control};
         windows[window] = tab;
@@ -47,7 +51,9 @@ namespace JetBrains.dotTrace.Viewer.Components
       });
       docking.ActiveWindow.Change.Advise(lifetime, args =>
       {
-        if (args.New != null && windows.TryGetValue(args.New, out var tab)) tracker.ActiveTabDataSink.Value = tab;
+        if (args.New == null || !windows.TryGetValue(args.New, out var tab)) return;
+        tracker.ActiveTabDataSink.Value = tab;
+        sourceView.Show(myViews[tab].FocusedNode);
       });
     }
   }
