@@ -56,30 +56,15 @@ namespace JetBrains.Profiler.Home.Presentation.Common.Controls.Dialogs
   }
 
   /// <summary>
-  /// Steps through the pages; finishing fires true, cancelling false.
+  /// The wizard's pages, the first one shown.
   /// </summary>
   public class WizardVm
   {
-    private readonly IWizardPage[] myPages;
-    private readonly ISignal<bool> myResultSignal;
-
     public WizardVm(Lifetime lifetime, IWizardPage[] pages, ISignal<bool> resultSignal)
     {
-      myPages = pages;
-      myResultSignal = resultSignal;
       CurrentPage = new DataProperty<IWizardPage>(pages[0]);
     }
 
     public DataProperty<IWizardPage> CurrentPage { get; }
-
-    public bool IsLastPage => CurrentPage.Value == myPages[myPages.Length - 1];
-
-    public void Next() => CurrentPage.Value = myPages[Math.Min(Array.IndexOf(myPages, CurrentPage.Value) + 1, myPages.Length - 1)];
-
-    public void Back() => CurrentPage.Value = myPages[Math.Max(Array.IndexOf(myPages, CurrentPage.Value) - 1, 0)];
-
-    public void Finish() => myResultSignal.Fire(true);
-
-    public void Cancel() => myResultSignal.Fire(false);
   }
 }

@@ -8,18 +8,6 @@ namespace System.Windows.Interactivity
   {
     public T AssociatedObject { get; private set; }
 
-    public void Attach(DependencyObject element)
-    {
-      AssociatedObject = (T) element;
-      OnAttached();
-    }
-
-    public void Detach()
-    {
-      OnDetaching();
-      AssociatedObject = null;
-    }
-
     protected virtual void OnAttached()
     {
     }
