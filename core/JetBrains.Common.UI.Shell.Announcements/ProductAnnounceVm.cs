@@ -12,10 +12,7 @@ namespace JetBrains.Common.UI.Shell.Announcements
   {
     public ProductAnnouncementSettings(Lifetime lifetime, string productName, ISettingsStore settingsStore)
     {
-      ProductName = productName;
     }
-
-    public string ProductName { get; }
   }
 
   /// <summary>

@@ -18,8 +18,7 @@ namespace JetBrains.Profiler.Home.Presentation.Common.Controls.Dialogs
   }
 
   /// <summary>
-  /// A dialog around content: OK and Cancel fire the result unless the content has buttons of its
-  /// own, and an optional "always show" choice.
+  /// A dialog around content: OK and Cancel fire the result.
   /// </summary>
   public class ContentDialogVm<TContent>
   {
@@ -30,15 +29,9 @@ namespace JetBrains.Profiler.Home.Presentation.Common.Controls.Dialogs
     {
       Content = content;
       myResultSignal = resultSignal;
-      ShowButtons = !isControlledByContent;
-      AlwaysShow = alwaysShow;
-      AlwaysShowText = alwaysShowText;
     }
 
     public TContent Content { get; }
-    public bool ShowButtons { get; }
-    public IDataController<bool> AlwaysShow { get; }
-    public string AlwaysShowText { get; }
 
     public void Ok() => myResultSignal.Fire(true);
 

@@ -7,11 +7,9 @@ namespace JetBrains.Profiler.Launcher
   {
     public UIComponents([NotNull] IHostUI hostUI, [NotNull] ILauncherUI launcherUI)
     {
-      HostUI = hostUI;
       LauncherUI = launcherUI;
     }
 
-    [NotNull] public IHostUI HostUI { get; }
     [NotNull] public ILauncherUI LauncherUI { get; }
   }
 }

@@ -20,10 +20,5 @@ namespace JetBrains.SourceView.SourceCodeManager
   /// </summary>
   public interface ISourceOperationsView
   {
-    event Action OpenInVsButtonClick;
-    event Action ShowIlChanged;
-    bool ShowIl { get; }
-    void SetShowIlState(bool enabled);
-    void SetOpenInVsButtonState(bool enabled);
   }
 }
