@@ -11,6 +11,7 @@ using JetBrains.Common.SnapshotManagement.Statistics;
 using JetBrains.Common.Util.Shell.ConsoleHelpers;
 using JetBrains.Common.Util.Shell.Viewers;
 using JetBrains.DotTrace.Sessions.ShellComponents;
+using JetBrains.dotTrace.SnapshotsManagement;
 using JetBrains.dotTrace.Snapshot.Performance.Section;
 using JetBrains.Profiler.Configuration;
 using JetBrains.Lifetimes;
@@ -59,15 +60,13 @@ namespace JetBrains.DotTrace.Sessions.ShellComponents.InrenalLauncher
       myLogger = logger;
     }
 
-    public static FileSystemPath SnapshotsFolder => FileSystemPath.Parse(Path.Combine(Path.GetTempPath(), "Snapshots"));
-
     public void StartNewSession([NotNull] ProfileConfiguration configuration, SnapshotOpenReason openReason)
     {
       var argument = (StandaloneArgument) configuration.Argument;
       var timeline = configuration.Info is TimelineInfo;
       var name = $"{Path.GetFileNameWithoutExtension(argument.FileName)}-{DateTime.Now:yyyyMMdd-HHmmss}-{Guid.NewGuid().ToString("N").Substring(0, 6)}";
-      var snapshot = SnapshotsFolder.Combine(name + (timeline ? ".dtt" : ".dtp"));
-      Directory.CreateDirectory(SnapshotsFolder.FullPath);
+      var snapshot = SnapshotManager.TemporarySnapshotsFolder.Combine(name + (timeline ? ".dtt" : ".dtp"));
+      Directory.CreateDirectory(SnapshotManager.TemporarySnapshotsFolder.FullPath);
       var coreLog = configuration.CoreOptions?.CoreLogMask != null ? File.CreateText(snapshot.FullPath + ".log") : null;
       ProfiledProcess process;
       try
