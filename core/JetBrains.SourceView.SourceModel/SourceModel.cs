@@ -70,12 +70,8 @@ namespace JetBrains.SourceView.SourceModel
 
 namespace JetBrains.SourceView.SourceModel
 {
-  using System;
-  using JetBrains.Application.Progress;
-  using JetBrains.Application.UI.Progress;
-
   /// <summary>
-  /// The dialogs and long tasks the source model asks the UI for.
+  /// The dialogs the source model asks the UI for.
   /// </summary>
   public interface ISourceViewUiManager
   {
@@ -84,6 +80,5 @@ namespace JetBrains.SourceView.SourceModel
     /// </summary>
     string AskNewFileLocation(FileSystemPath name);
     FileSystemPath AskRootFolderToSearchIn(FileSystemPath preselectedFolder);
-    void ExecuteUiTask(string taskName, TaskCancelable cancelable, Action<IProgressIndicator> action);
   }
 }

@@ -10,11 +10,6 @@ namespace JetBrains.dotTrace.SnapshotsManagement
   /// </summary>
   public interface ISnapshotManagerUi
   {
-    /// <summary>
-    /// Yes (true) saves, No (false) closes without saving, Cancel (null) keeps the snapshot open.
-    /// </summary>
-    bool? CanCloseSnapshotRequest();
-
     void ShowError([NotNull] string errorStr, [CanBeNull] string description = null);
 
     [CanBeNull]
