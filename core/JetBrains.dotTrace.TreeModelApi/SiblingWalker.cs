@@ -13,17 +13,9 @@ namespace JetBrains.dotTrace.TreeModelApi
     {
       var parent = node.Parent;
       if (parent == null) return null;
-      var index = 0;
-      foreach (var child in parent.Children)
-      {
-        if (ReferenceEquals(child, node))
-        {
-          var other = index + step;
-          return other >= 0 && other < parent.Children.Count ? parent.GetChildAtIndex(other) : null;
-        }
-        index++;
-      }
-      return null;
+      var index = TreeNodeHelper.IndexOf(parent, node);
+      var other = index + step;
+      return index >= 0 && other >= 0 && other < parent.Children.Count ? parent.GetChildAtIndex(other) : null;
     }
   }
 }

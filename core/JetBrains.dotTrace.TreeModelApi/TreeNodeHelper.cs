@@ -21,7 +21,7 @@ namespace JetBrains.dotTrace.TreeModelApi
       return null;
     }
 
-    private static int IndexOf(IAbstractTreeNode parent, IAbstractTreeNode child)
+    internal static int IndexOf(IAbstractTreeNode parent, IAbstractTreeNode child)
     {
       var index = 0;
       foreach (var node in parent.Children)

@@ -44,13 +44,9 @@ namespace JetBrains.dotTrace.TreeModelApi
     {
       var parent = node.Parent;
       if (parent == null) return null;
-      IAbstractTreeNode previous = null;
-      foreach (IAbstractTreeNode sibling in parent.Children)
-      {
-        if (ReferenceEquals(sibling, node)) break;
-        previous = sibling;
-      }
-      if (previous == null) return parent;
+      var index = TreeNodeHelper.IndexOf(parent, node);
+      if (index <= 0) return parent;
+      var previous = parent.GetChildAtIndex(index - 1);
       while (myShouldExpandPredicate(previous) && previous.Children.Count > 0)
         previous = previous.GetChildAtIndex(previous.Children.Count - 1);
       return previous;
