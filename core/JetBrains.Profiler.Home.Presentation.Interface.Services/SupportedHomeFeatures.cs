@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace JetBrains.Profiler.Home.Presentation.Interface.Services
 {
   public interface ISupportedHomeFeatures
@@ -11,8 +9,8 @@ namespace JetBrains.Profiler.Home.Presentation.Interface.Services
   /// </summary>
   public class SupportedHomeFeatures : ISupportedHomeFeatures
   {
-    public SupportedHomeFeatures(params bool[] features) { Features = features; }
-
-    public IReadOnlyList<bool> Features { get; }
+    public SupportedHomeFeatures(params bool[] features)
+    {
+    }
   }
 }
