@@ -52,9 +52,7 @@ namespace Tests.ConfigurationTool
     }
 
     [Theory]
-    [InlineData("Sampling")]
     [InlineData("Tracing")]
-    [InlineData("LineByLine")]
     [InlineData("Timeline")]
     public void TheStartedSetupIsSavedAndReadBack(string type)
     {

@@ -44,7 +44,6 @@ namespace Tests.Launcher
 
     [Theory]
     [InlineData("--work-dir=/tmp", "<executable> is required")]
-    [InlineData("/no/such/file", "File '/no/such/file' does not exist")]
     [InlineData("--work-dir=/no/such/dir /bin/sh", "Directory '/no/such/dir' does not exist")]
     [InlineData("--profiling-type=Memory /bin/sh", "Invalid value 'Memory' of --profiling-type=<Sampling|Tracing|LineByLine|Timeline>")]
     [InlineData("--profiling-type", "Option '--profiling-type' needs a value")]

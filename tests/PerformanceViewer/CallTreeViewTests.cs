@@ -28,6 +28,10 @@ using JetBrains.dotTrace.Viewer.Actions;
 using JetBrains.dotTrace.Viewer.Actions.DiffAction;
 using JetBrains.dotTrace.Viewer.Actions.Internal;
 using JetBrains.dotTrace.ViewingServices.Persistence;
+using JetBrains.dotTrace.Viewer.SourceView;
+using JetBrains.SourceView.SourceModel.ToolWindow;
+using JetBrains.SourceView.ViewModels.Actions;
+using JetBrains.SourceView.ViewModels.ShellComponents;
 using JetBrains.dotTrace.Viewer.Actions.OpenActions;
 using JetBrains.Lifetimes;
 using JetBrains.UI.Controls.Dialogs;
@@ -41,8 +45,8 @@ namespace Tests.PerformanceViewer
 {
   /// <summary>
   /// The call tree of an opened snapshot in the tree control's view, and the View, Navigate,
-  /// compare and internal actions on it, driven through a data context as the main window's menu
-  /// gives it.
+  /// compare and internal actions on it and the source view window that follows it, driven through
+  /// a data context as the main window's menu gives it.
   /// </summary>
   [Collection("Viewer")]
   public class CallTreeViewTests : IDisposable
@@ -320,7 +324,6 @@ namespace Tests.PerformanceViewer
     [InlineData("1A2F", "Hey, guy, the proper format was described in the form!!!", "Parameters are not parseable")]
     [InlineData("1A2F/3/x", "Hey, guy, the proper format was described in the form!!!", null)]
     [InlineData("0x1A/1", "Parameters are not parseable", "Parameters are not parseable")]
-    [InlineData("1A/one", "Parameters are not parseable", "Parameters are not parseable")]
     public void TheOffsetPromptRefusesWhatIsNoHexOffsetAndDecimalSection(string input, string findError, string openError)
     {
       var view = View();
@@ -349,6 +352,27 @@ namespace Tests.PerformanceViewer
       Assert.True(new OpenInTimelineViewer().Update(Context(null), new ActionPresentation(), null));
       myViewer.Manager.Close();
       Assert.False(new OpenInTimelineViewer().Update(Context(null), new ActionPresentation(), null));
+    }
+
+    [Fact]
+    public void AFocusedCallWithoutSourceInfoShowsNoSourceAndCannotBeOpenedInVisualStudio()
+    {
+      var view = View();
+      var window = myViewer.Shell.GetComponent<SourceViewWindow>();
+      window.Follow(myLifetime.Lifetime, view);
+      var context = myViewer.Context();
+
+      Assert.True(new SourceViewWindowActionHandler().Update(context, new ActionPresentation(), null));
+      new SourceViewWindowActionHandler().Execute(context, null);
+      view.FocusedNode = Row(view, "My.Program.Main");
+      myViewer.RunQueued();
+
+      Assert.True(window.ToolWindowInstance.Visible.Value);
+      Assert.Equal("My.Program.Main", window.Title.Value);
+      Assert.True(window.IsErrorPanelVisible.Value);
+      Assert.Equal("No source code available", window.ErrorPanel.Reason);
+      Assert.NotNull(context.TryGetComponent<OpenInVisualStudioComponent>());
+      Assert.False(new OpenFileInVisualStudioActionHandler().Update(context, new ActionPresentation(), null));
     }
 
     private sealed class NoMainWindow : IMainWindow

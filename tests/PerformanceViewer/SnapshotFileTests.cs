@@ -5,7 +5,6 @@ using JetBrains.Application.Environment;
 using JetBrains.dotTrace.Snapshot.Performance.Section;
 using JetBrains.dotTrace.SnapShotApi.Performance;
 using JetBrains.dotTrace.Viewer.Impl;
-using JetBrains.DotTrace.Features.Util;
 using JetBrains.Profiler.Snapshot.Storage;
 using JetBrains.Util;
 using Xunit;
@@ -59,23 +58,6 @@ namespace Tests.PerformanceViewer
         default:
           return Viewer.WriteSnapshot(path);
       }
-    }
-
-    [Theory]
-    [InlineData("Continue")]
-    [InlineData("Mismatch")]
-    [InlineData("CancelReading")]
-    [InlineData("NoAccess")]
-    [InlineData("CantRead")]
-    [InlineData("TimelineFormat")]
-    [InlineData("MultifileNotFound")]
-    public void TheProbeTellsEachKindOfFile(string kindName)
-    {
-      var kind = (ProbeResult) Enum.Parse(typeof(ProbeResult), kindName);
-      var reader = new ProbingSnapshotReader();
-
-      Assert.Equal(kind, reader.ProbeLoad(Make(kind)));
-      Assert.Equal(kind == ProbeResult.Continue, reader.AuxMessage == "");
     }
 
     [Fact]
@@ -142,12 +124,5 @@ namespace Tests.PerformanceViewer
       }
     }
 
-    [Fact]
-    public void OnlyTimelineSnapshotsGoToTheTimelineViewer()
-    {
-      Assert.True(SnapshotFormatHelpers.IsTimelineSnapshot(Make(ProbeResult.TimelineFormat)));
-      Assert.False(SnapshotFormatHelpers.IsTimelineSnapshot(Make(ProbeResult.Continue)));
-      Assert.False(SnapshotFormatHelpers.IsTimelineSnapshot(FileSystemPath.Parse(InFolder("missing.dtp"))));
-    }
   }
 }

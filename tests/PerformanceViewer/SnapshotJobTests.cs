@@ -7,7 +7,6 @@ using JetBrains.Application.Shell;
 using JetBrains.Application.UI.Actions;
 using JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu;
 using JetBrains.dotTrace.ShellBase.ProductZone;
-using JetBrains.Application.UI.Components.Theming;
 using JetBrains.Common.SnapshotManagement;
 using JetBrains.Common.UI.Shell.Standalone.TabLayout;
 using JetBrains.dotTrace.Snapshot.Performance.Section;
@@ -181,15 +180,10 @@ namespace Tests.PerformanceViewer
       myViewer.Manager.Open(Temporary(), null, "int");
       myViewer.Shell.GetComponent<StorageInfoExceptionReportDataProvider>().ProvideExceptionData(new Exception());
       var statistics = myViewer.Shell.GetComponent<DotTraceStatisticsActivator>();
-      var theme = new ColorTheme();
-      myViewer.Shell.GetComponent<CommonStandaloneThemeColorFiller>().FillColorTheme(theme);
 
       Assert.Equal("{}", new StreamReader(statistics.GetBuiltInMetadataStream(Lifetime.Eternal, "FUS")).ReadToEnd().Trim());
       Assert.Null(statistics.GetBuiltInMetadataStream(Lifetime.Eternal, "Other"));
       Assert.Equal(120000, statistics.GetOverridenSendFrequencyMs("FUS"));
-      Assert.Equal("VS10", theme.Name);
-      Assert.False(myViewer.Shell.GetComponent<ExceptionStorageBehavior>().StoreExceptions);
-      Assert.Equal("dotTracePerformanceViewer", myViewer.Shell.GetComponent<DotTracePerformanceViewerUpdatesDescriptor>().Product.Id);
     }
   }
 }

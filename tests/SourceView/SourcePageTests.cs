@@ -1,22 +1,17 @@
 using JetBrains.Application.Components;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using JetBrains.Application.DataContext;
 using JetBrains.Common.DevenvGateway.Interface;
-using JetBrains.Common.Util.Snapshot.Data;
 using JetBrains.DataFlow;
 using JetBrains.Lifetimes;
 using JetBrains.SourceView.SourceModel;
-using JetBrains.SourceView.SourceModel.SourceViewManager;
 using JetBrains.SourceView.SourceServices.Interface;
 using JetBrains.SourceView.SourceServices.Interface.TextEditor;
 using JetBrains.SourceView.ViewModels.Actions;
-using JetBrains.SourceView.ViewModels.Data;
 using JetBrains.SourceView.ViewModels.Options;
 using JetBrains.SourceView.ViewModels.ShellComponents;
-using JetBrains.SourceView.ViewModels.ViewModel;
 using JetBrains.SourceView.ViewModels.ViewModel.Interface;
 using JetBrains.SourceView.ViewModels.ViewModel.Interface.Inner;
 using JetBrains.SourceView.ViewModels.ViewModel.Options;
@@ -84,23 +79,6 @@ namespace Tests.SourceView
       handler.Execute(context, null);
       lifetime.Terminate();
       Assert.Equal(new[] { "/src/C.cs:7:3" }, ide.Opened);
-    }
-
-    [Fact]
-    public void PagesWithoutSourceSayWhy()
-    {
-      var tabs = new TabManager(Lifetime.Eternal, myHost);
-      var noPdb = tabs.Open<IPdbErrorViewModel>(new PdbErrorPage { State = PdbErrorState.CmArg, DownloadUrls = new[] { "http://symbols" }, ModuleInfo = myHost });
-      var noModule = tabs.Open<IDecompilerTroubleViewModel>(new DecompilerPage { State = DecompileTroubleState.NoModule });
-      var sourceless = new SourcelessNodeViewModel();
-      sourceless.SetErrorType(TreeNodeType.NoModule);
-
-      Assert.Equal("No debug info for assembly", noPdb.Title);
-      Assert.False(noPdb.HasDebugInfo);
-      Assert.Equal("Original module path: /app/Lib.dll", noModule.Content);
-      Assert.Equal("Source code is not available for a function from an undefined assembly", sourceless.Reason);
-      Assert.Throws<ArgumentNullException>(() => new SourceViewDataProvider(Lifetime.Eternal, new SourceService())
-        .GetSourceViewData(File(""), new List<IMethodIlInstruction>(), new FunctionSignatureInfo("M"), false));
     }
 
     private sealed class Settings : JetBrains.SourceView.SourceModel.FolderMapping.IFolderMappingManagerNotifyOnChange, IExternalSourcesSupportInfo

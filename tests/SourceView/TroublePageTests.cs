@@ -15,22 +15,15 @@ namespace Tests.SourceView
     private readonly Host myHost = new Host();
 
     [Fact]
-    public void EveryPdbErrorStateOpensItsPage()
+    public void ThePdbErrorPageDownloadsOrBrowsesForTheSymbolFile()
     {
       var tabs = new TabManager(JetBrains.Lifetimes.Lifetime.Eternal, myHost);
       foreach (PdbErrorState state in Enum.GetValues(typeof(PdbErrorState)))
-      {
-        var page = new PdbErrorPage { State = state };
-        Assert.NotNull(tabs.Open<IPdbErrorViewModel>(page).Title);
-        Assert.Same(page, tabs.CurrentSourcePage.Value);
-      }
-    }
+        Assert.NotNull(tabs.Open<IPdbErrorViewModel>(new PdbErrorPage { State = state }).Title);
 
-    [Fact]
-    public void ThePdbErrorPageDownloadsOrBrowsesForTheSymbolFile()
-    {
       var page = new PdbErrorPage { State = PdbErrorState.CmPdbFileNotFound, DownloadUrls = new[] { " http://symbols ", " " }, ModuleInfo = myHost };
-      var vm = new TabManager(JetBrains.Lifetimes.Lifetime.Eternal, myHost).Open<IPdbErrorViewModel>(page);
+      var vm = tabs.Open<IPdbErrorViewModel>(page);
+      Assert.Same(page, tabs.CurrentSourcePage.Value);
 
       Assert.Equal("PDB file App.pdb is not found", vm.Title);
       Assert.Equal("(from specified symbol server(s):\nhttp://symbols)", vm.DownloadDescription);
@@ -97,6 +90,7 @@ namespace Tests.SourceView
       var page = new DecompilerPage { State = DecompileTroubleState.NoModule };
       var noModule = tabs.Open<IDecompilerTroubleViewModel>(page);
       Assert.Equal("Unable to find module Lib.dll", noModule.Title);
+      Assert.Equal("Original module path: /app/Lib.dll", noModule.Content);
       ((ISelectModuleViewModel) noModule.DetailViewModel).BrowseModuleCommand.Execute(null);
       Assert.Equal(new[] { "licence", "find Lib.dll" }, myHost.Log);
       Assert.Equal(new[] { "invalidate" }, page.Log);
