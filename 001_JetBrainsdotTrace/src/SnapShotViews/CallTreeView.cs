@@ -85,7 +85,7 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.TreeViews
     }
 
     [CanBeNull]
-    public static ICallTreeNode<IMeasureNode> Call(IAbstractTreeNode node) => node?.Data as ICallTreeNode<IMeasureNode>;
+    private static ICallTreeNode<IMeasureNode> Call(IAbstractTreeNode node) => node?.Data as ICallTreeNode<IMeasureNode>;
 
     private void Fill()
     {

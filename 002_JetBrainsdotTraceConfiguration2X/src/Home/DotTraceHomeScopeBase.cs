@@ -12,7 +12,7 @@ namespace JetBrains.dotTrace.Home.GUI.WPF.Assembler.Scoping
 {
   /// <summary>
   /// The profiler's home scope: the shell's components under their types and interfaces, the dialog
-  /// service, and the dialog service, naming provider and file filters published to XAML.
+  /// service and naming provider, and the global XAML resources published.
   /// </summary>
   public abstract class DotTraceHomeScopeBase : ScopeBase
   {

@@ -46,9 +46,6 @@ namespace JetBrains.SourceView.SourceServices.Interface.TextEditor
 
   public sealed class LayoutProcessCodeWarning
   {
-    public LayoutProcessCodeWarning(string message) { Message = message; }
-
-    public string Message { get; }
   }
 
   public interface ISourceService

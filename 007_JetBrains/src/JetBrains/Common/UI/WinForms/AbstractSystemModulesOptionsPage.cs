@@ -1,4 +1,3 @@
-using System;
 using System.Windows.Forms;
 using JetBrains.Annotations;
 using JetBrains.Application.BuildScript.Application;
@@ -21,7 +20,7 @@ namespace JetBrains.Common.UI.WinForms
       [NotNull] ValidatorFactoryHelper validatorsHelper,
       [NotNull] IWindowBranding product)
     {
-      myOptionsManager = optionsMgr ?? throw new ArgumentNullException(nameof(optionsMgr));
+      myOptionsManager = optionsMgr;
       myFoldSystemModules = new CheckBox
       {
         Text = Strings.SystemModules_Options_FoldSystemModules,
