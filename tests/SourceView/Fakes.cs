@@ -72,17 +72,12 @@ namespace Tests.SourceView
     public readonly Viewer Viewer = new Viewer();
 
     public TabManager(Lifetime lifetime, Host host, IDevenvGateway gateway = null)
-      : this(lifetime, host, new OpenInVisualStudioComponent(lifetime, Logger.GetLogger("vs"), gateway ?? new DevenvGateway(), new StaExecutor(new JetThreading())))
+      : base(lifetime, new SourceService(), new UiActions(host), host,
+        new OpenInVisualStudioComponent(lifetime, Logger.GetLogger("vs"), gateway ?? new DevenvGateway(), new StaExecutor(new JetThreading())))
     {
     }
 
-    private TabManager(Lifetime lifetime, Host host, OpenInVisualStudioComponent openInVisualStudio)
-      : base(lifetime, new SourceService(), new UiActions(host), host, openInVisualStudio)
-    {
-      OpenInVisualStudio = openInVisualStudio;
-    }
-
-    public OpenInVisualStudioComponent OpenInVisualStudio { get; }
+    public OpenInVisualStudioComponent OpenInVisualStudio => myOpenInVisualStudioComponent;
 
     protected override ISourceViewerControl CreateSourceViewControl(Lifetime lifetime) => Viewer;
 
