@@ -108,21 +108,5 @@ namespace Tests.PerformanceViewer
         Assert.Null(viewer.Manager.CurrentSnapshot.Value);
       }
     }
-
-    [Fact]
-    public void TheOpenedSnapshotIsNotOpenedAgain()
-    {
-      using (var viewer = new Viewer())
-      {
-        var opener = viewer.Shell.GetComponent<SnapshotOpener>();
-        var snapshot = Make(ProbeResult.Continue);
-        Assert.True(opener.Open(snapshot));
-        var opened = viewer.Manager.CurrentSnapshot.Value;
-
-        Assert.False(opener.Open(snapshot));
-        Assert.Same(opened, viewer.Manager.CurrentSnapshot.Value);
-      }
-    }
-
   }
 }

@@ -62,13 +62,16 @@ namespace Tests.PerformanceViewer
     }
 
     [Fact]
-    public void OpenSnapshotOpensTheFileTheDialogGives()
+    public void OpenSnapshotOpensTheFileTheDialogGivesOnce()
     {
       myViewer.Ui.OpenTarget = Temporary();
 
       new OpenSnapshotAction().Execute(myViewer.Context(), () => { });
+      var opened = Current;
+      new OpenSnapshotAction().Execute(myViewer.Context(), () => { });
 
-      Assert.Equal(myViewer.Ui.OpenTarget, Current.IndexFile);
+      Assert.Equal(myViewer.Ui.OpenTarget, opened.IndexFile);
+      Assert.Same(opened, Current);
     }
 
     [Fact]
