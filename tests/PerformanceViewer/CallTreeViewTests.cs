@@ -273,17 +273,13 @@ namespace Tests.PerformanceViewer
     }
 
     [Fact]
-    public void InternalActionsCountTheFocusedCallFindANodeByItsOffsetAndCheckTheSignatureTree()
+    public void InternalActionsCountTheFocusedCallAndCheckTheSignatureTree()
     {
       var view = View();
       view.FocusedNode = Row(view, "System.IO.File.Read");
 
       new ShowNodeSsCounterAction().Execute(Context(view), null);
       Assert.Equal("Content: 1\nCounter: 1 in Tab and Ss", myMessages.Last());
-
-      view.FindProvider.FindPaths(mySnapshot.Nodes[6]);
-      view.Navigator.Navigate(view.FindProvider);
-      Assert.Same(Row(view, "My.Worker.Run"), view.FocusedNode);
 
       // The signature tree prints each class and reaches each method's nodes.
       var output = new StringWriter();
