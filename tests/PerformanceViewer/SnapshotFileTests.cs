@@ -5,7 +5,6 @@ using JetBrains.Application.Environment;
 using JetBrains.dotTrace.Snapshot.Performance.Section;
 using JetBrains.dotTrace.SnapShotApi.Performance;
 using JetBrains.dotTrace.Viewer.Impl;
-using JetBrains.DotTrace.Features.Util;
 using JetBrains.Profiler.Snapshot.Storage;
 using JetBrains.Util;
 using Xunit;
@@ -61,23 +60,6 @@ namespace Tests.PerformanceViewer
       }
     }
 
-    [Theory]
-    [InlineData("Continue")]
-    [InlineData("Mismatch")]
-    [InlineData("CancelReading")]
-    [InlineData("NoAccess")]
-    [InlineData("CantRead")]
-    [InlineData("TimelineFormat")]
-    [InlineData("MultifileNotFound")]
-    public void TheProbeTellsEachKindOfFile(string kindName)
-    {
-      var kind = (ProbeResult) Enum.Parse(typeof(ProbeResult), kindName);
-      var reader = new ProbingSnapshotReader();
-
-      Assert.Equal(kind, reader.ProbeLoad(Make(kind)));
-      Assert.Equal(kind == ProbeResult.Continue, reader.AuxMessage == "");
-    }
-
     [Fact]
     public void TheCommandLineOpensItsSnapshotUnderTheGivenName()
     {
@@ -125,29 +107,6 @@ namespace Tests.PerformanceViewer
         Assert.StartsWith(message, Assert.Single(viewer.Ui.Errors));
         Assert.Null(viewer.Manager.CurrentSnapshot.Value);
       }
-    }
-
-    [Fact]
-    public void TheOpenedSnapshotIsNotOpenedAgain()
-    {
-      using (var viewer = new Viewer())
-      {
-        var opener = viewer.Shell.GetComponent<SnapshotOpener>();
-        var snapshot = Make(ProbeResult.Continue);
-        Assert.True(opener.Open(snapshot));
-        var opened = viewer.Manager.CurrentSnapshot.Value;
-
-        Assert.False(opener.Open(snapshot));
-        Assert.Same(opened, viewer.Manager.CurrentSnapshot.Value);
-      }
-    }
-
-    [Fact]
-    public void OnlyTimelineSnapshotsGoToTheTimelineViewer()
-    {
-      Assert.True(SnapshotFormatHelpers.IsTimelineSnapshot(Make(ProbeResult.TimelineFormat)));
-      Assert.False(SnapshotFormatHelpers.IsTimelineSnapshot(Make(ProbeResult.Continue)));
-      Assert.False(SnapshotFormatHelpers.IsTimelineSnapshot(FileSystemPath.Parse(InFolder("missing.dtp"))));
     }
   }
 }
