@@ -62,9 +62,6 @@ namespace JetBrains.Application.Environment
   /// </summary>
   public sealed class ApplicationPackages
   {
-    public ApplicationPackages(IEnumerable<string> assemblyNames) { AssemblyNames = assemblyNames.ToList(); }
-
-    public IReadOnlyList<string> AssemblyNames { get; }
   }
 
   /// <summary>

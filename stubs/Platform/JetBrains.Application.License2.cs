@@ -3,7 +3,6 @@ namespace JetBrains.Application.License2
 {
   public enum EvaluationUsageMode
   {
-    Evaluation,
     EmbeddingLicense,
     Eap
   }

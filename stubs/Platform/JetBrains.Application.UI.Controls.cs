@@ -57,10 +57,8 @@ namespace JetBrains.Application.UI.Controls
     public ContextMenuEventArgs(Point location, bool byMouse)
     {
       Location = location;
-      ByMouse = byMouse;
     }
 
     public Point Location { get; }
-    public bool ByMouse { get; }
   }
 }

@@ -6,8 +6,6 @@ namespace JetBrains.Application.UI.Options
 {
   public enum OptionPageNestingType
   {
-    Normal,
-    Inline,
     InsideParentGroup
   }
 

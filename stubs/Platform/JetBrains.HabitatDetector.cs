@@ -3,15 +3,9 @@ namespace JetBrains.HabitatDetector
 {
   public enum JetArchitecture
   {
-    X86,
-    X64,
-    Arm64
   }
 
   public enum JetPlatform
   {
-    Windows,
-    Linux,
-    MacOsX
   }
 }

@@ -20,20 +20,10 @@ namespace JetBrains.Util.Media.Imaging
   }
 
   /// <summary>
-  /// An image at normal and high resolution.
+  /// A splash or about-box image at normal and high resolution; nothing here shows it.
   /// </summary>
   public sealed class RasterDeviceImages
   {
-    private RasterDeviceImages(byte[] normal, byte[] highDpi)
-    {
-      Normal = normal;
-      HighDpi = highDpi;
-    }
-
-    public byte[] Normal { get; }
-    public byte[] HighDpi { get; }
-
-    public static RasterDeviceImages FromTwoResx(Stream normal, Stream highDpi) =>
-      new RasterDeviceImages(ByteArrayIconGroup.ReadFromStream(normal).Data, ByteArrayIconGroup.ReadFromStream(highDpi).Data);
+    public static RasterDeviceImages FromTwoResx(Stream normal, Stream highDpi) => new RasterDeviceImages();
   }
 }

@@ -54,7 +54,7 @@ namespace Tests.PerformanceViewer
       Shutdown = new ApplicationShutdownRequests(myLifetime.Lifetime.CreateNested());
       foreach (var instance in new object[]
                  {Catalog, Threading, Shutdown, Logger.GetLogger("Viewer"), new ProductCommandLine(args), Ui, new UiApplication(Threading),
-                  HostInfo.CreateForCurrentWave("Test"), new ApplicationPackages(new string[0])})
+                  HostInfo.CreateForCurrentWave("Test"), new ApplicationPackages()})
         environment.RegisterInstance(instance);
       environment.Register(Catalog.GetComponents<EnvironmentComponentAttribute>(Catalog.ActiveZones));
       Shell = new ComponentContainer(Shutdown.ShellLifetime, "Shell", environment);

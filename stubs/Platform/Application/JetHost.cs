@@ -231,7 +231,7 @@ namespace JetBrains.Application.Hosting
       environment.RegisterInstance(threading);
       environment.RegisterInstance(new ApplicationShutdownRequests(shellLifetime));
       environment.RegisterInstance(myLogger);
-      environment.RegisterInstance(new ApplicationPackages(catalog.Types.Select(t => t.Assembly.GetName().Name).Distinct()));
+      environment.RegisterInstance(new ApplicationPackages());
       foreach (var mixin in myMixins) environment.RegisterInstance(mixin.Factory());
       if (environment.TryGetComponent(typeof(IProductCommandLine)) == null)
         environment.RegisterInstance(new ProductCommandLine(System.Environment.GetCommandLineArgs().Skip(1)));

@@ -58,9 +58,7 @@ namespace JetBrains.Application.Parts
   [AttributeUsage(AttributeTargets.Class)]
   public sealed class ComponentContainerNestedInAttribute : Attribute
   {
-    public ComponentContainerNestedInAttribute(Type parentAttribute) { ParentAttribute = parentAttribute; }
-
-    public Type ParentAttribute { get; }
+    public ComponentContainerNestedInAttribute(Type parentAttribute) { }
   }
 }
 
