@@ -6,9 +6,9 @@ using System.Linq;
 using Avalonia.Controls;
 using Avalonia.Layout;
 using Avalonia.Media;
+using JetBrains.Application.UI.Commands;
 using JetBrains.Application.UI.Icons.Shell;
 using JetBrains.Lifetimes;
-using JetBrains.Standalone.Shell.Avalonia.Layout.ToolWindowSystem.Core;
 using JetBrains.UI.Avalonia.Icons.SystemIcons;
 
 namespace JetBrains.Standalone.Shell.Avalonia.Layout.DocumentHosting
@@ -42,7 +42,7 @@ namespace JetBrains.Standalone.Shell.Avalonia.Layout.DocumentHosting
         var icon = providers == null ? null : ShellFileIcons.TryGetIcon(providers, extension);
         if (icon != null) header.Children.Add(new Image {Source = icon, Width = 16, Height = 16});
         header.Children.Add(new TextBlock {Text = document.Title.Value, FontWeight = document.IsSelected.Value ? FontWeight.Bold : FontWeight.Normal});
-        var tab = new Button {Content = header, Command = new RelayCommand(document.Select)};
+        var tab = new Button {Content = header, Command = new DelegateCommand(document.Select)};
         tab.ContextMenu = new ContextMenu
         {
           ItemsSource = new[]
@@ -62,7 +62,7 @@ namespace JetBrains.Standalone.Shell.Avalonia.Layout.DocumentHosting
       }
     }
 
-    private static MenuItem Item(string header, System.Action action) => new MenuItem {Header = header, Command = new RelayCommand(action)};
+    private static MenuItem Item(string header, System.Action action) => new MenuItem {Header = header, Command = new DelegateCommand(action)};
 
     private void Rename(IDocumentHeader document)
     {

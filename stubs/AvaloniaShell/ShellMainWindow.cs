@@ -146,25 +146,15 @@ namespace JetBrains.Application.UI.Components
 
 namespace JetBrains.Standalone.Shell.Avalonia.Layout.ToolWindowSystem.Core
 {
-  public sealed class RelayCommand : System.Windows.Input.ICommand
+  internal static class ToolWindowSystemCoreNamespace
   {
-    private readonly Action myAction;
-
-    public RelayCommand(Action action) { myAction = action; }
-
-    public event EventHandler CanExecuteChanged { add { } remove { } }
-
-    public bool CanExecute(object parameter) => true;
-
-    public void Execute(object parameter) => myAction();
   }
-
 }
 
 namespace JetBrains.Standalone.Shell.Avalonia.MainWindow
 {
+  using JetBrains.Application.UI.Commands;
   using JetBrains.Application.UI.Components;
-  using JetBrains.Standalone.Shell.Avalonia.Layout.ToolWindowSystem.Core;
 
   /// <summary>
   /// The main menu the application's trait names.
@@ -225,7 +215,7 @@ namespace JetBrains.Standalone.Shell.Avalonia.MainWindow
       KeyBindings.Add(new KeyBinding
       {
         Gesture = new KeyGesture(Key.W, KeyModifiers.Control),
-        Command = new RelayCommand(() => windows?.ActiveDocumentWindow.Value?.Close())
+        Command = new DelegateCommand(() => windows?.ActiveDocumentWindow.Value?.Close())
       });
     }
 

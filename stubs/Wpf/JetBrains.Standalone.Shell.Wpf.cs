@@ -119,7 +119,7 @@ namespace JetBrains.Standalone.Shell.Wpf
       // An action's shortcut runs it from anywhere in the window, with or without a menu item.
       foreach (var type in actions)
         foreach (var shortcut in type.GetCustomAttribute<ActionAttribute>()?.IdeaShortcuts ?? new string[0])
-          InputBindings.Add(new KeyBinding(new ActionCommand(() => Run(type, dataContexts)),
+          InputBindings.Add(new KeyBinding(new JetBrains.Application.UI.Commands.DelegateCommand(() => Run(type, dataContexts)),
             (KeyGesture) new KeyGestureConverter().ConvertFromInvariantString(shortcut.Replace("Control", "Ctrl"))));
       // The docked content: the document tabs.
       var content = new ContentControl {Content = shell.TryGetComponent<JetBrains.Standalone.TabWell.StdApplicationUI.Docking.DockingManager>()?.Tabs};
@@ -186,19 +186,6 @@ namespace JetBrains.Standalone.Shell.Wpf
         executable.Execute(context, () => { });
       else if (action is ICheckableAction checkable && checkable.Update(context, new CheckedActionPresentation()))
         checkable.Execute(context);
-    }
-
-    private sealed class ActionCommand : System.Windows.Input.ICommand
-    {
-      private readonly Action myAction;
-
-      public ActionCommand(Action action) { myAction = action; }
-
-      public event EventHandler CanExecuteChanged { add { } remove { } }
-
-      public bool CanExecute(object parameter) => true;
-
-      public void Execute(object parameter) => myAction();
     }
   }
 }
