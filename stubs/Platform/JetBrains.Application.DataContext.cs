@@ -36,7 +36,7 @@ namespace JetBrains.Application.DataContext
 
     public DataRuleList AddRule<T>(string id, DataConstant<T> constant, T value)
     {
-      Add(new Rule {Id = id, Value = value});
+      Add(new Rule {Id = constant.Id, Value = value});
       return this;
     }
   }

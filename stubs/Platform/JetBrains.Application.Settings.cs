@@ -16,12 +16,7 @@ namespace JetBrains.Application.Settings
   {
     public SettingsKeyAttribute(Type parent, Type resourceType, string descriptionResourceName)
     {
-      Parent = parent;
-      Description = new ResourceName(resourceType, descriptionResourceName);
     }
-
-    public Type Parent { get; }
-    public ResourceName Description { get; }
   }
 
   [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
@@ -30,23 +25,9 @@ namespace JetBrains.Application.Settings
     public SettingsEntryAttribute(object defaultValue, Type resourceType, string descriptionResourceName)
     {
       DefaultValue = defaultValue;
-      Description = new ResourceName(resourceType, descriptionResourceName);
     }
 
     public object DefaultValue { get; }
-    public ResourceName Description { get; }
-  }
-
-  public sealed class ResourceName
-  {
-    public ResourceName(Type type, string name)
-    {
-      Type = type;
-      Name = name;
-    }
-
-    public Type Type { get; }
-    public string Name { get; }
   }
 
   public enum ContextRange
@@ -55,15 +36,12 @@ namespace JetBrains.Application.Settings
   }
 
   /// <summary>
-  /// Change notifications of a settings property are delivered on the primary thread.
+  /// Change notifications of a settings property are delivered on the primary thread; the store here
+  /// delivers them on the thread that sets the value.
   /// </summary>
   public sealed class ApartmentForNotifications
   {
-    private ApartmentForNotifications(IThreading threading) { Threading = threading; }
-
-    public IThreading Threading { get; }
-
-    public static ApartmentForNotifications Primary(IThreading threading) => new ApartmentForNotifications(threading);
+    public static ApartmentForNotifications Primary(IThreading threading) => new ApartmentForNotifications();
   }
 
   /// <summary>

@@ -11,12 +11,7 @@ namespace JetBrains.UI.StdApplicationUI
   {
     public WindowsWindowOwner(object owner, IWin32Window window)
     {
-      Owner = owner;
-      Window = window;
     }
-
-    public object Owner { get; }
-    public IWin32Window Window { get; }
   }
 
   public static class WindowsWindowOwnerEx
