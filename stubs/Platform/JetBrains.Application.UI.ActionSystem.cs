@@ -29,11 +29,9 @@ namespace JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu
     public ActionGroupAttribute(string text, ActionGroupInsertStyles styles)
     {
       Text = text;
-      Styles = styles;
     }
 
     public string Text { get; set; }
-    public ActionGroupInsertStyles Styles { get; }
     public int Id { get; set; }
   }
 

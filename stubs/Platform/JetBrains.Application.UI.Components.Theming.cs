@@ -5,18 +5,15 @@ namespace JetBrains.Application.UI.Components.Theming
 {
   public enum ColorThemeType
   {
-    Light,
-    Dark
+    Light
   }
 
   /// <summary>
-  /// The colours of a theme by name.
+  /// A colour theme by name.
   /// </summary>
   public sealed class ColorTheme
   {
     public string Name { get; set; }
-    public System.Collections.Generic.Dictionary<string, JetBrains.Util.Media.JetRgbaColor> Colors { get; } =
-      new System.Collections.Generic.Dictionary<string, JetBrains.Util.Media.JetRgbaColor>();
   }
 
   public interface IColorThemeManager

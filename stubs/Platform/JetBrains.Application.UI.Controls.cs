@@ -19,12 +19,10 @@ namespace JetBrains.Application.UI.Controls
     public SimpleMenuItem(string text, JetBrains.UI.Icons.IconId icon, Action clicked)
     {
       Text = text;
-      Icon = icon;
       Clicked = clicked;
     }
 
     public string Text { get; }
-    public JetBrains.UI.Icons.IconId Icon { get; }
     public Action Clicked { get; }
     public MenuItemStyle Style { get; set; } = MenuItemStyle.Enabled;
     public string Tooltip { get; set; }
@@ -45,11 +43,7 @@ namespace JetBrains.Application.UI.Controls
   /// </summary>
   public sealed class WindowlessControlAutomation
   {
-    private WindowlessControlAutomation(string text) { Text = text; }
-
-    public string Text { get; }
-
-    public static WindowlessControlAutomation Create(string text) => new WindowlessControlAutomation(text);
+    public static WindowlessControlAutomation Create(string text) => new WindowlessControlAutomation();
   }
 
   public class ContextMenuEventArgs : EventArgs

@@ -19,11 +19,9 @@ namespace JetBrains.Application.UI.Icons.Settings
     public IconThemeFullSelection(IconThemeSelection selection, IconThemeSelectionExtensionForFluentDesign extension)
     {
       Selection = selection;
-      Extension = extension;
     }
 
     public IconThemeSelection Selection { get; }
-    public IconThemeSelectionExtensionForFluentDesign Extension { get; }
   }
 }
 

@@ -14,14 +14,8 @@ namespace JetBrains.Application.UI.Options
   {
     public OptionsPageAttribute(string id, string name, Type icon)
     {
-      Id = id;
-      Name = name;
-      Icon = icon;
     }
 
-    public string Id { get; }
-    public string Name { get; }
-    public Type Icon { get; }
     public string ParentId { get; set; }
     public double Sequence { get; set; }
     public OptionPageNestingType NestingType { get; set; }

@@ -6,9 +6,7 @@ namespace JetBrains.Util
 {
   public sealed class Key<T>
   {
-    public Key(string name) { Name = name; }
-
-    public string Name { get; }
+    public Key(string name) { }
   }
 
   public interface IUserDataHolder

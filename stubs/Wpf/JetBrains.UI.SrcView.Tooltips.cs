@@ -10,24 +10,20 @@ namespace JetBrains.UI.SrcView.Tooltips
     public static TextTooltip FromText(RichText.RichText text) => new TextTooltip(text);
   }
 
+  /// <summary>
+  /// Nothing here shows a tooltip, so its text is not kept.
+  /// </summary>
   public sealed class TextTooltip
   {
-    public TextTooltip(RichText.RichText text) { Text = text; }
+    public TextTooltip(RichText.RichText text) { }
 
-    public RichText.RichText Text { get; }
-
-    public ITooltipInfo FromArea(JetPhysicalRect area, Control owner) => new AreaTooltip(Text, area);
+    public ITooltipInfo FromArea(JetPhysicalRect area, Control owner) => new AreaTooltip(area);
   }
 
   public sealed class AreaTooltip : ITooltipInfo
   {
-    public AreaTooltip(RichText.RichText text, JetPhysicalRect area)
-    {
-      Text = text;
-      Area = area;
-    }
+    public AreaTooltip(JetPhysicalRect area) { Area = area; }
 
-    public RichText.RichText Text { get; }
     public JetPhysicalRect Area { get; }
 
     public bool HitTestToolArea(JetPoint point) => Area.Contains(point.X, point.Y);

@@ -25,9 +25,7 @@ namespace JetBrains.Application.Parts
   /// </summary>
   public sealed class SnapshotComponentAttribute : PartAttribute
   {
-    public SnapshotComponentAttribute(string id = "", Instantiation instantiation = Instantiation.DemandAnyThreadSafe) : base(instantiation) { Id = id; }
-
-    public string Id { get; }
+    public SnapshotComponentAttribute(string id = "", Instantiation instantiation = Instantiation.DemandAnyThreadSafe) : base(instantiation) { }
   }
 
   public static class InstantiationEx
