@@ -168,12 +168,9 @@ namespace JetBrains.DataFlow
 namespace JetBrains.DataFlow
 {
   /// <summary>
-  /// Event arguments that carry one value.
+  /// Event arguments that carry one value; nothing here raises such an event.
   /// </summary>
   public class EventArgs<T> : System.EventArgs
   {
-    public EventArgs(T value) { Value = value; }
-
-    public T Value { get; }
   }
 }

@@ -103,11 +103,9 @@ namespace JetBrains.Util
     public Pair(TFirst first, TSecond second)
     {
       First = first;
-      Second = second;
     }
 
     public TFirst First { get; }
-    public TSecond Second { get; }
   }
 
   public static class Pair
