@@ -106,15 +106,15 @@ namespace JetBrains.Util.Logging
 
       public TextLogger(string category) { myCategory = category; }
 
-      public void Error(string message) => Write("ERROR", message);
-      public void Warn(string message) => Write("WARN", message);
-      public void Info(string message)
-      {
-        if (Level >= LoggingLevel.INFO) Write("INFO", message);
-      }
-      public void Error(Exception exception, string message = null) => Write("ERROR", (message == null ? "" : message + ": ") + exception);
+      public void Error(string message) => Write(LoggingLevel.ERROR, message);
+      public void Warn(string message) => Write(LoggingLevel.WARN, message);
+      public void Info(string message) => Write(LoggingLevel.INFO, message);
+      public void Error(Exception exception, string message = null) => Write(LoggingLevel.ERROR, (message == null ? "" : message + ": ") + exception);
 
-      private void Write(string level, string message) => Console.Error.WriteLine($"{level} [{myCategory}] {message}");
+      private void Write(LoggingLevel level, string message)
+      {
+        if (Level >= level) Console.Error.WriteLine($"{level} [{myCategory}] {message}");
+      }
     }
   }
 }
