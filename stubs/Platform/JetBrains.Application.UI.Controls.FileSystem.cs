@@ -25,15 +25,15 @@ namespace JetBrains.Application.UI.Controls.FileSystem
   }
 
   /// <summary>
-  /// Each picker returns the path chosen, or null when cancelled.
-  /// </summary>
-  /// <summary>
   /// The file pickers that do not block the caller; nothing here asks them.
   /// </summary>
   public interface IAsyncCommonFileDialogs
   {
   }
 
+  /// <summary>
+  /// Each picker returns the path chosen, or null when cancelled.
+  /// </summary>
   public interface ICommonFileDialogs
   {
     FileSystemPath BrowseForSaveFile(string title, ChooseFileType[] fileTypes, FileSystemPath initialDirectory, string initialFileName);

@@ -13,15 +13,15 @@ namespace JetBrains.Application.Updates
   }
 
   /// <summary>
-  /// Names the product whose updates a standalone application checks.
-  /// </summary>
-  /// <summary>
   /// A standalone application that checks no updates.
   /// </summary>
   public class EmptyUpdatesDescriptor
   {
   }
 
+  /// <summary>
+  /// Names the product whose updates a standalone application checks.
+  /// </summary>
   public class StandaloneUpdatesDescriptor
   {
     public StandaloneUpdatesDescriptor(ProductDetails product) { Product = product; }
