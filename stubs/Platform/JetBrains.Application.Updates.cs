@@ -4,12 +4,8 @@ namespace JetBrains.Application.Updates
 {
   public sealed class ProductDetails
   {
-    public static readonly ProductDetails DotTraceTimelineViewer = new ProductDetails("dotTraceTimelineViewer");
-    public static readonly ProductDetails DotTracePerformanceViewer = new ProductDetails("dotTracePerformanceViewer");
-
-    private ProductDetails(string id) { Id = id; }
-
-    public string Id { get; }
+    public static readonly ProductDetails DotTraceTimelineViewer = new ProductDetails();
+    public static readonly ProductDetails DotTracePerformanceViewer = new ProductDetails();
   }
 
   /// <summary>
@@ -24,8 +20,8 @@ namespace JetBrains.Application.Updates
   /// </summary>
   public class StandaloneUpdatesDescriptor
   {
-    public StandaloneUpdatesDescriptor(ProductDetails product) { Product = product; }
-
-    public ProductDetails Product { get; }
+    public StandaloneUpdatesDescriptor(ProductDetails product)
+    {
+    }
   }
 }
