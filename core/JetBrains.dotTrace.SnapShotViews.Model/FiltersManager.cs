@@ -9,5 +9,6 @@ namespace JetBrains.dotTrace.SnapShotViews.Model
   {
     public IProperty<bool> FilterZeroPercent { get; } = new Property<bool>("FilterZeroPercent", true);
     public IProperty<bool> ShowRelativeBacktraces { get; } = new Property<bool>("ShowRelativeBacktraces", false);
+    public IProperty<string[]> FilteredFunctions { get; } = new Property<string[]>("FilteredFunctions", new string[0]);
   }
 }

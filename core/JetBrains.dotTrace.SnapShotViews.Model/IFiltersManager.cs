@@ -10,5 +10,10 @@ namespace JetBrains.dotTrace.SnapShotViews.Model
     IProperty<bool> FilterZeroPercent { get; }
 
     IProperty<bool> ShowRelativeBacktraces { get; }
+
+    /// <summary>
+    /// The functions, by full name, whose calls are hidden with their callees.
+    /// </summary>
+    IProperty<string[]> FilteredFunctions { get; }
   }
 }

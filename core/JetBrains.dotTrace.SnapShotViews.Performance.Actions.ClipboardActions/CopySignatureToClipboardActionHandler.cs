@@ -18,7 +18,7 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.Actions.ClipboardActions
 
     protected virtual string Text(PerformanceTreeNodeBase call) => call.Signature.FullName;
 
-    internal static PerformanceTreeNodeBase FocusedCall(IDataContext context) =>
+    public static PerformanceTreeNodeBase FocusedCall(IDataContext context) =>
       context.GetData(PerformanceDataConstants.SnapshotView)?.FocusedNode?.Data as PerformanceTreeNodeBase;
   }
 }

@@ -33,5 +33,10 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.TreeViews
     /// </summary>
     public static bool IsImportant(ICallTreeNode<IMeasureNode> node, long totalMicroseconds) =>
       (node.Measure.TimeMicroseconds - node.GetChildren().Sum(c => c.Measure.TimeMicroseconds)) * 10 >= totalMicroseconds && totalMicroseconds > 0;
+
+    /// <summary>
+    /// Folds the call's row into its parent's: its callees show in its place.
+    /// </summary>
+    public abstract void Fold(ICallTreeNode<IMeasureNode> call);
   }
 }

@@ -20,6 +20,9 @@ using JetBrains.dotTrace.SnapShotApi.Performance;
 using JetBrains.dotTrace.SnapShotViews.Model;
 using JetBrains.dotTrace.SnapShotViews.Performance;
 using JetBrains.dotTrace.SnapShotViews.Performance.Actions;
+using JetBrains.dotTrace.SnapShotViews.Performance.AdjustTime;
+using JetBrains.dotTrace.SnapShotViews.Performance.Actions.Folding;
+using JetBrains.dotTrace.SnapShotViews.Performance.Actions.Search;
 using JetBrains.dotTrace.SnapShotViews.Performance.PerformanceTab;
 using JetBrains.dotTrace.SnapShotViews.Performance.TabRoots;
 using JetBrains.dotTrace.SnapShotViews.Performance.TreeViews;
@@ -28,6 +31,7 @@ using JetBrains.dotTrace.Viewer.Actions;
 using JetBrains.dotTrace.Viewer.Actions.DiffAction;
 using JetBrains.dotTrace.Viewer.Actions.Internal;
 using JetBrains.dotTrace.ViewingServices.Persistence;
+using JetBrains.dotTrace.ViewingServices.ToolWindows;
 using JetBrains.dotTrace.Viewer.SourceView;
 using JetBrains.SourceView.SourceModel.ToolWindow;
 using JetBrains.SourceView.ViewModels.Actions;
@@ -132,6 +136,29 @@ namespace Tests.PerformanceViewer
       Assert.True(new QuickInfoActionHandler().Update(Context(view), new ActionPresentation(), null));
       new QuickInfoActionHandler().Execute(Context(view), null);
       Assert.Equal("System.IO.File.Read\nTime: 0.5 ms\nCalls: 3", myMessages.Last());
+    }
+
+    [Fact]
+    public void FoldingACallShowsItsCalleesInItsPlaceAndAFilterHidesAFunctionsCalls()
+    {
+      var view = View();
+      Assert.False(new FoldSelectionActionHandler().Update(Context(null), new ActionPresentation(), null));
+
+      view.FocusedNode = Row(view, "My.Program.Main");
+      new FoldSelectionActionHandler().Execute(Context(view), null);
+      Assert.Same(Row(view, "Thread 1 (Main)"), Row(view, "System.IO.File.Read").Parent);
+
+      view.FocusedNode = Row(view, "Thread 2 (Worker)");
+      new AddFilterForNodeActionHandler().Execute(Context(view), null);
+      Assert.Equal(3, Texts(view).Count);
+      Assert.DoesNotContain(Texts(View()), t => t.Contains("Worker"));
+    }
+
+    [Fact]
+    public void TheOverviewDescribesTheProgramAndTheRun()
+    {
+      new SnapshotOverviewActionHandler().Execute(myViewer.Context(), null);
+      Assert.StartsWith("app -x\nWorking directory: \nProfiling type: Sampling\nProcess 0 started", myMessages.Last());
     }
 
     [Fact]
@@ -340,6 +367,32 @@ namespace Tests.PerformanceViewer
       Assert.Same(Row(view, "My.Worker.Run"), view.FocusedNode);
       Prompted(new OpenByNodeOffsetActionHandler(), "3/1", view);
       Assert.Equal("Read", Tabs.ActiveTabDataSink.Value.TabRoot.Name);
+    }
+
+    [Fact]
+    public void FindFunctionGoesToTheFirstCallNamedLikeTheTextOrSaysThereIsNone()
+    {
+      var view = View();
+
+      Prompted(new FindFunctionByNameActionHandler(), "worker.RUN", view);
+      Assert.Same(Row(view, "My.Worker.Run"), view.FocusedNode);
+      Prompted(new FindFunctionByNameActionHandler(), "Write", view);
+      Assert.Equal("No function named like 'Write' was called.", myMessages.Last());
+    }
+
+    [Fact]
+    public void AdjustingAFunctionsTimeChangesItsCallsAndCallersUntilTheAdjustmentsAreFlushed()
+    {
+      var view = View();
+      view.FocusedNode = Row(view, "System.IO.File.Read");
+
+      Prompted(new AdjustTimeGroupActionHandler(), "-1", view);
+      Assert.Equal("The time must be a percentage of zero or more.", myMessages.Last());
+      Prompted(new AdjustTimeGroupActionHandler(), "50", view);
+      Assert.Equal(new[] {"100.00% app - 0.75 ms, 1 calls", "60.00% Thread 1 (Main) - 0.45 ms, 1 calls"}, Texts(view).Take(2));
+      Assert.Contains("33.33% System.IO.File.Read - 0.25 ms, 3 calls", Texts(view));
+      new FlushAdjustmentsActionHandler().Execute(myViewer.Context(), null);
+      Assert.Equal("100.00% app - 1 ms, 1 calls", Texts(view)[0]);
     }
 
     [Fact]

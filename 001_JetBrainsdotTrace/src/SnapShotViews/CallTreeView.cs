@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Linq;
 using JetBrains.Annotations;
 using JetBrains.DataFlow;
+using JetBrains.DotTrace.DalInterface.Performance.CallTree;
 using JetBrains.dotTrace.SnapShotApi.Components;
 using JetBrains.dotTrace.SnapShotApi.Nodes;
 using JetBrains.dotTrace.SnapShotViews.Model;
@@ -20,14 +21,17 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.TreeViews
   /// <summary>
   /// A tab's calls in the tree control: a row a call, its callees below it, the longest first; a
   /// diff tab shows the first side's calls with the other side's time beside them. The rows are
-  /// made again when the 0% filter changes.
+  /// made again when the 0% filter, the filtered functions or the time adjustments change, or a call
+  /// is folded.
   /// </summary>
   public class CallTreeView : CallTreeViewBase, ISnapshotViewNavigator
   {
     private readonly IReadOnlyList<ICallTreeNode<IMeasureNode>> myRoots;
     [CanBeNull] private readonly IReadOnlyList<ICallTreeNode<IMeasureNode>> myOtherRoots;
     private readonly CallRowNode myHiddenRoot = new CallRowNode();
-    private readonly long myTotal;
+    private long myTotal;
+    private readonly IFiltersManager myFilters;
+    private readonly HashSet<CallTreeSectionNode> myFolded = new HashSet<CallTreeSectionNode>();
     private bool myFilterZeroPercent;
 
     public CallTreeView(Lifetime lifetime, ITabRoot tabRoot, IFiltersManager filters, SystemModulesSnapshotComponent systemModules)
@@ -35,8 +39,13 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.TreeViews
       var diff = tabRoot as DiffTabRoot;
       myRoots = diff?.First.Roots ?? ((CallTreeTabRoot) tabRoot).Roots;
       myOtherRoots = diff?.Second.Roots;
-      myTotal = myRoots.Sum(r => r.Measure.TimeMicroseconds);
       Control = new NavigatableTreeControl(myHiddenRoot, false);
+      myFilters = filters;
+      filters.FilteredFunctions.Change.Advise(lifetime, args =>
+      {
+        if (args.HasOld) Fill();
+      });
+      (myRoots.FirstOrDefault() as PerformanceTreeNodeBase)?.Snapshot.ComponentContainer.GetComponent<GainManager>().Changed.Advise(lifetime, _ => Fill());
       filters.FilterZeroPercent.Change.Advise(lifetime, args =>
       {
         myFilterZeroPercent = args.New;
@@ -84,11 +93,18 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.TreeViews
       }
     }
 
+    public override void Fold(ICallTreeNode<IMeasureNode> call)
+    {
+      myFolded.Add(call.GetStorageNodes()[0]);
+      Fill();
+    }
+
     [CanBeNull]
     private static ICallTreeNode<IMeasureNode> Call(IAbstractTreeNode node) => node?.Data as ICallTreeNode<IMeasureNode>;
 
     private void Fill()
     {
+      myTotal = myRoots.Sum(r => r.Measure.TimeMicroseconds);
       Control.StartTransaction();
       myHiddenRoot.FlushChildren();
       Add(myHiddenRoot, myRoots.Where(r => !myFilterZeroPercent || r.Measure.TimeMicroseconds > 0), myOtherRoots);
@@ -101,9 +117,15 @@ namespace JetBrains.dotTrace.SnapShotViews.Performance.TreeViews
     {
       foreach (var call in calls)
       {
+        var name = (call as PerformanceTreeNodeBase)?.Signature.FullName;
+        if (myFilters.FilteredFunctions.Value.Contains(name)) continue;
+        if (myFolded.Contains(call.GetStorageNodes()[0]))
+        {
+          Add(parent, VisibleChildren(call, myFilterZeroPercent), others);
+          continue;
+        }
         var row = (CallRowNode) parent.AddChild();
         row.Data = call;
-        var name = (call as PerformanceTreeNodeBase)?.Signature.FullName;
         var other = others?.FirstOrDefault(o => (o as PerformanceTreeNodeBase)?.Signature.FullName == name);
         row.Text = Text(call, name) + (others == null ? "" : $" vs {Milliseconds(other)} ms");
         Add(row, VisibleChildren(call, myFilterZeroPercent), others == null ? null : other?.GetChildren().ToList() ?? new List<ICallTreeNode<IMeasureNode>>());
