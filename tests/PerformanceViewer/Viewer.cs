@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using JetBrains.Application;
 using JetBrains.Application.BuildScript.Application;
 using JetBrains.Application.Catalogs;
@@ -41,12 +42,28 @@ namespace Tests.PerformanceViewer
     /// main window's document tabs.
     /// </summary>
     public static readonly PartCatalog Catalog = new PartCatalog(
-      new[] {typeof(SnapshotRemoteProperties), typeof(SnapshotManager), typeof(JetHost), typeof(OpenInVisualStudioComponent)}.SelectMany(t => t.Assembly.GetTypes())
+      new[] {typeof(SnapshotRemoteProperties), typeof(SnapshotManager), typeof(JetHost), typeof(OpenInVisualStudioComponent)}.SelectMany(t => LoadableTypes(t.Assembly))
         .Where(t => !t.Name.EndsWith("LayoutSettingsManager") && t.Name != "PerformanceTabViews"));
 
     private readonly LifetimeDefinition myLifetime = new LifetimeDefinition();
 
     static Viewer() => Catalog.GetActiveZones(typeof(IDotTraceEnvironmentZone));
+
+    /// <summary>
+    /// The assembly's types but those that cannot load under Mono (the WPF views), which the host
+    /// skips too.
+    /// </summary>
+    private static IEnumerable<Type> LoadableTypes(Assembly assembly)
+    {
+      try
+      {
+        return assembly.GetTypes();
+      }
+      catch (ReflectionTypeLoadException e)
+      {
+        return e.Types.Where(t => t != null);
+      }
+    }
 
     public Viewer(params string[] args)
     {

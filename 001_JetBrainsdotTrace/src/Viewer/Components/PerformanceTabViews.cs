@@ -20,7 +20,7 @@ namespace JetBrains.dotTrace.Viewer.Components
   /// <summary>
   /// Shows each tab of the snapshot as a document window of the main window with its call tree
   /// view, and gives the active tab's view and walkers to actions; the source view window follows
-  /// the focused call.
+  /// the focused call and, once shown, is a document window too.
   /// </summary>
   [SnapshotComponent("", Instantiation.ContainerSyncPrimaryThread)]
   public class PerformanceTabViews
@@ -54,6 +54,16 @@ namespace JetBrains.dotTrace.Viewer.Components
         if (args.New == null || !windows.TryGetValue(args.New, out var tab)) return;
         tracker.ActiveTabDataSink.Value = tab;
         sourceView.Show(myViews[tab].FocusedNode);
+      });
+      FramedDocumentWindow sourceWindow = null;
+      sourceView.ToolWindowInstance.Visible.Change.Advise(lifetime, visible =>
+      {
+        if (!visible.New || sourceWindow != null) return;
+        sourceWindow = docking.CreateDocumentWindow(lifetime, "Source View", null);
+        sourceWindow.Content = new SourceViewPanel {DataContext = sourceView};
+        sourceView.Title.Change.Advise(lifetime, title => sourceWindow.Title = string.IsNullOrEmpty(title.New) ? "Source View" : title.New);
+        sourceWindow.Frame.Closed.Advise(Lifetime.Eternal, _ => sourceView.ToolWindowInstance.Visible.Value = false);
+        docking.Tabs.SelectedItem = sourceWindow.Tab;
       });
     }
   }
