@@ -23,16 +23,17 @@ namespace JetBrains.Application.UI.Components
   [ZoneMarker(typeof(IWpfUIEnvZone))]
   public sealed class WpfUIApplication : IUIApplication
   {
-    public WpfUIApplication(JetThreading threading, IMainWindow mainWindow, IWindowBranding windowBranding)
+    public WpfUIApplication(JetThreading threading, IMainWindow mainWindow, IWindowsHookManager windowsHookManager, IWindowBranding windowBranding)
     {
       Threading = threading;
       MainWindow = mainWindow;
+      WindowsHookManager = windowsHookManager;
       WindowBranding = windowBranding;
     }
 
     public IThreading Threading { get; }
     public IMainWindow MainWindow { get; }
-    public IWindowsHookManager WindowsHookManager => null;
+    public IWindowsHookManager WindowsHookManager { get; }
     public IColorThemeManager Theming => null;
     public IWindowBranding WindowBranding { get; }
   }

@@ -28,6 +28,7 @@ using JetBrains.Application.UI.Controls;
 using JetBrains.Application.UI.Controls.JetPopupMenu;
 using JetBrains.Common.Util.DataPipes;
 using JetBrains.Lifetimes;
+using JetBrains.Application.Interop.NativeHook;
 using Dispatcher = System.Windows.Threading.Dispatcher;
 using IWin32Window = System.Windows.Forms.IWin32Window;
 
@@ -47,6 +48,7 @@ namespace JetBrains.Standalone.Shell.Wpf
         .Hosted(HostInfo.CreateForCurrentWave(hostName))
         .InEnvironmentZone<TEnvironmentZone>()
         .CustomAdd(new CustomComponentHostMixin(() => engine.MainWindow))
+        .CustomAdd(new CustomComponentHostMixin(() => new WindowsHookManager(Lifetime.Eternal, JetBrains.Threading.JetDispatcher.CurrentDispatcher)))
         .CreateAndRun()
         .ErrorCode;
     }
