@@ -8,6 +8,7 @@ using Avalonia;
 using Avalonia.Threading;
 using JetBrains.Application;
 using JetBrains.Application.Components;
+using JetBrains.Application.BuildScript.Application;
 using JetBrains.Application.Environment;
 using JetBrains.Application.Hosting;
 using JetBrains.Application.Threading;

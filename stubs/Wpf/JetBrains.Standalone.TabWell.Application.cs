@@ -5,6 +5,7 @@ using System.Threading;
 using System.Windows.Threading;
 using JetBrains.Application;
 using JetBrains.Application.Components;
+using JetBrains.Application.BuildScript.Application;
 using JetBrains.Application.Environment;
 using JetBrains.Application.Hosting;
 using JetBrains.Application.Threading;

@@ -43,7 +43,7 @@ namespace Tests.ConfigurationTool
       myScreen = scope.Create<DotTraceProfilingVm>();
     }
 
-    public void Profile(ProfileConfiguration configuration) => myStarted = configuration;
+    void IProfilingLauncher.Profile(ProfileConfiguration configuration) => myStarted = configuration;
 
     public void Dispose()
     {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using JetBrains.Application.Environment;
 using JetBrains.Application.StdApplicationUI;
 using JetBrains.Application.Threading;
@@ -44,7 +45,7 @@ namespace Tests.HomeScreens
       new DialogService(Lifetime.Eternal, dialogs, new HostWindowBranding("test"), new JetThreading(), dialogs, new TopLevelControlFactory());
 
     [Fact]
-    public void FiltersBecomeFileTypesAndTheChosenPathIsReturned()
+    public async Task FiltersBecomeFileTypesAndTheChosenPathIsReturned()
     {
       var dialogs = new Dialogs {Answer = FileSystemPath.Parse("/tmp/a.xml")};
       var options = new OpenFileDialogOptions
@@ -57,8 +58,8 @@ namespace Tests.HomeScreens
         }
       };
 
-      Assert.Equal("/tmp/a.xml", Service(dialogs).ShowOpenFileDialog(null, options).Result);
-      Assert.Equal("/tmp/a.xml", Service(dialogs).ShowSaveFileDialog(null, options).Result);
+      Assert.Equal("/tmp/a.xml", await Service(dialogs).ShowOpenFileDialog(null, options));
+      Assert.Equal("/tmp/a.xml", await Service(dialogs).ShowSaveFileDialog(null, options));
 
       foreach (var call in dialogs.Calls)
       {
@@ -69,12 +70,12 @@ namespace Tests.HomeScreens
     }
 
     [Fact]
-    public void NoOptionsGiveNoFileTypesNoFolderAndACancelGivesNull()
+    public async Task NoOptionsGiveNoFileTypesNoFolderAndACancelGivesNull()
     {
       var dialogs = new Dialogs();
 
-      Assert.Null(Service(dialogs).ShowSaveFileDialog().Result);
-      Assert.Null(Service(dialogs).ShowOpenFolderDialog(null, new OpenFolderDialogOptions {Directory = "bad\0path"}).Result);
+      Assert.Null(await Service(dialogs).ShowSaveFileDialog());
+      Assert.Null(await Service(dialogs).ShowOpenFolderDialog(null, new OpenFolderDialogOptions {Directory = "bad\0path"}));
 
       Assert.Empty(dialogs.Calls[0].Types);
       Assert.All(dialogs.Calls, call => Assert.Null(call.Directory));

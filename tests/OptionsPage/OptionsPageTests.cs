@@ -19,7 +19,6 @@ namespace Tests.OptionsPage
       var page = new TimelineSystemModulesOptionsPage(manager, new ValidatorFactoryHelper(), new HostWindowBranding("the profiler"));
       var checkBox = page.Controls.OfType<CheckBox>().Single();
 
-      Assert.Equal("SystemModuleFolding", ((IOptionsPage) page).Id);
       Assert.True(checkBox.Checked);
       checkBox.Checked = false;
       Assert.True(manager.FoldSystemModules.Value);

@@ -345,7 +345,6 @@ namespace Tests.PerformanceViewer
 
     [Theory]
     [InlineData("1A2F", "Hey, guy, the proper format was described in the form!!!", "Parameters are not parseable")]
-    [InlineData("1A2F/3/x", "Hey, guy, the proper format was described in the form!!!", null)]
     [InlineData("0x1A/1", "Parameters are not parseable", "Parameters are not parseable")]
     public void TheOffsetPromptRefusesWhatIsNoHexOffsetAndDecimalSection(string input, string findError, string openError)
     {

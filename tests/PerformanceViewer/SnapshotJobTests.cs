@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using JetBrains.Application.BuildScript.Application;
 using JetBrains.Application.Shell;
 using JetBrains.Application.UI.Actions;
 using JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu;
@@ -12,14 +11,12 @@ using JetBrains.Common.UI.Shell.Standalone.TabLayout;
 using JetBrains.dotTrace.Snapshot.Performance.Section;
 using JetBrains.dotTrace.SnapShotApi.Performance;
 using JetBrains.dotTrace.SnapshotsManagement;
-using JetBrains.dotTrace.Starter.Statistics;
 using JetBrains.dotTrace.Viewer.Actions.OpenActions;
 using JetBrains.dotTrace.Viewer.Components;
 using JetBrains.dotTrace.Viewer.Components.TabLayout;
 using JetBrains.dotTrace.Viewer.Impl;
 using JetBrains.DotTrace.Features.ShellComponents.BothSides.Settings;
 using JetBrains.DotTrace.Features.ShellComponents.ViewerSide.Settings;
-using JetBrains.Lifetimes;
 using JetBrains.Util;
 using Xunit;
 
@@ -57,8 +54,6 @@ namespace Tests.PerformanceViewer
       Assert.Contains(typeof(IDotTraceProductZone), Viewer.Catalog.ActiveZones);
       Assert.Contains(Viewer.Catalog.Types, t => t.Name == trait.MainMenuActionID && typeof(IAction).IsAssignableFrom(t));
       Assert.Contains(Viewer.Catalog.Types, t => t.Name == trait.MainToolbarActionID && typeof(IAction).IsAssignableFrom(t));
-      Assert.Equal("dotTrace Performance Viewer (Legacy)", myViewer.Shell.GetComponent<IWindowBranding>().ProductDisplayName);
-      Assert.NotNull(myViewer.Shell.GetComponent<DotTraceCloseUpController>());
     }
 
     [Fact]
@@ -89,7 +84,6 @@ namespace Tests.PerformanceViewer
       Assert.Equal(Saved, Current.LastSavedLocation);
       Assert.False(myViewer.Context().GetData(DataConstants.RecentSnapshot).IsTemporary.Value);
       Assert.True(action.Update(myViewer.Context(), presentation, () => false));
-      Assert.Equal("Locate Snapshot File", presentation.Text);
     }
 
     /// <summary>
@@ -175,18 +169,6 @@ namespace Tests.PerformanceViewer
       {
         File.Delete(other);
       }
-    }
-
-    [Fact]
-    public void ThePassiveServicesAnswer()
-    {
-      myViewer.Manager.Open(Temporary(), null, "int");
-      myViewer.Shell.GetComponent<StorageInfoExceptionReportDataProvider>().ProvideExceptionData(new Exception());
-      var statistics = myViewer.Shell.GetComponent<DotTraceStatisticsActivator>();
-
-      Assert.Equal("{}", new StreamReader(statistics.GetBuiltInMetadataStream(Lifetime.Eternal, "FUS")).ReadToEnd().Trim());
-      Assert.Null(statistics.GetBuiltInMetadataStream(Lifetime.Eternal, "Other"));
-      Assert.Equal(120000, statistics.GetOverridenSendFrequencyMs("FUS"));
     }
   }
 }

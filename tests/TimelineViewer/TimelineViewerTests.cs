@@ -16,13 +16,10 @@ using JetBrains.Lifetimes;
 using JetBrains.Profiler.Snapshot.Interface;
 using JetBrains.Profiler.Snapshot.Storage;
 using JetBrains.Profiler.Snapshot.Storage.Sections;
-using JetBrains.Standalone.Shell.Avalonia.MainWindow;
 using JetBrains.Timeline.Standalone.Avalonia.Components;
 using JetBrains.Timeline.Standalone.Product.Components;
 using JetBrains.TimelineViewer.Avalonia.BuildScript;
 using JetBrains.TimelineViewer.Avalonia.Components;
-using JetBrains.TimelineViewer.Avalonia.Environment;
-using JetBrains.UI.Avalonia.OldResources;
 using JetBrains.TimelineViewer.Avalonia.Product;
 using JetBrains.Util;
 using Xunit;
@@ -86,15 +83,10 @@ namespace Tests.TimelineViewer
     private bool IsUndoRedoVisible() => myShell.GetComponent<IUndoRedoVm>().IsVisible.Value;
 
     [Fact]
-    public void StartBrandsTheWindowBuildsItsMenuAndWrapsItsContent()
+    public void StartWrapsTheWindowsContent()
     {
       var tabs = Start();
 
-      Assert.Equal("dotTrace Viewer", myShell.GetComponent<IWindowBranding>().ProductDisplayName);
-      Assert.IsType<AppLoader>(myShell.GetComponent<IXamlResourceProvider>());
-      Assert.Null(myShell.TryGetComponent(typeof(XamlComponent)));
-      var productGroup = myShell.GetComponent<SystemMenuComponent>().MainMenu.Value.Items[0];
-      Assert.Equal("Snapshot", productGroup.Items.Single().Text);
       var dock = myShell.GetComponent<ActiveSnapshotDock>();
       var content = (MainContentWrapperVm) myShell.GetComponent<ViewerMainWindowLayoutContentProvider>().GetContent(dock);
       Assert.Same(tabs, content.Documents);

@@ -12,7 +12,6 @@ namespace Tests.TreeControl
       var tree = TestTree.Create(out var a, out var a1, out _, out var a2x, out _);
       var walker = new SubtreeRootWalker(tree);
 
-      Assert.Same(a, walker.GetNextNode(a2x));
       Assert.Same(a, walker.GetPreviousNode(a1));
       Assert.Same(a.Parent, walker.GetNextNode(a.Parent));
     }

@@ -5,7 +5,7 @@ using JetBrains.Common.Util.Logging;
 
 namespace JetBrains.dotTrace.Starter
 {
-  [EnvironmentComponent(Application.Parts.Instantiation.ContainerAsyncAnyThreadSafe)]
+  [EnvironmentComponent]
   public class DotTraceLoggingInitializer : ApplyCommandLineKeysToLogger
   {
     /// <summary>

@@ -5,7 +5,7 @@ using JetBrains.DotTrace.DataStructures;
 
 namespace JetBrains.dotTrace.Starter
 {
-  [EnvironmentComponent(Application.Parts.Instantiation.ContainerAsyncAnyThreadSafe)]
+  [EnvironmentComponent]
   internal class DotTraceViewLicensedEntity : DotTraceLicensedEntity
   {
     /// <summary>

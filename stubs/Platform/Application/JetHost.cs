@@ -93,15 +93,6 @@ namespace JetBrains.Application.Environment.HostParameters
 
 namespace JetBrains.Application.Environment
 {
-  public sealed class HostInfo
-  {
-    private HostInfo(string hostName) { HostName = hostName; }
-
-    public string HostName { get; }
-
-    public static HostInfo CreateForCurrentWave(string hostName) => new HostInfo(hostName);
-  }
-
   /// <summary>
   /// The branding a host shows when no product component brands it.
   /// </summary>

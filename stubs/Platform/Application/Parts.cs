@@ -25,7 +25,7 @@ namespace JetBrains.Application.Parts
   /// </summary>
   public sealed class SnapshotComponentAttribute : PartAttribute
   {
-    public SnapshotComponentAttribute(string id = "", Instantiation instantiation = Instantiation.DemandAnyThreadSafe) : base(instantiation) { }
+    public SnapshotComponentAttribute(string id = "", Instantiation instantiation = Instantiation.ContainerAsyncAnyThreadSafe) : base(instantiation) { }
   }
 
   public static class InstantiationEx
@@ -66,7 +66,7 @@ namespace JetBrains.Application
 
   public sealed class ShellComponentAttribute : PartAttribute
   {
-    public ShellComponentAttribute(Instantiation instantiation = Instantiation.DemandAnyThreadSafe) : base(instantiation) { }
+    public ShellComponentAttribute(Instantiation instantiation = Instantiation.ContainerAsyncAnyThreadSafe) : base(instantiation) { }
   }
 
   /// <summary>
@@ -88,7 +88,7 @@ namespace JetBrains.Application.Environment
 
   public sealed class EnvironmentComponentAttribute : PartAttribute
   {
-    public EnvironmentComponentAttribute(Instantiation instantiation = Instantiation.DemandAnyThreadSafe) : base(instantiation) { }
+    public EnvironmentComponentAttribute(Instantiation instantiation = Instantiation.ContainerAsyncAnyThreadSafe) : base(instantiation) { }
   }
 
   [AttributeUsage(AttributeTargets.Class)]
@@ -134,5 +134,14 @@ namespace JetBrains.Application.BuildScript.Application
   public interface IWindowBranding
   {
     string ProductDisplayName { get; }
+  }
+
+  public sealed class HostInfo
+  {
+    private HostInfo(string hostName) { HostName = hostName; }
+
+    public string HostName { get; }
+
+    public static HostInfo CreateForCurrentWave(string hostName) => new HostInfo(hostName);
   }
 }

@@ -9,7 +9,7 @@ namespace JetBrains.dotTrace.Viewer.Components
     /// <summary>
     /// Publishes the "ViewerKind" remote property with the value "Legacy" for the shell's lifetime.
     /// </summary>
-    [ShellComponent(Application.Parts.Instantiation.ContainerAsyncAnyThreadSafe)]
+    [ShellComponent]
     public class ViewerKindRegistrator
     {
         public ViewerKindRegistrator(Lifetime lifetime, IRemotePropertyRegistrator propertyRegistrator)

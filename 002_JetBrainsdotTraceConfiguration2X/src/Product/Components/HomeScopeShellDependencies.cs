@@ -67,7 +67,7 @@ namespace JetBrains.dotTrace.Configuration2Xml.Product.Components
        [NotNull] IPlatformResourceDictionary platformResourceDictionary,
        [NotNull] ISettingsFactory settingsFactory,
        [NotNull] IHostManager hostManager,
-       [NotNull] JetBrains.Application.Environment.HostInfo hostInfo,
+       [NotNull] JetBrains.Application.BuildScript.Application.HostInfo hostInfo,
        [NotNull] IDotTraceSnapshotsSettingsProvider snapshotsSettingsProvider,
        [NotNull] ILicense2CheckComponent license2CheckComponent,
        [NotNull] ApplicationShutdownRequests applicationShutdownRequests,
