@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using JetBrains.Annotations;
 using JetBrains.Application;
+using JetBrains.Application.BuildScript.Application.Zones;
 using JetBrains.Application.Parts;
 using JetBrains.Common.SnapshotManagement.Statistics;
 using JetBrains.Common.Util.Shell.ConsoleHelpers;
@@ -33,6 +34,7 @@ namespace JetBrains.DotTrace.Sessions.ShellComponents.InrenalLauncher
   /// snapshots folder and, where the viewer-opener zone is on, opens it in the viewer.
   /// </summary>
   [ShellComponent(Instantiation.DemandAnyThreadSafe)]
+  [ZoneMarker(typeof(IInternalLauncherZone))]
   public class DotTraceSessionLauncher
   {
     [NotNull] private readonly ProfilingSessionsCollection mySessions;

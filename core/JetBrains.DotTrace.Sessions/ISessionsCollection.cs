@@ -1,6 +1,8 @@
 using JetBrains.Application;
+using JetBrains.Application.BuildScript.Application.Zones;
 using JetBrains.Application.Parts;
 using JetBrains.Common.Util.DataPipes;
+using JetBrains.Profiler.InternalLauncher;
 
 namespace JetBrains.DotTrace.Sessions
 {
@@ -13,6 +15,7 @@ namespace JetBrains.DotTrace.Sessions
   }
 
   [ShellComponent(Instantiation.DemandAnyThreadSafe)]
+  [ZoneMarker(typeof(IInternalLauncherZone))]
   public class ProfilingSessionsCollection : ISessionsCollection
   {
     public DataProperty<bool> HasProfilingSession { get; } = new DataProperty<bool>();

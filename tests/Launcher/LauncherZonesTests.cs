@@ -13,7 +13,8 @@ namespace Tests.Launcher
   public class LauncherZonesTests
   {
     /// <summary>
-    /// The launcher's zone markers and activator keep its components out of other programs.
+    /// The launcher's zone markers and activator keep its components out of other programs, not the
+    /// session components that the configuration tool's home screen asks for.
     /// </summary>
     [Fact]
     public void AnotherEnvironmentZoneLeavesTheLauncherOut()
@@ -25,6 +26,7 @@ namespace Tests.Launcher
       Assert.DoesNotContain(typeof(RunApplication), components);
       Assert.DoesNotContain(typeof(DotTraceSessionLauncher), components);
       Assert.DoesNotContain(typeof(OpenSnapshotUtil), components);
+      Assert.Contains(typeof(DotTraceProfilingSessionExtraInfoDataHolder), components);
     }
   }
 }

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using JetBrains.Application.BuildScript.Application;
+using JetBrains.Application.BuildScript.Application.Zones;
 using JetBrains.Application.Catalogs;
 using JetBrains.Application.Components;
 using JetBrains.Application.Environment;
@@ -215,6 +216,9 @@ namespace JetBrains.Application.Hosting
       var catalog = PartCatalog.FromFolder(myFolder, myLogger);
       var activeZones = catalog.GetActiveZones(myEnvironmentZone);
       if (System.Environment.OSVersion.Platform == PlatformID.Win32NT) activeZones.Add(typeof(IWindowsNtHostZone));
+      // Internal mode (/Internal=true on the command line) shows what the maker's internal builds show.
+      if (new ProductCommandLine(System.Environment.GetCommandLineArgs().Skip(1)).TryGetKeyValue("Internal") == "true")
+        activeZones.Add(typeof(IInternalVisibilityZone));
       var shellLifetime = lifetime.CreateNested();
       var environment = new ComponentContainer(lifetime, "Environment");
       environment.RegisterInstance(myHostInfo);

@@ -121,7 +121,7 @@ namespace JetBrains.Application.BuildScript.Application.Zones
   public interface IRequire<TZone> { }
 
   /// <summary>
-  /// Active in the maker's internal builds only; never here.
+  /// Active in the maker's internal builds; here when the host is started with /Internal=true.
   /// </summary>
   public interface IInternalVisibilityZone : IZone { }
 }
