@@ -17,7 +17,9 @@ namespace JetBrains.Application.UI.Controls.FileSystem
 
     public FileSystemPath BrowseForFolder(string title, FileSystemPath initialDirectory, string description)
     {
-      using (var dialog = new FolderBrowserDialog {Description = description, SelectedPath = initialDirectory?.FullPath ?? ""})
+      // The system's folder picker shows one text above its folders: the title, then the description.
+      var text = string.Join("\n", new[] {title, description}.Where(s => !string.IsNullOrEmpty(s)));
+      using (var dialog = new FolderBrowserDialog {Description = text, SelectedPath = initialDirectory?.FullPath ?? ""})
         return dialog.ShowDialog() == DialogResult.OK ? FileSystemPath.TryParse(dialog.SelectedPath) : null;
     }
 
@@ -28,7 +30,7 @@ namespace JetBrains.Application.UI.Controls.FileSystem
         dialog.Title = title;
         dialog.InitialDirectory = initialDirectory?.FullPath ?? "";
         dialog.Filter = string.Join("|", (fileTypes ?? new ChooseFileType[0]).Select(t =>
-          t.Name + "|" + string.Join(";", t.Extensions.Select(e => "*." + e))));
+          t.Name + "|" + string.Join(";", t.Extensions.Select(e => "*." + e.TrimStart('.')))));
         return dialog.ShowDialog() == DialogResult.OK ? FileSystemPath.TryParse(dialog.FileName) : null;
       }
     }

@@ -62,6 +62,7 @@ namespace JetBrains.Standalone.Shell.Wpf
     {
       var dispatcher = Dispatcher.CurrentDispatcher;
       threading.Dispatcher.Attach(Thread.CurrentThread, action => dispatcher.BeginInvoke(action));
+      JetBrains.UI.Wpf.MessageBox.MessageBox.ShowPlatformMessagesOn(dispatcher);
       MainWindow = new ShellMainWindow();
     }
 
@@ -92,7 +93,11 @@ namespace JetBrains.Standalone.Shell.Wpf
     WindowState DefaultWindowState { get; }
   }
 
-  public sealed class ShellMainWindow : Window, IMainWindow, IWin32Window
+  /// <summary>
+  /// The classic shell's main window, its only one: the tab-well shell's is not created beside it.
+  /// </summary>
+  public sealed class ShellMainWindow : Window, IMainWindow, IWin32Window,
+    IHideImplementation<JetBrains.Standalone.TabWell.StdApplicationUI.MainWindow.TabWellMainWindow>
   {
     public IntPtr Handle => new WindowInteropHelper(this).Handle;
 
@@ -149,7 +154,7 @@ namespace JetBrains.Standalone.Shell.Wpf
     private static IEnumerable<object> Items(List<Type> actions, string groupId, DataContexts dataContexts)
     {
       var group = actions.FirstOrDefault(t => t.Name == groupId);
-      return group == null ? Enumerable.Empty<object>() : Children(actions, group).Select(t => Item(actions, t, dataContexts));
+      return group == null ? Enumerable.Empty<object>() : Children(actions, group).SelectMany(t => Item(actions, t, dataContexts));
     }
 
     private static IEnumerable<Type> Children(List<Type> actions, Type group)
@@ -161,20 +166,27 @@ namespace JetBrains.Standalone.Shell.Wpf
         .Concat(actions.Where(t => InsertedInto(t, typeof(IInsertLast<>))));
     }
 
-    private static object Item(List<Type> actions, Type type, DataContexts dataContexts)
+    /// <summary>
+    /// A group with a text is a submenu, one without is inlined; a text's access key (&amp;) shows as WPF's (_).
+    /// </summary>
+    private static IEnumerable<object> Item(List<Type> actions, Type type, DataContexts dataContexts)
     {
-      if (type == typeof(JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu.Separator)) return new System.Windows.Controls.Separator();
+      if (type == typeof(JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu.Separator)) return new[] {new System.Windows.Controls.Separator()};
       var group = type.GetCustomAttribute<ActionGroupAttribute>();
       if (group != null)
       {
-        var submenu = new MenuItem {Header = group.Text ?? type.Name};
-        foreach (var child in Children(actions, type)) submenu.Items.Add(Item(actions, child, dataContexts));
-        return submenu;
+        var children = Children(actions, type).SelectMany(child => Item(actions, child, dataContexts));
+        if (group.Text == null) return children;
+        var submenu = new MenuItem {Header = Header(group.Text)};
+        foreach (var child in children) submenu.Items.Add(child);
+        return new[] {submenu};
       }
-      var item = new MenuItem {Header = type.GetCustomAttribute<ActionAttribute>()?.Text ?? type.Name};
+      var item = new MenuItem {Header = Header(type.GetCustomAttribute<ActionAttribute>()?.Text ?? type.Name)};
       item.Click += (_, __) => Run(type, dataContexts);
-      return item;
+      return new[] {item};
     }
+
+    private static string Header(string text) => text.Replace("_", "__").Replace("&", "_");
 
     /// <summary>
     /// Runs the action when its update allows it.

@@ -10,7 +10,6 @@ using JetBrains.Application.Hosting;
 using JetBrains.Application.Threading;
 using JetBrains.Lifetimes;
 using JetBrains.Standalone.TabWell.StdApplicationUI.MainWindow;
-using JetBrains.Util;
 
 namespace JetBrains.Standalone.TabWell.Application
 {
@@ -37,7 +36,7 @@ namespace JetBrains.Standalone.TabWell.Application
     {
       myDispatcher = Dispatcher.CurrentDispatcher;
       threading.Dispatcher.Attach(Thread.CurrentThread, action => myDispatcher.BeginInvoke(action));
-      MessageBox.Presenter = (caption, text) => myDispatcher.BeginInvoke(new System.Action(() => System.Windows.MessageBox.Show(text, caption)));
+      JetBrains.UI.Wpf.MessageBox.MessageBox.ShowPlatformMessagesOn(myDispatcher);
     }
 
     public void Run(ComponentContainer shell, Lifetime shellLifetime)

@@ -79,7 +79,8 @@ namespace JetBrains.Application.Components
       lock (myLock)
       {
         var all = myTypes.Concat(types).ToList();
-        var hidden = new HashSet<Type>(all.SelectMany(t => t.GetInterfaces())
+        // The parent's components hide too.
+        var hidden = new HashSet<Type>(all.Concat(myParent?.myTypes ?? new List<Type>()).SelectMany(t => t.GetInterfaces())
           .Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IHideImplementation<>))
           .Select(i => i.GetGenericArguments()[0]));
         myTypes.Clear();

@@ -194,6 +194,12 @@ namespace JetBrains.Util
     /// </summary>
     public static Action<string, string> Presenter { get; set; }
 
+    /// <summary>
+    /// Set by a UI engine to ask in a window instead of on the console: given the caption, the text
+    /// and the system's MB_ flags, it gives the system's code of the button chosen.
+    /// </summary>
+    public static Func<string, string, int, DialogBoxCommandId> Asker { get; set; }
+
     public static void ShowError(string text, string caption) => Show(caption, text);
 
     public static void ShowInfo(string text, string caption) => Show(caption, text);
@@ -205,11 +211,16 @@ namespace JetBrains.Util
     public static bool? ShowYesNoCancel(string text) => ShowYesNoCancel(text, "Question", IntPtr.Zero);
 
     /// <summary>
-    /// Asks on the console: an answer starting with y gives true, with n false, anything else
-    /// (Cancel) null.
+    /// Asks the asker (Yes, No, Cancel and a question mark), else on the console: an answer starting
+    /// with y gives true, with n false, anything else (Cancel) null.
     /// </summary>
     public static bool? ShowYesNoCancel(string text, string caption, IntPtr owner)
     {
+      if (Asker != null)
+      {
+        var id = Asker(caption, text, 0x23);
+        return id == DialogBoxCommandId.IDYES ? true : id == DialogBoxCommandId.IDNO ? false : (bool?) null;
+      }
       Show(caption, text + " [y/n/C]");
       var answer = Console.ReadLine()?.Trim() ?? "";
       if (answer.StartsWith("y", StringComparison.OrdinalIgnoreCase)) return true;
@@ -218,21 +229,24 @@ namespace JetBrains.Util
     }
 
     /// <summary>
-    /// Asks on the console; an empty answer or a closed input gives the default button.
+    /// Asks the asker (Yes and No, the default one second when it is No), else on the console; an
+    /// empty answer or a closed input gives the default button.
     /// </summary>
     public static bool ShowYesNo(string text, string caption, IntPtr owner, bool defaultButton)
     {
+      if (Asker != null) return Asker(caption, text, defaultButton ? 0x24 : 0x124) == DialogBoxCommandId.IDYES;
       Show(caption, text + (defaultButton ? " [Y/n]" : " [y/N]"));
       var answer = Console.ReadLine()?.Trim();
       return string.IsNullOrEmpty(answer) ? defaultButton : answer.StartsWith("y", StringComparison.OrdinalIgnoreCase);
     }
 
     /// <summary>
-    /// Asks on the console with the buttons the options name (the system's MB_ flags); returns the
-    /// system's code of the button chosen, the first one when the answer is empty.
+    /// Asks the asker, else on the console, with the buttons the options name (the system's MB_
+    /// flags); returns the system's code of the button chosen, the first one when the answer is empty.
     /// </summary>
     public static unsafe DialogBoxCommandId ShowCore(void* owner, string text, string caption, Enum options)
     {
+      if (Asker != null) return Asker(caption, text, Convert.ToInt32(options));
       var buttons = Convert.ToInt32(options) & 0xF;
       var yesNo = buttons == 4;
       Show(caption, text + (yesNo ? " [Y/n]" : buttons == 1 ? " [OK/cancel]" : ""));
