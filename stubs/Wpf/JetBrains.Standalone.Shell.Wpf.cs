@@ -161,7 +161,14 @@ namespace JetBrains.Standalone.Shell.Wpf
     {
       bool InsertedInto(Type t, Type generic) =>
         t.GetInterfaces().Any(i => i.IsGenericType && i.GetGenericTypeDefinition() == generic && i.GetGenericArguments()[0] == group);
-      var parameters = group.GetConstructors().SelectMany(c => c.GetParameters()).Select(p => p.ParameterType);
+      var parameters = group.GetConstructors().SelectMany(c => c.GetParameters()).Select(p => p.ParameterType).ToList();
+      // An action inserted before one of the group's items goes just before it (last when the group lacks it).
+      foreach (var type in actions)
+        foreach (var before in type.GetInterfaces().Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IInsertBefore<,>) && i.GetGenericArguments()[0] == group))
+        {
+          var index = parameters.IndexOf(before.GetGenericArguments()[1]);
+          parameters.Insert(index < 0 ? parameters.Count : index, type);
+        }
       return actions.Where(t => InsertedInto(t, typeof(IInsertFirst<>))).Concat(parameters)
         .Concat(actions.Where(t => InsertedInto(t, typeof(IInsertLast<>))));
     }
