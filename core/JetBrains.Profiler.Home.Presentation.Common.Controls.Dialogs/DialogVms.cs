@@ -18,24 +18,29 @@ namespace JetBrains.Profiler.Home.Presentation.Common.Controls.Dialogs
   }
 
   /// <summary>
-  /// A dialog around content: OK and Cancel fire the result.
+  /// A dialog around content: OK and Cancel fire the result. Views name this class, as they cannot
+  /// name the generic one.
   /// </summary>
-  public class ContentDialogVm<TContent>
+  public abstract class ContentDialogVm
   {
     private readonly ISignal<bool> myResultSignal;
 
-    public ContentDialogVm(TContent content, ISignal<bool> resultSignal, bool isControlledByContent,
-      IDataController<bool> alwaysShow, string alwaysShowText)
-    {
-      Content = content;
-      myResultSignal = resultSignal;
-    }
-
-    public TContent Content { get; }
+    protected ContentDialogVm(ISignal<bool> resultSignal) { myResultSignal = resultSignal; }
 
     public void Ok() => myResultSignal.Fire(true);
 
     public void Cancel() => myResultSignal.Fire(false);
+  }
+
+  public class ContentDialogVm<TContent> : ContentDialogVm
+  {
+    public ContentDialogVm(TContent content, ISignal<bool> resultSignal, bool isControlledByContent,
+      IDataController<bool> alwaysShow, string alwaysShowText) : base(resultSignal)
+    {
+      Content = content;
+    }
+
+    public TContent Content { get; }
   }
 
   /// <summary>
@@ -49,15 +54,20 @@ namespace JetBrains.Profiler.Home.Presentation.Common.Controls.Dialogs
   }
 
   /// <summary>
-  /// The wizard's pages, the first one shown.
+  /// The wizard's pages, the first one shown; finishing fires true.
   /// </summary>
   public class WizardVm
   {
+    private readonly ISignal<bool> myResultSignal;
+
     public WizardVm(Lifetime lifetime, IWizardPage[] pages, ISignal<bool> resultSignal)
     {
+      myResultSignal = resultSignal;
       CurrentPage = new DataProperty<IWizardPage>(pages[0]);
     }
 
     public DataProperty<IWizardPage> CurrentPage { get; }
+
+    public void Finish() => myResultSignal.Fire(true);
   }
 }

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using JetBrains.Profiler.Home.Presentation.Common.Controls.Dialogs;
 using JetBrains.UI.Extensions;
 
 namespace JetBrains.Profiler.Home.GUI.WPF.Common.Controls.Dialogs
@@ -13,5 +14,9 @@ namespace JetBrains.Profiler.Home.GUI.WPF.Common.Controls.Dialogs
     {
       InitializeComponent();
     }
+
+    private void OnOk(object sender, RoutedEventArgs e) => ((ContentDialogVm) ((FrameworkElement) sender).DataContext).Ok();
+
+    private void OnCancel(object sender, RoutedEventArgs e) => ((ContentDialogVm) ((FrameworkElement) sender).DataContext).Cancel();
   }
 }

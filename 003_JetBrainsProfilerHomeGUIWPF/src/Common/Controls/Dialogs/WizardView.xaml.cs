@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using JetBrains.Profiler.Home.Presentation.Common.Controls.Dialogs;
 
 namespace JetBrains.Profiler.Home.GUI.WPF.Common.Controls.Dialogs;
 
@@ -8,4 +10,6 @@ public partial class WizardView : UserControl
   /// View for wizard content. Its layout is defined in XAML.
   /// </summary>
   public WizardView() => InitializeComponent();
+
+  private void OnFinish(object sender, RoutedEventArgs e) => ((WizardVm) DataContext).Finish();
 }
