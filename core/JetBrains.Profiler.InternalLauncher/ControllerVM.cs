@@ -28,6 +28,8 @@ namespace JetBrains.Profiler.InternalLauncher
       profilingLifetime.OnTermination(() => RequestClose?.Invoke(this, EventArgs.Empty));
     }
 
+    public string FileName => myParameters.FileName;
+    public string Arguments => myParameters.Arguments;
     public IProperty<bool> AlwaysOnTop { get; }
     public IProperty<bool> IsDetailsPanelExpanded { get; }
 

@@ -8,8 +8,9 @@ using JetBrains.Profiler.InternalLauncher.UI;
 namespace JetBrains.Profiler.InternalLauncher
 {
   /// <summary>
-  /// Makes and shows the controller window on the main thread when the session runs; the window's
-  /// lifetime ends on the main thread after the session's.
+  /// Makes and shows the controller window on the main thread when the session runs, queued so that
+  /// the host's start has merged the shared templates; the window's lifetime ends on the main thread
+  /// after the session's.
   /// </summary>
   public abstract class InternalLauncherUiBase : IInternalLauncherUi
   {
@@ -39,7 +40,7 @@ namespace JetBrains.Profiler.InternalLauncher
     {
       var window = Lifetime.Eternal.CreateNested();
       profilingLifetime.OnTermination(() => myThreading.Dispatcher.BeginInvoke("InternalLauncherUi.Close", window.Terminate));
-      myThreading.Dispatcher.Invoke("InternalLauncherUi.Run", () =>
+      myThreading.Dispatcher.BeginInvoke("InternalLauncherUi.Run", () =>
         CreateWindow(window.Lifetime, new ControllerVM(window.Lifetime, myParameters, myIsAlwaysOnTop, myDiagramOpened, myInputService)).Show());
     }
   }

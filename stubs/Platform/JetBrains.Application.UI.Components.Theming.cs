@@ -23,4 +23,13 @@ namespace JetBrains.Application.UI.Components.Theming
     /// </summary>
     IProperty<string> CurrentTheme { get; }
   }
+
+  /// <summary>
+  /// The light theme is in use; nothing here switches it.
+  /// </summary>
+  [ShellComponent]
+  public sealed class ColorThemeManager : IColorThemeManager
+  {
+    public IProperty<string> CurrentTheme { get; } = new Property<string>("CurrentTheme", nameof(ColorThemeType.Light));
+  }
 }

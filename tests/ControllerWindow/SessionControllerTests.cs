@@ -5,6 +5,7 @@ using JetBrains.Application.Threading;
 using JetBrains.Common.SnapshotManagement.Statistics;
 using JetBrains.Common.Util.Shell.ConsoleHelpers;
 using JetBrains.Common.Util.Shell.Viewers;
+using JetBrains.DataFlow;
 using JetBrains.DotTrace.Sessions;
 using JetBrains.DotTrace.Sessions.ShellComponents;
 using JetBrains.DotTrace.Sessions.ShellComponents.InrenalLauncher;
@@ -57,6 +58,39 @@ namespace Tests.ControllerWindow
       Assert.True(factory.Session.IsAlive);
       Assert.True(ended.Wait(30000));
       Assert.False(factory.Session.IsAlive);
+    }
+
+    private sealed class Ui : InternalLauncherUiBase, IControllerWindow
+    {
+      public Ui(IThreading threading)
+        : base(new InternalLauncherControllerParams(), threading, new Property<bool>("AlwaysOnTop"), new Property<bool>("Details"), null, null) { }
+
+      public int Shown;
+
+      public bool Topmost { get; set; }
+
+      public void Show() => Shown++;
+
+      protected override IControllerWindow CreateWindow(Lifetime profilingLifetime, ControllerVM cvm) => this;
+    }
+
+    /// <summary>
+    /// The window is made by the main loop, so a session started during the host's start gets it
+    /// after every component made at start (the one that merges its templates too).
+    /// </summary>
+    [Fact]
+    public void TheControllerWindowIsMadeByTheMainLoop()
+    {
+      var threading = new JetThreading();
+      var ui = new Ui(threading);
+      var loop = new LifetimeDefinition();
+
+      ui.Run(new LifetimeDefinition().Lifetime);
+      Assert.Equal(0, ui.Shown);
+
+      threading.Dispatcher.BeginInvoke("end", loop.Terminate);
+      threading.Dispatcher.Run(loop.Lifetime);
+      Assert.Equal(1, ui.Shown);
     }
   }
 }

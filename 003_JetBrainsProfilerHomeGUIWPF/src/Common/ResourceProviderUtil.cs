@@ -1,5 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
+using JetBrains.Application;
+using JetBrains.Application.BuildScript.Application.Zones;
+using JetBrains.Application.Parts;
+using JetBrains.UI.Wpf;
 using JetBrains.Util;
 
 namespace JetBrains.Common.UI.Shell
@@ -31,6 +36,19 @@ namespace JetBrains.Common.UI.Shell
       {
         logger.Error(e, $"Cannot load {dictionary.GetType().FullName}");
       }
+    }
+  }
+
+  /// <summary>
+  /// Merges each provider's resources into the shared ones, which the host's windows look in.
+  /// </summary>
+  [ShellComponent(Instantiation.ContainerAsyncPrimaryThread)]
+  [ZoneMarker(typeof(IWpfUIEnvZone))]
+  public sealed class PlatformResourceProviders
+  {
+    public PlatformResourceProviders(IPlatformResourceDictionary platformResources, IEnumerable<IPlatformResourceProvider> providers)
+    {
+      foreach (var provider in providers) platformResources.PlatformResources.MergedDictionaries.Add(provider.Resources);
     }
   }
 }

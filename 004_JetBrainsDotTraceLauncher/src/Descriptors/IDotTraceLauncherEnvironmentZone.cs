@@ -7,8 +7,8 @@ using JetBrains.Application.BuildScript.Application.Zones;
 namespace JetBrains.DotTraceLauncher.Descriptors
 {
   /// <summary>
-  /// The environment zone of the console launcher.
+  /// The environment zone of the console launcher; where WPF runs, it hosts the controller window.
   /// </summary>
-  public interface IDotTraceLauncherEnvironmentZone : IZone
+  public interface IDotTraceLauncherEnvironmentZone : IWpfUIEnvZone
   { }
 }

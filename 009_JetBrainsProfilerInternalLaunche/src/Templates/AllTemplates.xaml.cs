@@ -15,5 +15,8 @@ namespace JetBrains.Profiler.InternalLauncher.Templates
     public AllTemplates([NotNull] ILogger logger) => ResourceProviderUtil.CreateAndSealResources(this, logger);
 
     public ResourceDictionary Resources => this;
+
+    private void OnCopyProcessInfo(object sender, RoutedEventArgs e) =>
+      ((ControllerVM) ((FrameworkElement) sender).DataContext).CopyCurrentProcessInfoIntoClipboard();
   }
 }

@@ -125,13 +125,27 @@ namespace JetBrains.Application.Hosting
     void Run(ComponentContainer shell, Lifetime shellLifetime);
   }
 
+  /// <summary>
+  /// A UI framework's loop that the console engine runs the main thread's actions in, where one is
+  /// there, so the windows a console program shows get their messages.
+  /// </summary>
+  public interface IMainThreadLoop
+  {
+    void Run(JetThreading threading, Lifetime shellLifetime);
+  }
+
   public sealed class ConsoleEngine : IHostEngine
   {
     private JetThreading myThreading;
 
     public void Start(JetThreading threading) => myThreading = threading;
 
-    public void Run(ComponentContainer shell, Lifetime shellLifetime) => myThreading.Dispatcher.Run(shellLifetime);
+    public void Run(ComponentContainer shell, Lifetime shellLifetime)
+    {
+      var loop = shell.TryGetComponent<IMainThreadLoop>();
+      if (loop != null) loop.Run(myThreading, shellLifetime);
+      else myThreading.Dispatcher.Run(shellLifetime);
+    }
   }
 
   public sealed class HostResult

@@ -29,12 +29,14 @@ namespace JetBrains.Application.Threading
     }
 
     /// <summary>
-    /// Hands queued actions to another main loop that runs on the given thread.
+    /// Hands queued actions, those waiting too, to another main loop that runs on the given thread.
     /// </summary>
     public void Attach(Thread thread, Action<Action> post)
     {
       myThread = thread;
       myPost = post;
+      while (myQueue.TryTake(out var action))
+        if (action != null) post(action);
     }
 
     /// <summary>
