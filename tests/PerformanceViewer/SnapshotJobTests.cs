@@ -170,5 +170,20 @@ namespace Tests.PerformanceViewer
         File.Delete(other);
       }
     }
+
+    [Fact]
+    public void AnExceptionReportGetsTheOpenSnapshotsDetails()
+    {
+      var snapshot = Temporary();
+      myViewer.Manager.Open(snapshot, null, "int");
+      var exception = new Exception();
+
+      myViewer.Shell.GetComponent<StorageInfoExceptionReportDataProvider>().ProvideExceptionData(exception);
+
+      var details = string.Join("", exception.Data.Values.Cast<string>());
+      Assert.Contains("Path: " + snapshot.FullPath, details);
+      Assert.Contains("Is sampling: yes", details);
+      Assert.Contains("Command line: app -x", details);
+    }
   }
 }

@@ -46,8 +46,7 @@ namespace JetBrains.dotTrace.Viewer.Components
             }
             var indexPath = currentSnapshot.IndexFile;
 
-            // Each block resets the builder, so only the last block written remains in it when the
-            // method returns.
+            // Each block is added to the exception's data, then the builder is reset for the next.
             sb.Length = 0;
             sb.AppendFormat("Path: {0}\n", indexPath);
             // A null progress indicator, because the size is read synchronously with no UI to
@@ -56,6 +55,7 @@ namespace JetBrains.dotTrace.Viewer.Components
             sb.AppendFormat("Is sampling: {0}\n", currentSnapshot.IsSamplingMode ? "yes" : "no");
             sb.AppendFormat("Measure Unit: {0}\n", currentSnapshot.TimeResolution);
             sb.AppendFormat("Sections #: {0}\n", currentSnapshot.RawSnapshot.Groups.Length);
+            ex.Data["Snapshot storage"] = sb.ToString();
 
             var section = currentSnapshot.Environment;
             sb.Length = 0;
@@ -63,6 +63,7 @@ namespace JetBrains.dotTrace.Viewer.Components
             sb.AppendFormat("OS: {0}\n", section.OsName);
             sb.AppendFormat("Profiler: {0}\n", section.BuildVersion);
             sb.AppendFormat(".NET runtime: {0}\n", section.RuntimeName);
+            ex.Data["Snapshot environment"] = sb.ToString();
 
             var tracker = currentSnapshot.ComponentContainer.TryGetComponent<PerformanceTabTracker>();
             // Snapshots without a performance tab tracker report no tab data.
@@ -80,6 +81,7 @@ namespace JetBrains.dotTrace.Viewer.Components
             var viewType = data.ActiveTab.GetValue().Type;
             sb.Length = 0;
             sb.AppendFormat("Tab: {0}/{1}\n", data.TabRoot.Name, viewType);
+            ex.Data["Snapshot tab"] = sb.ToString();
         }
     }
 }
