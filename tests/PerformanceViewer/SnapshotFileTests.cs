@@ -91,6 +91,22 @@ namespace Tests.PerformanceViewer
       }
     }
 
+    [Fact]
+    public void AnOlderSnapshotWhoseConvertedCopyExistsOpensThatCopy()
+    {
+      using (var viewer = new Viewer())
+      {
+        var source = Make(ProbeResult.Mismatch);
+        viewer.Shell.GetComponent<SnapshotOpener>().Open(source);
+        viewer.Manager.Close();
+
+        Assert.True(viewer.Shell.GetComponent<SnapshotOpener>().Open(source));
+
+        Assert.Empty(viewer.Ui.Errors);
+        Assert.Equal(InFolder("Mismatch.Converted.dtp"), viewer.Manager.CurrentSnapshot.Value.IndexFile.FullPath);
+      }
+    }
+
     [Theory]
     [InlineData("CancelReading", "The format of the snapshot file is not recognized|'CancelReading.dtp' is not a snapshot")]
     [InlineData("TimelineFormat", "Unable to open the snapshot.|You are trying to open a Timeline snapshot")]

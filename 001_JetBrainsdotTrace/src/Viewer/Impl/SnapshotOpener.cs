@@ -97,7 +97,7 @@ namespace JetBrains.dotTrace.Viewer.Impl
           {
             case ProbingSnapshotReader.ProbeResult.Mismatch:
               // The converted copy sits next to the source; if it already exists, conversion is
-              // skipped but that file is still not opened.
+              // skipped and that file is opened.
               var outputFile = indexFile.ChangeExtension("Converted.dtp");
               if (outputFile.Exists == FileSystemPath.Existence.Missing)
               {
@@ -139,9 +139,9 @@ namespace JetBrains.dotTrace.Viewer.Impl
                       mySnapshotMgrUi.ShowError("Failed to perform convertor for snapshot data from the previous version of Profiler: " + e.Message);
                     }
                   });
-                // Later code opens the converted file instead of the original.
-                indexFile = outputFile;
               }
+              // Later code opens the converted file instead of the original.
+              indexFile = outputFile;
               break;
             case ProbingSnapshotReader.ProbeResult.CancelReading:
               mySnapshotMgrUi.ShowError("The format of the snapshot file is not recognized", checkLoadSuccess.AuxMessage);
