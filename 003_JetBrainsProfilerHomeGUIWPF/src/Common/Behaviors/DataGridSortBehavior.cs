@@ -55,13 +55,16 @@ public class DataGridSortBehavior : Behavior<DataGrid>
     // PropertyName.
     var sortDescription = myCollectionView.SortDescriptions.FirstOrDefault(d => d.PropertyName == e.Column.SortMemberPath);
 
-    // Without Shift the old descriptions are dropped. The match found above still drives the
-    // toggle, so a single-column sort alternates direction.
-    if (!shouldSortByMultipleProperties || myCollectionView.SortDescriptions.Count == 0)
+    // Without Shift, or with Ctrl, the old descriptions are dropped. The match found above still
+    // drives the toggle, so a single-column sort alternates direction.
+    if (!shouldSortByMultipleProperties || resetSorting || myCollectionView.SortDescriptions.Count == 0)
       myCollectionView.SortDescriptions.Clear();
 
     if (resetSorting)
+    {
+      SortComparer = new ComparerWrapper(myCollectionView.Comparer);
       return;
+    }
 
     if (sortDescription.PropertyName != null)
     {

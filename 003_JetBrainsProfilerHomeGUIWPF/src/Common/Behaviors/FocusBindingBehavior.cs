@@ -12,7 +12,7 @@ namespace JetBrains.Profiler.Home.GUI.WPF.Common.Behaviors;
 public class FocusBindingBehavior : Behavior<Control>
 {
   public static readonly DependencyProperty IsFocusedProperty =
-    DependencyProperty.Register(nameof(IsFocused), typeof(bool), typeof(UserTypeToFilterBehavior),
+    DependencyProperty.Register(nameof(IsFocused), typeof(bool), typeof(FocusBindingBehavior),
       new FrameworkPropertyMetadata(false, OnIsFocusedChanged));
 
   public bool IsFocused
