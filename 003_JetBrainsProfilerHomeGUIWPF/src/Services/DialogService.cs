@@ -55,8 +55,7 @@ namespace JetBrains.Profiler.Home.GUI.WPF.Services
 
         /// <summary>
         /// Shows a native message box owned by the current modal owner window and reports true only
-        /// when the user picked OK or Yes. The caption argument is checked but an empty string is
-        /// passed as the box title, and owner is not used.
+        /// when the user picked OK or Yes. The caption is the box title; owner is not used.
         /// </summary>
         public async unsafe Task<bool> ShowMessageDialog([NotNull] string message, [NotNull] string caption, MessageBoxOptions options, object owner = null)
         {
@@ -72,7 +71,7 @@ namespace JetBrains.Profiler.Home.GUI.WPF.Services
                 var lifetime = uiLifetimeDefinition.Lifetime;
 
                 var ownerHandle = myModalState.GetDialogOwnerHandle(myThreading, new NullMainWindow(lifetime));
-                var result = MessageBox.ShowCore((void*)ownerHandle, message, string.Empty, options);
+                var result = MessageBox.ShowCore((void*)ownerHandle, message, caption, options);
 
                 // Any other button, including Cancel, No or closing the box, counts as false.
                 return result is DialogBoxCommandId.IDOK or DialogBoxCommandId.IDYES;
@@ -107,9 +106,9 @@ namespace JetBrains.Profiler.Home.GUI.WPF.Services
             if (resultSignal == null)
                 throw new ArgumentNullException(nameof(IControlledDialogVm.DialogResultSignal));
             
-            // Ends when a result is accepted, which also removes the signal subscription and
-            // disposes the control created for the window.
-            var dialogLifetime = Lifetime.Define("DialogService");
+            // Ends when a result is accepted or the window is closed, which also removes the signal
+            // subscription and disposes the control created for the window.
+            using var dialogLifetime = Lifetime.Define("DialogService");
             resultSignal.Advise(dialogLifetime.Lifetime, result =>
             {
                 // Validation runs only on a positive result, so Cancel always closes even when the
@@ -211,7 +210,7 @@ namespace JetBrains.Profiler.Home.GUI.WPF.Services
           if (pages.Length == 0)
             throw new ArgumentNullException(nameof(pages), "Wizard should contain at least one page");
 
-          var wizardLifetime = lifetime.CreateNested();
+          using var wizardLifetime = lifetime.CreateNested();
           var wizardWindow = new WizardWindow();
           myWindowBranding.SetIconWpf(wizardWindow);
 
@@ -251,7 +250,7 @@ namespace JetBrains.Profiler.Home.GUI.WPF.Services
 
         var resultSignal = new Signal<bool>();
 
-        var dialogLifetime = Lifetime.Define("DialogService");
+        using var dialogLifetime = Lifetime.Define("DialogService");
         resultSignal.Advise(dialogLifetime.Lifetime, result =>
           {
             dialogWindow.DialogResult = result;

@@ -75,7 +75,7 @@ namespace JetBrains.dotTrace.Viewer.Components
         public override FileSystemPath OpenSnapshotDialog()
         {
             // CheckFileExists makes the dialog itself reject names of files that do not exist.
-            var dialog = new OpenFileDialog
+            using var dialog = new OpenFileDialog
             {
                 Filter = OpenFilter,
                 CheckFileExists = true,
@@ -95,7 +95,7 @@ namespace JetBrains.dotTrace.Viewer.Components
             // The suggested name is reduced to a bare file name without extension, so AddExtension
             // can append the snapshot extension once.
             var name = CleanFileName(preferredName);
-            var dialog = new SaveFileDialog
+            using var dialog = new SaveFileDialog
             {
                 FileName = name,
                 Filter = DtpFilter,

@@ -39,7 +39,7 @@ namespace JetBrains.dotTrace.Configuration2Xml.Product.Components
         return;
       }
 
-      var dialog = new SaveFileDialog
+      using var dialog = new SaveFileDialog
       {
         AddExtension = true,
         ValidateNames = true,
