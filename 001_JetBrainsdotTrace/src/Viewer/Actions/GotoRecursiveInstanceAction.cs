@@ -65,7 +65,7 @@ namespace JetBrains.dotTrace.Viewer.Actions
       var data = context.GetData(PerformanceDataConstants.SnapshotView)?.FocusedNode?.Data as ICallTreeNode<IMeasureNode>;
       if (_param == PREV_RECURSION_NODE)
       {
-        if (data.HasParents)
+        if (data != null && data.HasParents)
         {
           // Breadth-first walk up the call tree: ancestors nearer the focused node are dequeued
           // before more distant ones.

@@ -237,6 +237,7 @@ namespace JetBrains.dotTrace.Viewer.Components
       if (anotherRoot == null)
       {
         ShowDiffFailedError("Unable to recreate a remote view. Probably you have specified the diff result tab");
+        ld.Terminate();
         return;
       }
 
@@ -245,11 +246,12 @@ namespace JetBrains.dotTrace.Viewer.Components
       if (newTabRoot == null)
       {
         ShowDiffFailedError(errorMessage);
+        ld.Terminate();
       }
       else
       {
         // Terminating the child lifetime when the diff tab closes releases the snapshot opened
-        // aside. On the failure paths above, ld stays alive until this component's lifetime ends.
+        // aside. The failure paths above terminate it at once.
         myTabTracker
           .CreateTab(newTabRoot, ViewType.Detailed, true)
           .AddAction(ld.Terminate);
