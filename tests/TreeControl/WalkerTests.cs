@@ -13,6 +13,7 @@ namespace Tests.TreeControl
       var walker = new SubtreeRootWalker(tree);
 
       Assert.Same(a, walker.GetPreviousNode(a1));
+      Assert.Same(a, walker.GetNextNode(a));
       Assert.Same(a.Parent, walker.GetNextNode(a.Parent));
     }
 

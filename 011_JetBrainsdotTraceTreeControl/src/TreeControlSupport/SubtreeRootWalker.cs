@@ -32,7 +32,7 @@ namespace JetBrains.dotTrace.TreeControl.TreeControlSupport
       {
         return node;
       } 
-      IAbstractTreeNode parentNode = node.Parent;
+      IAbstractTreeNode parentNode = node;
       // Climbs while a parent exists; with the root hidden it stops one level lower, so the answer
       // is a top-level visible node rather than the hidden root.
       while (parentNode.Parent != null && (_treeCtrl.RootVisible || (parentNode.Parent.Parent != null)))
