@@ -165,8 +165,9 @@ namespace JetBrains.dotTrace.TreeControl
 
     public void SortChildren(IComparer nodeComparer, bool inDepth = false)
     {
-      // Sorting zero or one child is skipped, which also avoids an UpdateRows call.
-      if (myNodes != null && myNodes.Count > 1)
+      // Sorting zero children, or one child unless in depth (its own children may need it), is
+      // skipped, which also avoids an UpdateRows call.
+      if (myNodes != null && myNodes.Count > (inDepth ? 0 : 1))
       {
         myNodes.SortDepth(nodeComparer, inDepth);
         TreeControl.UpdateRows();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using JetBrains.dotTrace.TreeControl;
 using JetBrains.dotTrace.TreeControl.TreeControlSupport;
 using Xunit;
@@ -15,6 +16,17 @@ namespace Tests.TreeControl
       Assert.Same(a, walker.GetPreviousNode(a1));
       Assert.Same(a, walker.GetNextNode(a));
       Assert.Same(a.Parent, walker.GetNextNode(a.Parent));
+    }
+
+    [Fact]
+    public void SortInDepthReachesBelowAnOnlyChild()
+    {
+      TestTree.Create(out _, out _, out var a2, out var a2x, out _);
+      a2x.Add("z");
+      var y = a2x.Add("y");
+
+      a2.SortChildren(Comparer<Node>.Create((l, r) => string.CompareOrdinal(l.Name, r.Name)), true);
+      Assert.Same(y, a2x.Children[0]);
     }
 
     [Fact]
