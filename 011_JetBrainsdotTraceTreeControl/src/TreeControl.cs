@@ -240,8 +240,8 @@ namespace JetBrains.dotTrace.TreeControl
             set
             {
                 // If the offset already lies beyond the known width, the clamp limit is raised to
-                // just past it so the current offset stays valid and the division below never
-                // divides by zero.
+                // just past it so the current offset stays valid; a width of 0 is divided as 1
+                // below, so the division never divides by zero.
                 long maxWidth = _maxNodeWidth;
                 if (_hOffset > maxWidth)
                 {
@@ -258,7 +258,7 @@ namespace JetBrains.dotTrace.TreeControl
                 myHScrollBar.ValueChanged -= OnHScrollBarValueChanged;
                 // Maps the pixel offset onto the bar's fixed scale. Example: a 300 px offset with
                 // a 1200 px max width puts Value at a quarter of Maximum.
-                myHScrollBar.Value = (int) ((long) myHScrollBar.Maximum * _hOffset / maxWidth);
+                myHScrollBar.Value = (int) ((long) myHScrollBar.Maximum * _hOffset / Math.Max(maxWidth, 1));
                 myHScrollBar.ValueChanged += OnHScrollBarValueChanged;
 
                 if (offsetChanged)

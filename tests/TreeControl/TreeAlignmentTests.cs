@@ -39,6 +39,11 @@ namespace Tests.TreeControl
       tree.FocusedNode = a;
       TreeAlignment.NavigateHorizontaly(tree);
       Assert.Equal(16, a.ContentBounds.Left);
+
+      // Nothing to scroll: the offset stays 0.
+      tree.VirtualWidth = 0;
+      tree.HorizOffset = 10;
+      Assert.Equal(0, tree.HorizOffset);
     }
   }
 }
