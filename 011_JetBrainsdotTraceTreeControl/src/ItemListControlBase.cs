@@ -60,6 +60,7 @@ namespace JetBrains.dotTrace.TreeControl
       if (disposing)
         {
           _columnSortController.SortColumnChanged -= UpdatesNodesOrder;
+          _treeBuilder.DeinitializeTreeBuilder();
 
           TreeListControl.Dispose();
         }
