@@ -124,9 +124,10 @@ namespace JetBrains.dotTrace.TreeControl
 
       HasMouse = true;
 
-      // Enter carries no position, so a move is simulated at the current cursor position to set
-      // hover state right away.
-      OnMouseMove(new MouseEventArgs(Control.MouseButtons, 0, Control.MousePosition.X, Control.MousePosition.Y, 0));
+      // Enter carries no position, so a move is simulated at the current cursor position, in the
+      // control's client coordinates, to set hover state right away.
+      var position = TreeControl.PointToClient(Control.MousePosition);
+      OnMouseMove(new MouseEventArgs(Control.MouseButtons, 0, position.X, position.Y, 0));
     }
 
     public override void OnMouseMove(MouseEventArgs e)
@@ -163,7 +164,9 @@ namespace JetBrains.dotTrace.TreeControl
       }
       else
       {
-        invalidate = myPressedImage.IsHot = true;
+        // Off the pressed image it is drawn released, and not hot, until the cursor comes back.
+        myPressedImage.IsHot = myPressedImage.IsPressed = false;
+        invalidate = true;
       }
 
       // When no image changed, the renderers may still need a repaint for the new position.

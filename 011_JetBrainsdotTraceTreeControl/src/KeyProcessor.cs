@@ -201,7 +201,8 @@ namespace JetBrains.dotTrace.TreeControl
               if (e.Modifiers == 0)
                 node = focusedNode.Parent;
 
-              if (node != null)
+              // The root at index 0 is never focused.
+              if (node != null && _treeCtrl.IndexByNode(node) > 0)
                 node.Focused = true;
             }
 

@@ -125,10 +125,13 @@ namespace JetBrains.dotTrace.TreeControl
       {
         foreach (ActiveImage img in ActiveImages)
         {
-          Image expl = img.IsPressed ? img.PressedImage : img.IsHot ? img.HotImage : img.NormalImage;
+          Image expl = img.IsPressed ? img.PressedImage : img.IsHot ? img.HotImage : img.IsSelected ? img.SelectedImage : img.NormalImage;
+          if (expl == null && img.IsSelected)
+            expl = img.SelectedImage;
           if (expl == null)
             expl = img.NormalImage;
-          int imgSide = Math.Max(expl.Height, bounds.Height - ourImageMargin);
+          int vertPadding = (16 - expl.Height) / 2;
+          int imgSide = Math.Max(expl.Height, bounds.Height - ourImageMargin - vertPadding);
 
           if (img == origin)
             return new Rectangle(current, bounds.Top + (bounds.Height - imgSide) / 2, imgSide, imgSide);
