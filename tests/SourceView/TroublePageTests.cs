@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using JetBrains.SourceView.SourceModel.FolderMapping;
 using JetBrains.SourceView.SourceModel.Pdb;
@@ -36,6 +38,21 @@ namespace Tests.SourceView
       vm.BrowsePdbCommand.Execute(null);
       Assert.Equal(new[] { "Unable to find PDB file on symbol server(s)", "find App.pdb" }, myHost.Log);
       Assert.Equal(new[] { "invalidate", "invalidate" }, page.Log);
+    }
+
+    [Fact]
+    public void AViewBoundToATroublePageHearsItsTextWhenThePageOpens()
+    {
+      var tabs = new TabManager(JetBrains.Lifetimes.Lifetime.Eternal, myHost);
+      foreach (var page in new ISourcePage[] { new PdbErrorPage(), new DownloadPage(), new DecompilerPage(), new PdbTroublePage() })
+      {
+        tabs.AddPage(JetBrains.Lifetimes.Lifetime.Eternal, page);
+        var changed = new List<string>();
+        var vm = Assert.IsAssignableFrom<INotifyPropertyChanged>(tabs.TabStripVm.Items.Last().Content);
+        vm.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+        tabs.SelectPage(page);
+        Assert.Contains("Title", changed);
+      }
     }
 
     [Fact]

@@ -9,7 +9,7 @@ namespace JetBrains.SourceView.ViewModels.ViewModel
   using Interface;
   using SourceModel.SourceViewManager;
 
-  public class DecompilerTroubleViewModel : IDecompilerTroubleViewModel
+  public class DecompilerTroubleViewModel : IDecompilerTroubleViewModel, INotifyPropertyChanged
   {
 #region Text Constants
 

@@ -16,7 +16,8 @@ namespace JetBrains.SourceView.ViewModels.ViewModel
   /// </summary>
   public class DownloadTroubleViewModel :
     TroubleViewModelBase,
-    IDownloadTroubleViewModel
+    IDownloadTroubleViewModel,
+    INotifyPropertyChanged
   {
     private readonly IDownloadTroublePage myDownloadPage;
     private string myTitle;

@@ -21,7 +21,7 @@ namespace JetBrains.SourceView.ViewModels.ViewModel
   /// symbol-server download. Init fills every displayed value; until it runs, Title, Content and
   /// both commands are null.
   /// </summary>
-  public class PdbErrorViewModel : IPdbErrorViewModel
+  public class PdbErrorViewModel : IPdbErrorViewModel, INotifyPropertyChanged
   {
     private const string PdbErrorSourcePage_Title_NoDebugData = "No debug info for assembly";
     private const string PdbErrorSourcePage_Body_NoDebugData = "The assembly was compiled without debug info";

@@ -16,7 +16,7 @@ namespace JetBrains.SourceView.ViewModels.ViewModel
   /// Holds the text and items for a page shown when the PDB is found but its source files are not.
   /// Title and Content stay null unless set elsewhere.
   /// </summary>
-  public class PdbTroubleViewModel : IPdbTroubleViewModel
+  public class PdbTroubleViewModel : IPdbTroubleViewModel, INotifyPropertyChanged
   {
     private const string MultiFilePage_Title_MultiFile = "Source files are not found";
     private const string MultiFilePage_Title_SingleFile = "Source file is not found";

@@ -11,7 +11,7 @@ namespace JetBrains.SourceView.ViewModels.ViewModel
   /// <summary>
   /// Gives the reason a tree node cannot show source at all, based on its node type.
   /// </summary>
-  public class SourcelessNodeViewModel : ISourcelessNodeViewModel
+  public class SourcelessNodeViewModel : ISourcelessNodeViewModel, INotifyPropertyChanged
   {
     private string myReason;
 
