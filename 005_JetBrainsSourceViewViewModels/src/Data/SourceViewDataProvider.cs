@@ -176,8 +176,8 @@ namespace JetBrains.SourceView.ViewModels.Data
         // Note: Measured instructions need to be inserted first (to keep positions aligned on the line). 
         if (instruction.MeasureNode.IsValid)
         {
-          // Timing goes to the measured source line. The placeholder lines inserted below it carry
-          // -1 and no timing.
+          // Timing goes to the measured row: the source line, or on a line of several ranges the
+          // copy that holds this range. The IL lines inserted below it carry -1 and no timing.
           lines[lineOffset-1] = new LineInfo(instruction.Range.StartLine, instruction.MeasureNode.Calls, instruction.MeasureNode.TotalTime);
         }
         
