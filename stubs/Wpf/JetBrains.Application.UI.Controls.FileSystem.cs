@@ -30,7 +30,7 @@ namespace JetBrains.Application.UI.Controls.FileSystem
         dialog.Title = title;
         dialog.InitialDirectory = initialDirectory?.FullPath ?? "";
         dialog.Filter = string.Join("|", (fileTypes ?? new ChooseFileType[0]).Select(t =>
-          t.Name + "|" + string.Join(";", t.Extensions.Select(e => "*." + e.TrimStart('.')))));
+          t.Name + "|" + string.Join(";", t.Extensions.Select(e => "*." + e))));
         return dialog.ShowDialog() == DialogResult.OK ? FileSystemPath.TryParse(dialog.FileName) : null;
       }
     }

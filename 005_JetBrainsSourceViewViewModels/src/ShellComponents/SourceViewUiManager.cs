@@ -52,7 +52,7 @@ namespace JetBrains.SourceView.ViewModels.ShellComponents
                                , new[]
                                  {isPdb
                                    ? new ChooseFileType("pdb", StandardSymbolFileMaskName)
-                                   : new ChooseFileType(ext, SourceFileMaskTemplateName),
+                                   : new ChooseFileType(ext.TrimStart('.'), SourceFileMaskTemplateName),
                                    ChooseFileType.AllFiles
                                  }, 
                                name)?.FullPath;
