@@ -82,7 +82,7 @@ namespace JetBrains.TimelineViewer.Avalonia.Product
         // Tab order and the state group's order are kept in step: a tab move is repeated on the
         // group for the snapshot of the moved tab, using the same old and new indices.
         if (args.Action == NotifyCollectionChangedAction.Move)
-          if (myStateManager.TryGetStateGroup(mySnapshotStates[args.OldStartingIndex].Path.Value, out var stateGroup))
+          if (myStateManager.TryGetStateGroup(mySnapshotStates[args.NewStartingIndex].Path.Value, out var stateGroup))
             stateGroup.Move(args.OldStartingIndex, args.NewStartingIndex);
       };
 

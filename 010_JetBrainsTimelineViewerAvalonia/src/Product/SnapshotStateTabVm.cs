@@ -72,10 +72,9 @@ namespace JetBrains.TimelineViewer.Avalonia.Product
         foreach (var cb in myContainer.Documents.Where(y => !ReferenceEquals(y, this)))
           cb.IsSelected.Value = false;
 
-        // An unloaded tab asks the shared loader to load its instance, passing its position in the
-        // document list rather than its state index.
+        // An unloaded tab asks the shared loader to load its instance, passing its state index.
         if (!myWasLoaded)
-          myLoadOtherSnapshotInstance?.Invoke(myContainer.Documents.IndexOf(this));
+          myLoadOtherSnapshotInstance?.Invoke(StateIndex);
         stateGroup.SelectedIndex = StateIndex;
         // Only a loaded tab with a loader becomes the container's selected document; an unloaded
         // one waits for loading.
