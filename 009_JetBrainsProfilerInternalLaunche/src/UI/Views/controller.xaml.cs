@@ -253,8 +253,10 @@ namespace JetBrains.Profiler.InternalLauncher.UI.Views
         if (fromTopSide)
           if (pos.Y < Height && (pos.Y > 0 || (int)Height != (int)MaxHeight))
           {
-            Top += pos.Y;
-            Height -= pos.Y;
+            // The top edge stops once the height is down to its minimum, as the left edge does.
+            var actualTop = Math.Min(ActualHeight - MinHeight, pos.Y);
+            Top += actualTop;
+            Height -= actualTop;
           }
 
         return;
