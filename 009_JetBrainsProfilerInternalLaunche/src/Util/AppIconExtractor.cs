@@ -27,7 +27,10 @@ namespace JetBrains.Profiler.InternalLauncher.Util {
         if (icon == null)
           return null;
         
-        var hBitmap = icon.ToBitmap().GetHbitmap();
+        IntPtr hBitmap;
+        using (icon)
+        using (var bitmap = icon.ToBitmap())
+          hBitmap = bitmap.GetHbitmap();
         BitmapSource result;
         try {
           result = Imaging.CreateBitmapSourceFromHBitmap(
