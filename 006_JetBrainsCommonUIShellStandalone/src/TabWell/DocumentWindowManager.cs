@@ -59,10 +59,10 @@ namespace JetBrains.Common.UI.Shell.Standalone.TabWell
         var lifetimeDef = Lifetime.Define(lifetime);
         var l = lifetimeDef.Lifetime;
         var wnd = myDockingManager.CreateDocumentWindow(l, title.Value, fileName.Value);
-        // Title and file name follow their sources for the caller's lifetime, not the window's, so
-        // updates after the frame closes still reach the window object.
-        title.Change.Advise_HasNew(lifetime, v => wnd.Title = v.New);
-        fileName.Change.Advise_HasNew(lifetime, v => wnd.FileName = v.New);
+        // Title and file name follow their sources for the window's lifetime, so a closed window
+        // is no longer updated or held.
+        title.Change.Advise_HasNew(l, v => wnd.Title = v.New);
+        fileName.Change.Advise_HasNew(l, v => wnd.FileName = v.New);
         wnd.Frame.Closed.Advise(l, _ => lifetimeDef.Terminate());
 
         var context = getContent(l, wnd);
