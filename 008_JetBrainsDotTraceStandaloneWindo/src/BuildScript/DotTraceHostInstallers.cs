@@ -86,7 +86,7 @@ namespace JetBrains.DotTrace.Standalone.Windows.BuildScript
     {
       return new(currentSubplatform, HomeEnvZone, LauncherSubsystem.ConsoleLess,
           new ProductNameAndVersionArtifact("JetBrains", "JetBrains s.r.o.", "dotTrace", "dotTrace", GlobalDefines.SemanticVersion),
-          new WindowBrandingArtifact("dotTraceViewer", iconApp, "JetBrains"), StandaloneLauncherCompileTimeConstants.MainMethod)
+          new WindowBrandingArtifact("dotTrace", iconApp, "JetBrains"), StandaloneLauncherCompileTimeConstants.MainMethod)
         .WithStartMenuLink(true)
         .WithSplash(splash)
         .WithMarketingVersionString(GlobalDefines.FullMarketingVersionString);
