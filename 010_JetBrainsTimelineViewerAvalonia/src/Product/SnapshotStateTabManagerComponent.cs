@@ -133,11 +133,11 @@ namespace JetBrains.TimelineViewer.Avalonia.Product
       // is used directly as a position in the tab list, so it assumes the snapshot's tabs start at
       // position zero.
       var stateIndex = stateContent.StateIndex ?? stateGroup.SelectedIndex;
-      var myState = mySnapshotStates[stateIndex];
-      myState.Setup(stateContent.SnapshotComponentContainer, lifetimeDefinition, stateContent.Clone);
+      var stateTab = mySnapshotStates[stateIndex];
+      stateTab.Setup(stateContent.SnapshotComponentContainer, lifetimeDefinition, stateContent.Clone);
 
       myIsBindingEnabled = true;
-      SelectedDocument.Value = myState;
+      SelectedDocument.Value = stateTab;
 
       // Renaming the document path moves the snapshot's files in the state manager; the first
       // value has no old value and is skipped.

@@ -69,8 +69,8 @@ namespace JetBrains.TimelineViewer.Avalonia.Product
           return;
 
         // Keeps at most one selected tab across all documents.
-        foreach (var cb in myContainer.Documents.Where(y => !ReferenceEquals(y, this)))
-          cb.IsSelected.Value = false;
+        foreach (var document in myContainer.Documents.Where(y => !ReferenceEquals(y, this)))
+          document.IsSelected.Value = false;
 
         // An unloaded tab asks the shared loader to load its instance, passing its state index.
         if (!myWasLoaded)
@@ -97,8 +97,8 @@ namespace JetBrains.TimelineViewer.Avalonia.Product
 
       // Hands the loader to sibling tabs of the same group that have none yet, so they can load on
       // selection later.
-      foreach (var cb in myContainer.Documents.OfType<SnapshotStateTabVm>().Where(x => x.StateGroup == StateGroup && x.myLoadOtherSnapshotInstance == null))
-        cb.myLoadOtherSnapshotInstance = loadOtherSnapshotInstance;
+      foreach (var tab in myContainer.Documents.OfType<SnapshotStateTabVm>().Where(x => x.StateGroup == StateGroup && x.myLoadOtherSnapshotInstance == null))
+        tab.myLoadOtherSnapshotInstance = loadOtherSnapshotInstance;
     }
 
     public void Select()

@@ -13,7 +13,7 @@ namespace JetBrains.TimelineViewer.Avalonia.Product.Actions
     /// <summary>
     /// The toolbar parameter is taken only as a dependency; nothing is stored.
     /// </summary>
-    public TimelineAvaloniaProductToolbarAction(TimelineToolbar mainMenu)
+    public TimelineAvaloniaProductToolbarAction(TimelineToolbar toolbar)
     {
     }
   }
