@@ -249,6 +249,6 @@ namespace JetBrains.TimelineViewer.Avalonia.Product
     }
 
     public IEnumerable<IDataRule> GetDataRules() => DataRules
-      .AddRule(DocumentSelectorConstants.DocumentSelector.Id, DocumentSelectorConstants.DocumentSelector, (IDocumentSelector)this);
+      .AddRule(DocumentSelectorConstants.DocumentSelector.Id, DocumentSelectorConstants.DocumentSelector, this);
   }
 }
