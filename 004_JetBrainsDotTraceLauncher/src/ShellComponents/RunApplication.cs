@@ -90,7 +90,7 @@ namespace JetBrains.DotTraceLauncher.ShellComponents
             CoreOptions =
               new CoreOptions
               {
-                ControlKind = ControlKind.None, CoreLogMask = profileOptions.Internal.EnableCoreLogs ? 0 : (CoreLogMask?) null
+                ControlKind = ControlKind.None, CoreLogMask = profileOptions.Internal.EnableCoreLogs ? CoreLogMask.All : null
               }
           };
 
