@@ -97,9 +97,9 @@ namespace JetBrains.DotTraceLauncher.ShellComponents
           // Subscribed before starting the session so the end of profiling is seen. The final
           // false skips acting on the current value, which would otherwise shut down at once since
           // no session exists yet.
-          sessionsCollection.HasProfilingSession.Subscribe(lifetime, h =>
+          sessionsCollection.HasProfilingSession.Subscribe(lifetime, hasSession =>
           {
-            if (!h)
+            if (!hasSession)
             {
               // Shutdown is queued instead of run inside the property change notification.
               threading.Queue(lifetime, "AppBrowserSessionLauncher::FinishSession", () =>
