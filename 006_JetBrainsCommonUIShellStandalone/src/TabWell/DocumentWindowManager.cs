@@ -57,21 +57,21 @@ namespace JetBrains.Common.UI.Shell.Standalone.TabWell
       Logger.Catch(() =>
       {
         var lifetimeDef = Lifetime.Define(lifetime);
-        var l = lifetimeDef.Lifetime;
-        var wnd = myDockingManager.CreateDocumentWindow(l, title.Value, fileName.Value);
+        var windowLifetime = lifetimeDef.Lifetime;
+        var wnd = myDockingManager.CreateDocumentWindow(windowLifetime, title.Value, fileName.Value);
         // Title and file name follow their sources for the window's lifetime, so a closed window
         // is no longer updated or held.
-        title.Change.Advise_HasNew(l, v => wnd.Title = v.New);
-        fileName.Change.Advise_HasNew(l, v => wnd.FileName = v.New);
-        wnd.Frame.Closed.Advise(l, _ => lifetimeDef.Terminate());
+        title.Change.Advise_HasNew(windowLifetime, v => wnd.Title = v.New);
+        fileName.Change.Advise_HasNew(windowLifetime, v => wnd.FileName = v.New);
+        wnd.Frame.Closed.Advise(windowLifetime, _ => lifetimeDef.Terminate());
 
-        var context = getContent(l, wnd);
+        var context = getContent(windowLifetime, wnd);
 
-        wnd.Content = myControlFactory.Value.CreateControl(l, context).AsFrameworkElement();
+        wnd.Content = myControlFactory.Value.CreateControl(windowLifetime, context).AsFrameworkElement();
         myActiveWindow.SetValue(wnd);
 
         // Clears the active window on close only if no other document tab became active meanwhile.
-        l.AddAction(() =>
+        windowLifetime.AddAction(() =>
         {
           if (myActiveWindow.Value == wnd)
             myActiveWindow.SetValue(null);
