@@ -39,9 +39,9 @@ namespace JetBrains.DotTrace.Standalone.Windows.BuildScript
       // The GetSplash calls below also take the early-access flag, so the helper can choose
       // between the early-access and release artwork for the same file name.
       ByteArrayIconGroup icon = DotTraceClipartHelpers.GetIcon(subplat, allassSrc.ProductHomeDir, "DotTrace.ico");
-      var splashRtm = DotTraceClipartHelpers.GetSplash(subplat, allassSrc.ProductHomeDir, GlobalDefines.IsEap, "dotTraceAbout.png");
+      var splash = DotTraceClipartHelpers.GetSplash(subplat, allassSrc.ProductHomeDir, GlobalDefines.IsEap, "dotTraceAbout.png");
       var splashHighDpi = DotTraceClipartHelpers.GetSplash(subplat, allassSrc.ProductHomeDir, GlobalDefines.IsEap, "dotTraceAboutHighDpi.png");
-      yield return CreateHostArtifact(icon, RasterDeviceImages.FromTwoStreams(splashRtm, splashHighDpi), subplat.Name);
+      yield return CreateHostArtifact(icon, RasterDeviceImages.FromTwoStreams(splash, splashHighDpi), subplat.Name);
     }
 
     [BuildStep]
@@ -51,12 +51,12 @@ namespace JetBrains.DotTrace.Standalone.Windows.BuildScript
         yield break;
 
       ByteArrayIconGroup icon = DotTraceClipartHelpers.GetIcon(subplat, allassSrc.ProductHomeDir, "TimelineView.ico");
-      var splashRtm = DotTraceClipartHelpers.GetSplash(subplat, allassSrc.ProductHomeDir, GlobalDefines.IsEap, "TimelineViewerAbout.png");
+      var splash = DotTraceClipartHelpers.GetSplash(subplat, allassSrc.ProductHomeDir, GlobalDefines.IsEap, "TimelineViewerAbout.png");
       var splashHighDpi = DotTraceClipartHelpers.GetSplash(subplat, allassSrc.ProductHomeDir, GlobalDefines.IsEap, "TimelineViewerAboutHighDpi.png");
       // The document icon is extra; it is handed to the four-argument overload so that associated
       // snapshot files show it.
       ByteArrayIconGroup icondoc = DotTraceClipartHelpers.GetIcon(subplat, allassSrc.ProductHomeDir, "TimelineDocumentIcon.ico");
-      yield return CreateHostArtifact(icon, RasterDeviceImages.FromTwoStreams(splashRtm, splashHighDpi), icondoc, subplat.Name);
+      yield return CreateHostArtifact(icon, RasterDeviceImages.FromTwoStreams(splash, splashHighDpi), icondoc, subplat.Name);
     }
 
     /// <summary>
