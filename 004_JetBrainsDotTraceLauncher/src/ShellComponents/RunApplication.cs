@@ -90,16 +90,16 @@ namespace JetBrains.DotTraceLauncher.ShellComponents
             CoreOptions =
               new CoreOptions
               {
-                ControlKind = ControlKind.None, CoreLogMask = profileOptions.Internal.EnableCoreLogs ? 0 : (CoreLogMask?) null
+                ControlKind = ControlKind.None, CoreLogMask = profileOptions.Internal.EnableCoreLogs ? CoreLogMask.All : null
               }
           };
 
           // Subscribed before starting the session so the end of profiling is seen. The final
           // false skips acting on the current value, which would otherwise shut down at once since
           // no session exists yet.
-          sessionsCollection.HasProfilingSession.Subscribe(lifetime, h =>
+          sessionsCollection.HasProfilingSession.Subscribe(lifetime, hasSession =>
           {
-            if (!h)
+            if (!hasSession)
             {
               // Shutdown is queued instead of run inside the property change notification.
               threading.Queue(lifetime, "AppBrowserSessionLauncher::FinishSession", () =>
