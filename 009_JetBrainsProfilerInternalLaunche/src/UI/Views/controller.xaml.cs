@@ -26,8 +26,8 @@ namespace JetBrains.Profiler.InternalLauncher.UI.Views
 
     private static readonly ILogger Logger = JetBrains.Util.Logging.Logger.GetLogger(typeof(Controller));
     private static readonly uint ourTaskbarButtonCreated = User32Dll.RegisterWindowMessageW("TaskbarButtonCreated");
-    private IntPtr myTaskbarBigIconCopy = new IntPtr(0);
-    private IntPtr myTaskbarSmallIconCopy = new IntPtr(0);
+    private IntPtr myTaskbarBigIconCopy = IntPtr.Zero;
+    private IntPtr myTaskbarSmallIconCopy = IntPtr.Zero;
     [DllImport("user32.dll", SetLastError = true)]
     static extern IntPtr CopyIcon(IntPtr hIcon);
 
