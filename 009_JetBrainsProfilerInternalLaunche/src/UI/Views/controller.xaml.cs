@@ -156,9 +156,7 @@ namespace JetBrains.Profiler.InternalLauncher.UI.Views
       Logger.LogMessage(LoggingLevel.INFO, "OnSizeChanged: Entered with request {0} and Mode={1}", (int) e.NewSize.Height, SizeToContent);
       // controller height after expanding without manual resizin is MaxHeight, it grows to desired height, so criterion is not 'equal', but is 'approx. equal',
       var approxEqual = Math.Abs(e.NewSize.Height - mySavedMaxHeight) < 50;
-      // The non-short-circuit & gives the same result as && here, because both sides are plain
-      // bools.
-      if (SizeToContent == SizeToContent.Manual & approxEqual)
+      if (SizeToContent == SizeToContent.Manual && approxEqual)
       {
         Logger.LogMessage(LoggingLevel.INFO, "OnSizeChanged: Correcting mySavedMaxHeight to " + ((int)e.NewSize.Height));
         mySavedMaxHeight = (int)e.NewSize.Height;
