@@ -8,7 +8,6 @@ using JetBrains.Application.Threading;
 using JetBrains.Application.UI.Components.Theming;
 using JetBrains.Common.UI.WPF.UIInteractive;
 using JetBrains.Lifetimes;
-using JetBrains.Profiler.InternalLauncher.InternalLauncher;
 using JetBrains.UI.StdApplicationUI;
 using JetBrains.UI.Wpf;
 

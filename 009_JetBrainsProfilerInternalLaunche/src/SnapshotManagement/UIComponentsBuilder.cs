@@ -8,7 +8,6 @@ using JetBrains.Application.Threading;
 using JetBrains.DotTrace.Sessions.ShellComponents;
 using JetBrains.Profiler.Launcher;
 using JetBrains.Profiler.Profile;
-using JetBrains.Profiler.InternalLauncher;
 
 namespace JetBrains.Profiler.InternalLauncher.SnapshotManagement {
   /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using JetBrains.Profiler.InternalLauncher.UI;
 
 namespace JetBrains.Profiler.InternalLauncher.UI
 {
