@@ -24,7 +24,7 @@ namespace JetBrains.Profiler.InternalLauncher.InternalLauncher
   /// </summary>
   public sealed class WpfUiLauncher : InternalLauncherUiBase
   {
-    [NotNull]
+    [CanBeNull]
     private readonly ImageSource myIcon;
 
     [NotNull]
