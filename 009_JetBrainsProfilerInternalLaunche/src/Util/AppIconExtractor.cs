@@ -49,6 +49,6 @@ namespace JetBrains.Profiler.InternalLauncher.Util {
     }
 
     [DllImport("gdi32")]
-    private static extern int DeleteObject(IntPtr o);
+    private static extern int DeleteObject(IntPtr hObject);
   }
 }
