@@ -26,8 +26,8 @@ namespace JetBrains.Profiler.InternalLauncher.UI.Views
 
     private static readonly ILogger Logger = JetBrains.Util.Logging.Logger.GetLogger(typeof(Controller));
     private static readonly uint ourTaskbarButtonCreated = User32Dll.RegisterWindowMessageW("TaskbarButtonCreated");
-    private IntPtr myTaskbarBigIconCopy = new IntPtr(0);
-    private IntPtr myTaskbarSmallIconCopy = new IntPtr(0);
+    private IntPtr myTaskbarBigIconCopy = IntPtr.Zero;
+    private IntPtr myTaskbarSmallIconCopy = IntPtr.Zero;
     [DllImport("user32.dll", SetLastError = true)]
     static extern IntPtr CopyIcon(IntPtr hIcon);
 
@@ -156,9 +156,7 @@ namespace JetBrains.Profiler.InternalLauncher.UI.Views
       Logger.LogMessage(LoggingLevel.INFO, "OnSizeChanged: Entered with request {0} and Mode={1}", (int) e.NewSize.Height, SizeToContent);
       // controller height after expanding without manual resizin is MaxHeight, it grows to desired height, so criterion is not 'equal', but is 'approx. equal',
       var approxEqual = Math.Abs(e.NewSize.Height - mySavedMaxHeight) < 50;
-      // The non-short-circuit & gives the same result as && here, because both sides are plain
-      // bools.
-      if (SizeToContent == SizeToContent.Manual & approxEqual)
+      if (SizeToContent == SizeToContent.Manual && approxEqual)
       {
         Logger.LogMessage(LoggingLevel.INFO, "OnSizeChanged: Correcting mySavedMaxHeight to " + ((int)e.NewSize.Height));
         mySavedMaxHeight = (int)e.NewSize.Height;
