@@ -166,12 +166,12 @@ namespace JetBrains.SourceView.ViewModels
       // The page has to have been added before with a lifetime that is still alive. Otherwise the
       // indexer throws KeyNotFoundException.
       var tabItem = myPageMap[sourcePage];
-      var iPageViewModelBase= (IPageViewModelBase) tabItem.Content;
-      if (iPageViewModelBase == null)
+      var pageViewModel= (IPageViewModelBase) tabItem.Content;
+      if (pageViewModel == null)
         return;
       // Init runs before the tab is selected, so content exists when the selection handler fires.
       // That handler calls Init again, which has to be harmless.
-      iPageViewModelBase.Init();
+      pageViewModel.Init();
       tabItem.IsSelected = true;
     }
 

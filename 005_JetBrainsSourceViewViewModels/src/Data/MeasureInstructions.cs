@@ -40,10 +40,10 @@ public static class MeasureInstructions
       if (cmp != 0)
         continue;
 
-      var x = measureInstructionRanges[index - 1].MeasureNode;
+      var previousNode = measureInstructionRanges[index - 1].MeasureNode;
       var measureNode =
-        new MeasureNode(x.TotalTime + measureInstructionRanges[index].MeasureNode.TotalTime, x.Calls + measureInstructionRanges[index].MeasureNode.Calls,
-          (ushort)(x.Flags & measureInstructionRanges[index].MeasureNode.Flags));
+        new MeasureNode(previousNode.TotalTime + measureInstructionRanges[index].MeasureNode.TotalTime, previousNode.Calls + measureInstructionRanges[index].MeasureNode.Calls,
+          (ushort)(previousNode.Flags & measureInstructionRanges[index].MeasureNode.Flags));
       measureInstructionRanges[index - 1].LineInstructions.AddRange(measureInstructionRanges[index].LineInstructions);
       measureInstructionRanges[index - 1] = new Range2MeasureInstructionPair(measureInstructionRanges[index - 1].Range, measureNode, measureInstructionRanges[index - 1].LineInstructions);
       measureInstructionRanges.RemoveAt(index);
@@ -148,9 +148,9 @@ public static class MeasureInstructions
       // pair's time stands for both.
       if (leftRange.Range.Equals(rightRange.Range) && leftRange.MeasureNode.Calls == rightRange.MeasureNode.Calls)
       {
-        var x = leftRange.MeasureNode;
-        var measureNode = new MeasureNode(x.TotalTime, x.Calls + rightRange.MeasureNode.Calls,
-          (ushort)(x.Flags & rightRange.MeasureNode.Flags));
+        var leftNode = leftRange.MeasureNode;
+        var measureNode = new MeasureNode(leftNode.TotalTime, leftNode.Calls + rightRange.MeasureNode.Calls,
+          (ushort)(leftNode.Flags & rightRange.MeasureNode.Flags));
         leftRange.LineInstructions.AddRange(rightRange.LineInstructions);
         measureInstructionRanges[index - 1] = new Range2MeasureInstructionPair(leftRange.Range, measureNode, leftRange.LineInstructions);
         measureInstructionRanges.RemoveAt(index);
@@ -173,11 +173,11 @@ public static class MeasureInstructions
     {
       if (measureNode.IsValid)
       {
-        var t = measureNode.TotalTime;
-        if (t > 0)
-          totalPositiveTime += t;
+        var time = measureNode.TotalTime;
+        if (time > 0)
+          totalPositiveTime += time;
         else
-          totalNegativeTime += t;
+          totalNegativeTime += time;
 
         var calls = measureNode.Calls >= 0 ? measureNode.Calls : -measureNode.Calls;
         maxCalls = Math.Max(maxCalls, calls);

@@ -163,11 +163,11 @@ namespace JetBrains.SourceView.ViewModels.ShellComponents
       {
         using (var lf = new TransientLifetime())
         {
-          var open = TryFindAliveDevEnvWithFile(lf, filename);
-          if (open == null)
+          var ideInstance = TryFindAliveDevEnvWithFile(lf, filename);
+          if (ideInstance == null)
             return;
 
-          open.OpenInEditor(filename.FullPath, methodInfo.Line, methodInfo.Column);
+          ideInstance.OpenInEditor(filename.FullPath, methodInfo.Line, methodInfo.Column);
         }
       });
     }

@@ -71,7 +71,7 @@ namespace JetBrains.SourceView.ViewModels.ShellComponents
     /// <summary>
     /// The passed cancel flag is ignored; tasks always run free-threaded and can be cancelled.
     /// </summary>
-    public void ExecuteUiTask([NotNull] string taskName, TaskCancelable yes, [NotNull] Action<IProgressIndicator> action)
+    public void ExecuteUiTask([NotNull] string taskName, TaskCancelable cancelable, [NotNull] Action<IProgressIndicator> action)
     {
       myTaskExecutor.FreeThreaded.ExecuteTask(taskName, TaskCancelable.Yes, action);
     }

@@ -71,8 +71,8 @@ namespace JetBrains.SourceView.ViewModels.ViewModel
       // model is needed.
       if (myTitle != null || myContent != null)
         return;
-      var fsp = myDownloadPage.SourceFileName.FullPath;
-      var fn = myDownloadPage.SourceFileName.Name;
+      var fullPath = myDownloadPage.SourceFileName.FullPath;
+      var fileName = myDownloadPage.SourceFileName.Name;
       switch (myDownloadPage.State)
       {
         // Waiting is shown in the same way as Downloading, so the wait indicator appears while the
@@ -83,26 +83,26 @@ namespace JetBrains.SourceView.ViewModels.ViewModel
           // The title constants have no placeholder, so the file name argument is ignored. The
           // body is just the full path. For example, a file stored under \src\a.cs has \src\a.cs
           // as its body.
-          myTitle = string.Format(DownloadTroublePage_Title_Downloading, fn);
-          myContent = string.Format(DownloadTroublePage_Body_Downloading, fsp);
+          myTitle = string.Format(DownloadTroublePage_Title_Downloading, fileName);
+          myContent = string.Format(DownloadTroublePage_Body_Downloading, fullPath);
           myIsDownloading = true;
           break;
 
         case DownloadTroubleState.Cancelled:
-          myTitle = string.Format(DownloadTroublePage_Title_Cancelled, fn);
-          myContent = string.Format(DownloadTroublePage_Body_Cancelled, fsp);
+          myTitle = string.Format(DownloadTroublePage_Title_Cancelled, fileName);
+          myContent = string.Format(DownloadTroublePage_Body_Cancelled, fullPath);
           myIsDownloading = false;
           break;
 
         case DownloadTroubleState.NotFound:
-          myTitle = string.Format(DownloadTroublePage_Title_NotFound, fn);
-          myContent = string.Format(DownloadTroublePage_Body_NotFound , fsp);
+          myTitle = string.Format(DownloadTroublePage_Title_NotFound, fileName);
+          myContent = string.Format(DownloadTroublePage_Body_NotFound , fullPath);
           myIsDownloading = false;
           break;
 
         case DownloadTroubleState.Error:
-          myTitle = string.Format(DownloadTroublePage_Title_Error, fn);
-          myContent = string.Format(DownloadTroublePage_Body_Error, fsp);
+          myTitle = string.Format(DownloadTroublePage_Title_Error, fileName);
+          myContent = string.Format(DownloadTroublePage_Body_Error, fullPath);
           myIsDownloading = false;
           break;
         default:

@@ -119,19 +119,19 @@ namespace JetBrains.SourceView.ViewModels.ViewModel
         if (url == null)
           continue;
 
-        var s = url.Trim();
+        var trimmedUrl = url.Trim();
 
-        if (string.IsNullOrEmpty(s))
+        if (string.IsNullOrEmpty(trimmedUrl))
           continue;
 
         // The builder is created lazily so the separator goes only between URLs. For example, "a"
         // and " b " give "a\nb".
         if (urlsBuilder == null)
-          urlsBuilder = new StringBuilder(s);
+          urlsBuilder = new StringBuilder(trimmedUrl);
         else
         {
           urlsBuilder.Append("\n");
-          urlsBuilder.Append(s);
+          urlsBuilder.Append(trimmedUrl);
         }
       }
 

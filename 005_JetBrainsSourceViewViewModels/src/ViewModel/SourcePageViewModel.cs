@@ -97,18 +97,18 @@ namespace JetBrains.SourceView.ViewModels.ViewModel
           (sourcePage, showIl, selectedManuallySource) => (sourcePage, showIl, selectedManuallySource))
         .Subscribe(lifetime, tuple =>
         {
-          var (x, y, p) = tuple;
+          var (sourcePage, showIl, selectedManuallySource) = tuple;
           // A manually chosen source wins over the page's own file name. FileName is updated even
           // when the text is not redrawn.
-          FileName = p?.LocalFileName ?? (x as IHasSourceFilePage)?.SourceFileName;
+          FileName = selectedManuallySource?.LocalFileName ?? (sourcePage as IHasSourceFilePage)?.SourceFileName;
 
           // Text is shown only when the page exists and its source is ready. Otherwise the editor
           // keeps what it already has.
-          if (x != null && x.Source.ReadyToDisplaySource)
+          if (sourcePage != null && sourcePage.Source.ReadyToDisplaySource)
           {
             // The chosen candidate replaces the page's source, but the page's instructions and
             // signature are still used.
-            sourceView.ShowText(p ?? x.Source, x.MethodInstructions, x.FuncSig, y);
+            sourceView.ShowText(selectedManuallySource ?? sourcePage.Source, sourcePage.MethodInstructions, sourcePage.FuncSig, showIl);
           }
         });
     }
