@@ -75,8 +75,8 @@ namespace JetBrains.SourceView.ViewModels
       {
         var vm = CreateTabStripVm();
         lifetime.Bracket(
-          () => { ((TabStripViewModel) vm).SelectedItemChanged += OnSelectedItemChanged; },
-          () => { ((TabStripViewModel) vm).SelectedItemChanged -= OnSelectedItemChanged; });
+          () => { vm.SelectedItemChanged += OnSelectedItemChanged; },
+          () => { vm.SelectedItemChanged -= OnSelectedItemChanged; });
         return vm;
       });
       myCurrentSourcePage = new Property<ISourcePage>("SourceViewTabManager::CurrentSourcePage");

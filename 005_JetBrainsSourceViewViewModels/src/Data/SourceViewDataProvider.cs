@@ -46,11 +46,7 @@ namespace JetBrains.SourceView.ViewModels.Data
                                                                             e => new TextRange(e.Item2, e.Item3)); 
 
       // Get all the ranges from the code file that we care about (ie. have stuff to display for). 
-      var fileRanges = sourceCodeFile.FileRanges.Where(e => e.Range.IsValid).Select(sourceCodeRange =>
-                                                                                    {
-                                                                                      TextRange range = ConvertRange(sourceCodeRange.Range, lineOffsets);                     
-                                                                                      return range; 
-                                                                                    }).ToArray(); 
+      var fileRanges = sourceCodeFile.FileRanges.Where(e => e.Range.IsValid).Select(sourceCodeRange => ConvertRange(sourceCodeRange.Range, lineOffsets)).ToArray();
 
       // Process the data.
       FileSystemPath path;

@@ -35,15 +35,13 @@ namespace JetBrains.SourceView.ViewModels.Options
       // custom server is selected.
       var customUrlEditing = options.CustomSourceServerUrl.CreateDataControllerForEditing(lifetime, save, reset, serverTypeEditing.EditableValue, SourceServerUrlValidator);
 
-      var pipe = new PdbOptionsPipe
+      return new PdbOptionsPipe
       {
         IsValid = DataControllerEditorsEx.MergeChanges(new IDataProvider<ValueEditingState>[] { customUrlEditing.EditingState, downloadSourcesEditing.EditingState, serverTypeEditing.EditingState }).ToCanSave(),
         ResetSignal = reset,
         SaveSignal = save,
         ViewModel = BuildViewModel(customUrlEditing, mappingManager.NtSymbolPathSourceServers, serverTypeEditing.EditableValue, downloadSourcesEditing.EditableValue, supportInfo.Show)
       };
-
-      return pipe;
     }
 
     private static string SourceServerUrlValidator(string url, SourceSymbolServerType serverType)
