@@ -106,7 +106,7 @@ public static class MeasureInstructions
     // below and for the merges that follow.
     measureInstructionRanges.Sort(LinePairComparer);
 
-    Range2MeasureInstructionPair? prevRecord = null;
+    Range2MeasureInstructionPair prevRecord = null;
     foreach (var record in measureInstructionRanges)
     {
       // Both neighbours sharing a start line are flagged, so every range on such a line ends up
@@ -124,7 +124,7 @@ public static class MeasureInstructions
   /// column ascending; returns 0 only when all three match.
   /// </summary>
   private static int LinePairComparer
-    ([NotNull] Range2MeasureInstructionPair? x, [NotNull] Range2MeasureInstructionPair? y)
+    ([NotNull] Range2MeasureInstructionPair x, [NotNull] Range2MeasureInstructionPair y)
   {
     if (x.Range.StartLine != y.Range.StartLine)
       return x.Range.StartLine > y.Range.StartLine ? 1 : -1;
