@@ -9,7 +9,7 @@ using JetBrains.Util;
 
 namespace JetBrains.SourceView.SourceServices.Interface.TextEditor
 {
-  // These types carry the view's RangeType (part 005), so they live in the part beside it.
+  // These types carry the view's RangeType, so they live in this project beside it.
 
   /// <summary>
   /// A span of the text and the style it is shown in.
