@@ -19,7 +19,6 @@ using JetBrains.Profiler.Launcher;
 using JetBrains.Util;
 using JetBrains.Util.Media.Imaging;
 
-// --- Types moved from Configuration2Xml/Assembler ---
 namespace JetBrains.dotTrace.Configuration2Xml.Assembler {
   /// <summary>
   /// A place to declare scope for Configuration2Xml
@@ -44,7 +43,6 @@ namespace JetBrains.dotTrace.Configuration2Xml.Assembler {
   }
 }
 
-// --- Types moved from Templates ---
 namespace JetBrains.dotTrace.Configuration2Xml.Templates
 {
   /// <summary>

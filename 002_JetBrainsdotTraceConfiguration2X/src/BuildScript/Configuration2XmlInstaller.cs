@@ -26,7 +26,6 @@ using JetBrains.Standalone.TabWell.BuildScript.Compile;
 using JetBrains.Util;
 using JetBrains.Util.Media.Imaging;
 
-// --- Types moved from Configuration2Xml/BuildScript ---
 namespace JetBrains.dotTrace.Configuration2Xml.BuildScript {
     class CurrentSubplatformLocator
     {
