@@ -56,8 +56,8 @@ namespace JetBrains.dotTrace.Configuration2Xml.BuildScript {
         yield break;
       }
       // The icon is looked up by file name under the product home directory of this subplatform.
-      ByteArrayIconGroup iconSaveSettings = DotTraceClipartHelpers.GetIcon(subplatformOnSources, productHomeDir.ProductHomeDir, "Controller.ico");
-      yield return CreateHostArtifact(subplatformOnSources.Name, iconSaveSettings);
+      ByteArrayIconGroup icon = DotTraceClipartHelpers.GetIcon(subplatformOnSources, productHomeDir.ProductHomeDir, "Controller.ico");
+      yield return CreateHostArtifact(subplatformOnSources.Name, icon);
     }
 
     private static StandaloneLauncherHostInPackageArtifact CreateHostArtifact(SubplatformName subplatformName, ByteArrayIconGroup iconApp)
