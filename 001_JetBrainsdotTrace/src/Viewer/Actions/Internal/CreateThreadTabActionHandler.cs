@@ -18,8 +18,8 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
   {
     public bool Update(IDataContext context, ActionPresentation presentation, DelegateUpdate nextUpdate)
     {
-      PerformanceSnapshot data = context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot);
-      return data != null;
+      PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot);
+      return snapshot != null;
     }
 
     public void Execute(IDataContext context, DelegateExecute nextExecute)
@@ -29,14 +29,14 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
       PromptWinForm form = context.GetComponent<PromptWinFormHelper>().GetForm("Enter thread", "Enter thread Id:", "-1", null);
       if (form.ShowDialog())
       {
-        uint id;
+        uint threadId;
         // Any input that is not a non-negative integer within uint range is silently ignored; no
         // tab is created.
-        if (uint.TryParse(form.Value, out id))
+        if (uint.TryParse(form.Value, out threadId))
         {
           PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot);
           PerformanceTabTracker performanceTabTracker = ((PerformanceTabTracker) snapshot.ComponentContainer.GetComponent<PerformanceTabTracker>());
-          var root = snapshot.ComponentContainer.GetComponent<ViewingServices.Persistence.ITabRootBuilder>().BuildThreadTabRoot(id);
+          var root = snapshot.ComponentContainer.GetComponent<ViewingServices.Persistence.ITabRootBuilder>().BuildThreadTabRoot(threadId);
           // The new tab is selected and focused straight away.
           performanceTabTracker.CreateTab(root, ViewType.CalleeTree, true, true);
         }

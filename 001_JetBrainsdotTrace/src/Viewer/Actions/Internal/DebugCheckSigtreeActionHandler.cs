@@ -31,7 +31,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
     /// Depth-first recursion: inner nodes print their name if they are classes and recurse, leaves
     /// are methods.
     /// </summary>
-    private static void ExploreNode(JetBrains.Common.Util.SignatureTree.INamespaceTreeNode node, PerformanceSnapshot host)
+    private static void ExploreNode(JetBrains.Common.Util.SignatureTree.INamespaceTreeNode node, PerformanceSnapshot snapshot)
     {
       if (!node.IsLeaf)
       {
@@ -39,7 +39,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
           Console.WriteLine(node.FullName);
 
         foreach (JetBrains.Common.Util.SignatureTree.INamespaceTreeNode child in node.Children)
-          ExploreNode(child, host);
+          ExploreNode(child, snapshot);
       }
       else
       {
@@ -48,15 +48,15 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
         // skipped.
         if (fid != Profiler.Snapshot.Interface.Section.KnownFunctionId.RootId &&
             fid != Profiler.Snapshot.Interface.Section.KnownFunctionId.Invalid)
-          IsAchievable(fid, host);
+          IsAchievable(fid, snapshot);
       }
     }
 
-    private static void IsAchievable(JetBrains.Common.Util.Metadata.FunctionId id, PerformanceSnapshot host)
+    private static void IsAchievable(JetBrains.Common.Util.Metadata.FunctionId id, PerformanceSnapshot snapshot)
     {
       // Loads every node of the function; only the count is printed, so this is a load check
       // rather than a lookup.
-      List<DotTrace.DalInterface.Performance.CallTree.CallTreeSectionNode> nodes = host.LoadAllNodes(id, null, null);
+      List<DotTrace.DalInterface.Performance.CallTree.CallTreeSectionNode> nodes = snapshot.LoadAllNodes(id, null, null);
       Console.WriteLine("Loaded {0} nodes", nodes.Count);
     }
   }

@@ -11,7 +11,7 @@ using JetBrains.dotTrace.SnapShotApi.Signatures;
 using JetBrains.dotTrace.SnapShotViews.Model;
 using JetBrains.dotTrace.SnapShotViews.Performance;
 using JetBrains.Util;
-using dict = System.Collections.Generic.Dictionary<JetBrains.DotTrace.DalInterface.Performance.CallTree.CallTreeSectionOffset, JetBrains.dotTrace.SnapShotApi.Nodes.PerformanceTreeNodeBase>;
+using ChildByOffset = System.Collections.Generic.Dictionary<JetBrains.DotTrace.DalInterface.Performance.CallTree.CallTreeSectionOffset, JetBrains.dotTrace.SnapShotApi.Nodes.PerformanceTreeNodeBase>;
 
 namespace JetBrains.dotTrace.Viewer.Actions.Internal
 {
@@ -35,7 +35,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
     {
       var node = context.GetData<ISnapshotView>(PerformanceDataConstants.SnapshotView)?.FocusedNode?.Data as PerformanceTreeNodeBase;
 
-      dict map = new dict();
+      ChildByOffset map = new ChildByOffset();
       var children = node.GetChildren();
 
       Console.WriteLine("Node " + node.Signature.ToString(FunctionSignature.Options.Full) + " has " + children.Count() + " children");
@@ -44,19 +44,19 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
 
       var keys = map.Keys;
       // The comparison orders the offsets ascending before printing.
-      foreach (var offset in keys.TopoSort((pOffset, threadOffset) => pOffset.CompareTo(threadOffset)))
+      foreach (var offset in keys.TopoSort((first, second) => first.CompareTo(second)))
       {
         var child = map[offset];
-        string lKey = offset.ToString();
+        string offsetText = offset.ToString();
         var sectionNode = child.GetStorageNodes().First();
-        string rValue = sectionNode.LeftOffset.ToString();
+        string leftOffsetText = sectionNode.LeftOffset.ToString();
         // Eight leading zeros are dropped from both offsets to shorten the output; for example
         // "00000000001A2F00" prints as "001A2F00".
-        if (lKey.StartsWith("00000000"))
-          lKey = lKey.Substring(8);
-        if (rValue.StartsWith("00000000"))
-          rValue = rValue.Substring(8);
-        Console.WriteLine("    " + lKey + "/" + rValue + ":  " + child.Signature.ToString(FunctionSignature.Options.Full));
+        if (offsetText.StartsWith("00000000"))
+          offsetText = offsetText.Substring(8);
+        if (leftOffsetText.StartsWith("00000000"))
+          leftOffsetText = leftOffsetText.Substring(8);
+        Console.WriteLine("    " + offsetText + "/" + leftOffsetText + ":  " + child.Signature.ToString(FunctionSignature.Options.Full));
       }
     }
 

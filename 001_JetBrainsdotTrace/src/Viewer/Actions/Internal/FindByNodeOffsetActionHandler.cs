@@ -31,9 +31,9 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
       if (form.ShowDialog())
       {
         // Input is "offset/section", for example "1A2F/3": the offset is hex, the section decimal.
-        string[] res = form.Value.Split('/');
+        string[] parts = form.Value.Split('/');
         // Exactly one slash is required here, whereas the Open action accepts extra parts.
-        if (res.Length != 2)
+        if (parts.Length != 2)
         {
           MessageBox.ShowError("Hey, guy, the proper format was described in the form!!!");
           return;
@@ -41,17 +41,17 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
         long offset;
         int section;
         // HexNumber allows no "0x" prefix, so "0x1A2F" fails to parse.
-        bool p1 = long.TryParse(res[0], NumberStyles.HexNumber, null, out offset);
-        bool p2 = int.TryParse(res[1], out section);
-        if (!p1 || !p2)
+        bool offsetParsed = long.TryParse(parts[0], NumberStyles.HexNumber, null, out offset);
+        bool sectionParsed = int.TryParse(parts[1], out section);
+        if (!offsetParsed || !sectionParsed)
         {
           MessageBox.ShowError("Parameters are not parseable");
           return;
         }
 
         PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot);
-        CallTreeSectionOffset csectOffset = CallTreeSectionOffset.Construct(offset, section);
-        CallTreeSectionNode node = snapshot.LoadFunctionNode(csectOffset);
+        CallTreeSectionOffset sectionOffset = CallTreeSectionOffset.Construct(offset, section);
+        CallTreeSectionNode node = snapshot.LoadFunctionNode(sectionOffset);
 
         var view = context.GetData<ISnapshotView>(PerformanceDataConstants.SnapshotView);
         // Without a find provider or navigator the node is loaded but nothing is shown.
@@ -59,9 +59,9 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
         {
           // The cast assumes the view's find provider is the threshold callee finder; any other
           // provider throws here.
-          var prov = ((CalleeViewTreeNodeFinderWithThreshold)view.FindProvider);
-          prov.FindPaths(node);
-          view.Navigator.Navigate(prov);
+          var finder = ((CalleeViewTreeNodeFinderWithThreshold)view.FindProvider);
+          finder.FindPaths(node);
+          view.Navigator.Navigate(finder);
         }
       }
     }

@@ -34,10 +34,10 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
                                                                               s => s.Length <= 0 ? "The string must not be empty." : null);
       if (form.ShowDialog())
       {
-        string[] res = form.Value.Split('/');
+        string[] parts = form.Value.Split('/');
         // Two or more parts are accepted; anything after the second slash is ignored, so
         // "1A2F/3/x" still works.
-        if (res.Length < 2)
+        if (parts.Length < 2)
         {
           MessageBox.ShowError("Parameters are not parseable");
           return;
@@ -46,9 +46,9 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
         int section;
         // Offset is parsed as hex without prefix, section as decimal; either failing gives the
         // same error.
-        bool p1 = long.TryParse(res[0], NumberStyles.HexNumber, null, out offset);
-        bool p2 = int.TryParse(res[1], out section);
-        if (!p1 || !p2)
+        bool offsetParsed = long.TryParse(parts[0], NumberStyles.HexNumber, null, out offset);
+        bool sectionParsed = int.TryParse(parts[1], out section);
+        if (!offsetParsed || !sectionParsed)
         {
           MessageBox.ShowError("Parameters are not parseable");
           return;
@@ -57,8 +57,8 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
         PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot);
         if (snapshot == null)
           return;
-        CallTreeSectionOffset csectOffset = CallTreeSectionOffset.Construct(offset, section);
-        CallTreeSectionNode node = snapshot.LoadFunctionNode(csectOffset);
+        CallTreeSectionOffset sectionOffset = CallTreeSectionOffset.Construct(offset, section);
+        CallTreeSectionNode node = snapshot.LoadFunctionNode(sectionOffset);
         Execute(node, context);
       }
     }
@@ -77,15 +77,15 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
       ITabRootBuilder tabRootBuilder = snapshot.ComponentContainer.GetComponent<ITabRootBuilder>();
       // The tree node is built before the builder null check, since CanCreateCallTreeNodeTabRoot
       // takes the wrapped node.
-      var node2 = SnapshotTreeNode.CreateNode(new[] { node }, snapshot);
+      var treeNode = SnapshotTreeNode.CreateNode(new[] { node }, snapshot);
       if (tabRootBuilder == null)
         return;
       // Some nodes cannot be tab roots; the action then ends silently with no message.
-      if (!tabRootBuilder.CanCreateCallTreeNodeTabRoot(node2))
+      if (!tabRootBuilder.CanCreateCallTreeNodeTabRoot(treeNode))
         return;
       // The current view's root and the view itself are passed so the new tab is built relative to
       // what is open now.
-      var tabRoot = tabRootBuilder.CreateCallTreeNodeTabRoot(node2, view.Root, view, false);
+      var tabRoot = tabRootBuilder.CreateCallTreeNodeTabRoot(treeNode, view.Root, view, false);
 
       if (tabRoot != null)
         performanceTabTracker.CreateTab(tabRoot, ViewType.CalleeTree, selectTab:true, setFocus: true);
