@@ -62,26 +62,26 @@ namespace JetBrains.dotTrace.Viewer.Actions
 
     public void Execute(IDataContext context, DelegateExecute nextExecute)
     {
-      var data = context.GetData(PerformanceDataConstants.SnapshotView)?.FocusedNode?.Data as ICallTreeNode<IMeasureNode>;
+      var focusedCall = context.GetData(PerformanceDataConstants.SnapshotView)?.FocusedNode?.Data as ICallTreeNode<IMeasureNode>;
       if (_param == PREV_RECURSION_NODE)
       {
-        if (data != null && data.HasParents)
+        if (focusedCall != null && focusedCall.HasParents)
         {
           // Breadth-first walk up the call tree: ancestors nearer the focused node are dequeued
           // before more distant ones.
-          var queue = new Queue<ICallTreeNode<IMeasureNode>>(data.GetParents());
+          var queue = new Queue<ICallTreeNode<IMeasureNode>>(focusedCall.GetParents());
           while (queue.Count > 0)
           {
             var parent = queue.Dequeue();
             // Stops at the first ancestor whose FId matches the focused node's, that is, the
             // nearest enclosing instance of the same function.
-            if (NodeLogic.FId(parent) == NodeLogic.FId(data))
+            if (NodeLogic.FId(parent) == NodeLogic.FId(focusedCall))
               break;
             // A node with several parents enqueues all of them, so one ancestor can be visited
             // more than once.
             if (parent.HasParents)
-              foreach (var parent2 in parent.GetParents())
-                queue.Enqueue(parent2);
+              foreach (var grandparent in parent.GetParents())
+                queue.Enqueue(grandparent);
           }
         }
       }

@@ -36,11 +36,11 @@ namespace JetBrains.dotTrace.Viewer.Actions
     /// </summary>
     protected bool CheckCondition(IDataContext context)
     {
-      PerformanceSnapshot data1 = context.GetData(SnapShotApi.Performance.DataConstants.Snapshot);
-      SystemModulesSnapshotComponent moduleData = data1?.ComponentContainer.TryGetComponent<SystemModulesSnapshotComponent>();
-      ISnapshotView data2 = context.GetData(PerformanceDataConstants.SnapshotView);
+      PerformanceSnapshot snapshot = context.GetData(SnapShotApi.Performance.DataConstants.Snapshot);
+      SystemModulesSnapshotComponent systemModules = snapshot?.ComponentContainer.TryGetComponent<SystemModulesSnapshotComponent>();
+      ISnapshotView view = context.GetData(PerformanceDataConstants.SnapshotView);
       ITreeNodeWalker walker = GetWalker(context);
-      return moduleData != null && data2 != null && !(data2 is PlainView) && data2.FocusedNode != null && walker != null;
+      return systemModules != null && view != null && !(view is PlainView) && view.FocusedNode != null && walker != null;
     }
 
     /// <summary>
@@ -49,13 +49,13 @@ namespace JetBrains.dotTrace.Viewer.Actions
     /// </summary>
     protected void ExecuteNext(IDataContext context, DelegateExecute nextExecute)
     {
-      ISnapshotView data = context.GetData(PerformanceDataConstants.SnapshotView);
-      IAbstractTreeNode nextNode = GetWalker(context).GetNextNode(data.FocusedNode);
+      ISnapshotView view = context.GetData(PerformanceDataConstants.SnapshotView);
+      IAbstractTreeNode nextNode = GetWalker(context).GetNextNode(view.FocusedNode);
       // A null result means there is nowhere to go, so the focus stays unchanged instead of being
       // cleared.
       if (nextNode == null)
         return;
-      data.FocusedNode = nextNode;
+      view.FocusedNode = nextNode;
     }
 
     /// <summary>
@@ -63,11 +63,11 @@ namespace JetBrains.dotTrace.Viewer.Actions
     /// </summary>
     protected void ExecutePrev(IDataContext context, DelegateExecute nextExecute)
     {
-      ISnapshotView data = context.GetData(PerformanceDataConstants.SnapshotView);
-      IAbstractTreeNode previousNode = GetWalker(context).GetPreviousNode(data.FocusedNode);
+      ISnapshotView view = context.GetData(PerformanceDataConstants.SnapshotView);
+      IAbstractTreeNode previousNode = GetWalker(context).GetPreviousNode(view.FocusedNode);
       if (previousNode == null)
         return;
-      data.FocusedNode = previousNode;
+      view.FocusedNode = previousNode;
     }
 
     public virtual bool Update(IDataContext context, ActionPresentation presentation, DelegateUpdate nextUpdate)

@@ -41,12 +41,12 @@ namespace JetBrains.dotTrace.Viewer.Actions
             var value = !manager.FilterZeroPercent.Value;
             manager.FilterZeroPercent.SetValue(value);
             
-            var cc = context.GetData(ApplicationDataConstants.ComponentContainerForFactoring);
+            var componentContainer = context.GetData(ApplicationDataConstants.ComponentContainerForFactoring);
             // Usage is tracked only when a component container is in the data context; the toggle
             // itself happens either way.
-            if (cc != null)
+            if (componentContainer != null)
             {
-                ActivityTrackingManagerHelper.TrackRunAction(cc, "FilterZeroPercent", value.ToString());
+                ActivityTrackingManagerHelper.TrackRunAction(componentContainer, "FilterZeroPercent", value.ToString());
             }
         }
 

@@ -34,11 +34,11 @@ namespace JetBrains.dotTrace.Viewer.Actions.OpenActions
     {
       // The on-close saver can veto closing; when it does, the snapshot manager is never asked to
       // close.
-      var activityShutdownEngine = context.GetDotTraceComponent<DotTraceSnapshotOnCloseSaver>();
-      if (!activityShutdownEngine.CanClose())
+      var onCloseSaver = context.GetDotTraceComponent<DotTraceSnapshotOnCloseSaver>();
+      if (!onCloseSaver.CanClose())
         return;
-      ISnapshotManager componentContainer = context.GetComponent<ISnapshotManager>();
-      componentContainer.Close();
+      ISnapshotManager snapshotManager = context.GetComponent<ISnapshotManager>();
+      snapshotManager.Close();
     }
   }
 

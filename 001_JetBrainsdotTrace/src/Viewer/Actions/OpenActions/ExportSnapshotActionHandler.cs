@@ -35,8 +35,8 @@ namespace JetBrains.dotTrace.Viewer.Actions.OpenActions
     public bool Update(IDataContext context, ActionPresentation presentation,
         DelegateUpdate nextUpdate)
     {
-      var sshot = context.GetData(DataConstants.Snapshot);
-      if (sshot == null)
+      var snapshot = context.GetData(DataConstants.Snapshot);
+      if (snapshot == null)
         return false;
 
       var recentSnapshotItem = context.GetData(DataConstants.RecentSnapshot);
@@ -45,7 +45,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.OpenActions
 
       // A snapshot without a structure validator, or one that fails validation, can be neither
       // saved nor located.
-      var validator = sshot.ComponentContainer.TryGetComponent<ISnapshotStructureValidator>();
+      var validator = snapshot.ComponentContainer.TryGetComponent<ISnapshotStructureValidator>();
       if (validator == null || !validator.IsSnapshotValid)
         return false;
 
@@ -66,8 +66,8 @@ namespace JetBrains.dotTrace.Viewer.Actions.OpenActions
     // Repeats Update's null checks, because Execute can be reached without a preceding Update.
     public void Execute(IDataContext context, DelegateExecute nextExecute)
     {
-      var sshot = context.GetData(DataConstants.Snapshot);
-      if (sshot == null)
+      var snapshot = context.GetData(DataConstants.Snapshot);
+      if (snapshot == null)
         return;
 
       var recentSnapshotItem = context.GetData(DataConstants.RecentSnapshot);
@@ -79,12 +79,12 @@ namespace JetBrains.dotTrace.Viewer.Actions.OpenActions
         // The callback runs with the path the user chose. It locks the snapshot to that path, then
         // marks the recent-list entry as saved, so the next Update switches the action to locate
         // mode.
-        context.GetComponent<ISnapshotManager>().SaveSnapshotAs(sshot,
+        context.GetComponent<ISnapshotManager>().SaveSnapshotAs(snapshot,
           savedSnapshotPath =>
               {
-                sshot.LockWithMe(savedSnapshotPath);
-                var component2 = context.GetDotTraceComponent<IRecentSnapshotsStorage>();
-                component2.TrySetSnapshotAsSaved(recentSnapshotItem, savedSnapshotPath);
+                snapshot.LockWithMe(savedSnapshotPath);
+                var recentSnapshotsStorage = context.GetDotTraceComponent<IRecentSnapshotsStorage>();
+                recentSnapshotsStorage.TrySetSnapshotAsSaved(recentSnapshotItem, savedSnapshotPath);
               }, recentSnapshotItem.CreateExportFileName());
       }
       else

@@ -39,10 +39,10 @@ namespace JetBrains.dotTrace.Viewer.Actions.OpenActions
 
     public void Execute(IDataContext context, DelegateExecute nextExecute)
     {
-      var data = context.GetData(DataConstants.Snapshot);
-      var component = context.GetComponent<TimelineWpfSnapshotViewer>();
+      var snapshot = context.GetData(DataConstants.Snapshot);
+      var timelineViewer = context.GetComponent<TimelineWpfSnapshotViewer>();
       // Hands over the snapshot's index file; the two optional arguments are left null.
-      component.Open(data.IndexFile, null, null);
+      timelineViewer.Open(snapshot.IndexFile, null, null);
     }
   }
 }

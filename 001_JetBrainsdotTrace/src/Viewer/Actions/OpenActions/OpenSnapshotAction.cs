@@ -30,9 +30,9 @@ namespace JetBrains.dotTrace.Viewer.Actions.OpenActions
 
     public void Execute(IDataContext context, DelegateExecute nextExecute)
     {
-      var component1 = context.GetComponent<ISnapshotManagerUi>();
-      var component2 = context.GetComponent<SnapshotOpener>();
-      var path = component1.OpenSnapshotDialog();
+      var snapshotManagerUi = context.GetComponent<ISnapshotManagerUi>();
+      var snapshotOpener = context.GetComponent<SnapshotOpener>();
+      var path = snapshotManagerUi.OpenSnapshotDialog();
       // A null path means the dialog was cancelled, so nothing is opened.
       if (path != null)
       {
@@ -44,7 +44,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.OpenActions
             .OpenInExternalViewerOrShowError(path, null, SnapshotOpenReason.ViewerOpenDialog.ToString());
         }
         else
-          component2.Open(path, null, "int");
+          snapshotOpener.Open(path, null, "int");
       }
     }
   }
