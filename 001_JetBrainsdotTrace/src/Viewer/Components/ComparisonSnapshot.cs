@@ -118,7 +118,7 @@ namespace JetBrains.dotTrace.Viewer.Components
 
       var activeView = tabData.TabRoot;
       var selectedViews =
-        myTabTracker.PerformanceTabs.Select(w => w.TabRoot).Where(currentTabRoot => currentTabRoot != activeView)
+        myTabTracker.PerformanceTabs.Select(tab => tab.TabRoot).Where(currentTabRoot => currentTabRoot != activeView)
         .Where(IsProperViewForComparison);
       // Each item captures the active view at menu-build time, so the diff uses that tab even if
       // the selection changes before the item is clicked.
@@ -228,8 +228,8 @@ namespace JetBrains.dotTrace.Viewer.Components
     /// </summary>
     private void CompareWithRemoteView(ITabRoot activeRoot, ComparisonRemoteProperties.RemoteView remoteView)
     {
-      var ld = Lifetime.Define(lifetimeParent: myLifetime);
-      var anotherSnapshot = (PerformanceSnapshot) mySnapshotManager.OpenAside(ld.Lifetime, remoteView.SnapshotIndexFile);
+      var remoteSnapshotLifetime = Lifetime.Define(lifetimeParent: myLifetime);
+      var anotherSnapshot = (PerformanceSnapshot) mySnapshotManager.OpenAside(remoteSnapshotLifetime.Lifetime, remoteView.SnapshotIndexFile);
       if (anotherSnapshot == null) return;
 
       var anotherRoot = remoteView.CreateRoot(anotherSnapshot);
@@ -237,7 +237,7 @@ namespace JetBrains.dotTrace.Viewer.Components
       if (anotherRoot == null)
       {
         ShowDiffFailedError("Unable to recreate a remote view. Probably you have specified the diff result tab");
-        ld.Terminate();
+        remoteSnapshotLifetime.Terminate();
         return;
       }
 
@@ -246,7 +246,7 @@ namespace JetBrains.dotTrace.Viewer.Components
       if (newTabRoot == null)
       {
         ShowDiffFailedError(errorMessage);
-        ld.Terminate();
+        remoteSnapshotLifetime.Terminate();
       }
       else
       {
@@ -254,7 +254,7 @@ namespace JetBrains.dotTrace.Viewer.Components
         // aside. The failure paths above terminate it at once.
         myTabTracker
           .CreateTab(newTabRoot, ViewType.Detailed, true)
-          .AddAction(ld.Terminate);
+          .AddAction(remoteSnapshotLifetime.Terminate);
       }
     }
 

@@ -78,13 +78,13 @@ namespace JetBrains.dotTrace.Viewer.Components
                                   return true;
                                 var tempSnapshotIndexFilePath = recentSnapshotItem.IndexFilePath.Value;
                                 
-                                var canClose = MessageBox.ShowYesNoCancel(UIResources.SaveSnapshot_Question);
-                                if (canClose != null)
+                                var saveAnswer = MessageBox.ShowYesNoCancel(UIResources.SaveSnapshot_Question);
+                                if (saveAnswer != null)
                                 {
                                   // On Yes, the result of the save dialog decides whether closing
                                   // proceeds. The temporary files are deleted only in the save
                                   // callback, after the record is marked as saved.
-                                  if (canClose.GetValueOrDefault())
+                                  if (saveAnswer.GetValueOrDefault())
                                     return mySnapshotManager.SaveSnapshotAs(mySnapshotInfo,
                                                                    savedSnapshotPath =>
                                                                      {
@@ -109,8 +109,8 @@ namespace JetBrains.dotTrace.Viewer.Components
     /// </summary>
     private void DeleteTemporarySnapshotFromDisk(FileSystemPath indexFilePath, [CanBeNull] IRecentSnapshot recentSnapshotToDelete = null)
     {
-      var ltd = Lifetime.Define(Lifetime.Eternal, "Advise once lifetime");
-      mySnapshotManager.CurrentSnapshot.Change.Advise(ltd.Lifetime, arg =>
+      var adviseOnce = Lifetime.Define(Lifetime.Eternal, "Advise once lifetime");
+      mySnapshotManager.CurrentSnapshot.Change.Advise(adviseOnce.Lifetime, arg =>
       {
         if (arg.HasOld && arg.HasNew && arg.New == null && arg.Old != null)
         {
@@ -122,7 +122,7 @@ namespace JetBrains.dotTrace.Viewer.Components
               mySnapshotsInfoStorage.TryRemoveSnapshot(recentSnapshotToDelete);
             }
           });
-          ltd.Terminate();
+          adviseOnce.Terminate();
         }
       });
     }

@@ -19,20 +19,20 @@ namespace JetBrains.dotTrace.Viewer.Components
     public const string SamplingMode = "Sampling";
     public const string TracingMode = "Tracing";
 
-    public SnapshotRemoteProperties(Lifetime lt,
-      [NotNull] PerformanceSnapshot shot, 
+    public SnapshotRemoteProperties(Lifetime lifetime,
+      [NotNull] PerformanceSnapshot snapshot, 
       [NotNull] IRemotePropertyRegistrator remotePropertyRegistrator,
       [NotNull] ILegacyRemotePropertyRegistrator legacyRemotePropertyRegistrator)
     {
-      if (shot == null) throw new ArgumentNullException("shot");
+      if (snapshot == null) throw new ArgumentNullException("snapshot");
       if (remotePropertyRegistrator == null) throw new ArgumentNullException("remotePropertyRegistrator");
 
-      legacyRemotePropertyRegistrator.Register(lt, "Snapshot", () => shot.PresentableName());
+      legacyRemotePropertyRegistrator.Register(lifetime, "Snapshot", () => snapshot.PresentableName());
       // These strings must match what ComparisonSnapshot compares remote snapshot types against.
-      legacyRemotePropertyRegistrator.Register(lt, "SnapshotType", () => shot.IsSamplingMode ? SamplingMode : TracingMode);
+      legacyRemotePropertyRegistrator.Register(lifetime, "SnapshotType", () => snapshot.IsSamplingMode ? SamplingMode : TracingMode);
       // The path is captured once at registration; a later save to another location does not
       // update it.
-      remotePropertyRegistrator.RegisterProperty(lt, "SnapshotFullPath", new Property<string>("SnapshotPath", shot.LastSavedLocation.FullPath));
+      remotePropertyRegistrator.RegisterProperty(lifetime, "SnapshotFullPath", new Property<string>("SnapshotPath", snapshot.LastSavedLocation.FullPath));
     }
   }
 }

@@ -57,12 +57,12 @@ namespace JetBrains.dotTrace.Viewer.Components
             sb.AppendFormat("Sections #: {0}\n", currentSnapshot.RawSnapshot.Groups.Length);
             ex.Data["Snapshot storage"] = sb.ToString();
 
-            var section = currentSnapshot.Environment;
+            var environment = currentSnapshot.Environment;
             sb.Length = 0;
-            sb.AppendFormat("Command line: {0}\n", section.CommandLine);
-            sb.AppendFormat("OS: {0}\n", section.OsName);
-            sb.AppendFormat("Profiler: {0}\n", section.BuildVersion);
-            sb.AppendFormat(".NET runtime: {0}\n", section.RuntimeName);
+            sb.AppendFormat("Command line: {0}\n", environment.CommandLine);
+            sb.AppendFormat("OS: {0}\n", environment.OsName);
+            sb.AppendFormat("Profiler: {0}\n", environment.BuildVersion);
+            sb.AppendFormat(".NET runtime: {0}\n", environment.RuntimeName);
             ex.Data["Snapshot environment"] = sb.ToString();
 
             var tracker = currentSnapshot.ComponentContainer.TryGetComponent<PerformanceTabTracker>();
@@ -72,15 +72,15 @@ namespace JetBrains.dotTrace.Viewer.Components
                 return;
             }
 
-            var data = tracker.ActiveTabDataSink.Value;
+            var tabData = tracker.ActiveTabDataSink.Value;
             // No active tab yet, so the tab line is skipped.
-            if (data == null)
+            if (tabData == null)
             {
                 return;
             }
-            var viewType = data.ActiveTab.GetValue().Type;
+            var viewType = tabData.ActiveTab.GetValue().Type;
             sb.Length = 0;
-            sb.AppendFormat("Tab: {0}/{1}\n", data.TabRoot.Name, viewType);
+            sb.AppendFormat("Tab: {0}/{1}\n", tabData.TabRoot.Name, viewType);
             ex.Data["Snapshot tab"] = sb.ToString();
         }
     }

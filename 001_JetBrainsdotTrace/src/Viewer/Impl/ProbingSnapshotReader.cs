@@ -128,10 +128,10 @@ namespace JetBrains.dotTrace.Viewer.Impl
     /// <summary>
     /// Null or empty messages are ignored so AuxMessage keeps its previous value.
     /// </summary>
-    private void SaveText(string str)
+    private void SaveText(string message)
     {
-      if (!string.IsNullOrEmpty(str))
-        AuxMessage = str;
+      if (!string.IsNullOrEmpty(message))
+        AuxMessage = message;
     }
   }
 }

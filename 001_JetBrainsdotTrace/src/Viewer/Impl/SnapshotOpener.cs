@@ -29,11 +29,11 @@ namespace JetBrains.dotTrace.Viewer.Impl
   [ShellComponent(Instantiation.DemandInitialization)]
   public class SnapshotOpener
   {
-    [NotNull] private readonly ISnapshotManager SnapshotMgr;
+    [NotNull] private readonly ISnapshotManager mySnapshotMgr;
     [NotNull] private readonly ISnapshotManagerUi mySnapshotMgrUi;
     [NotNull] private readonly IUIApplication myUiApp;
-    [NotNull] private readonly WorkerThreadShop ThreadShop;
-    [NotNull] private readonly IRemoteInstanceManager ResourcesMgr;
+    [NotNull] private readonly WorkerThreadShop myThreadShop;
+    [NotNull] private readonly IRemoteInstanceManager myRemoteInstanceManager;
     [NotNull] private readonly PerformanceSnapshotViewer mySnapshotViewer;
     [NotNull] private readonly ILogger myLogger;
 
@@ -44,15 +44,15 @@ namespace JetBrains.dotTrace.Viewer.Impl
       [NotNull] ISnapshotManagerUi snapshotMgrUi,
       [NotNull] IUIApplication uiApp,
       [NotNull] WorkerThreadShop threadShop,
-      [NotNull] IRemoteInstanceManager resourcesMgr,
+      [NotNull] IRemoteInstanceManager remoteInstanceManager,
       [NotNull] PerformanceSnapshotViewer snapshotViewer,
       [NotNull] ILogger logger)
     {
-      SnapshotMgr = snapshotMgr;
+      mySnapshotMgr = snapshotMgr;
       mySnapshotMgrUi = snapshotMgrUi;
       myUiApp = uiApp;
-      ThreadShop = threadShop;
-      ResourcesMgr = resourcesMgr;
+      myThreadShop = threadShop;
+      myRemoteInstanceManager = remoteInstanceManager;
       mySnapshotViewer = snapshotViewer;
       myLogger = logger;
     }
@@ -74,14 +74,14 @@ namespace JetBrains.dotTrace.Viewer.Impl
       try
       {
         // Matches the current snapshot by index file or by its last saved location.
-        if (HaveThisSnapshotLoadedInCurrentInstance(SnapshotMgr, indexFile))
+        if (HaveThisSnapshotLoadedInCurrentInstance(mySnapshotMgr, indexFile))
           // opening snapshot that is already opened in current instance.
           return false;
 
         // A snapshot already opened in a standalone legacy viewer instance is passed to that
         // viewer.
-        if (RemoteInstancesManagerEx.SnapshotAlreadyOpened(ResourcesMgr, indexFile) &&
-            PerformanceSnapshotViewer.IsOpenedInStandaloneLegacyViewer(ResourcesMgr, indexFile))
+        if (RemoteInstancesManagerEx.SnapshotAlreadyOpened(myRemoteInstanceManager, indexFile) &&
+            PerformanceSnapshotViewer.IsOpenedInStandaloneLegacyViewer(myRemoteInstanceManager, indexFile))
         {
           mySnapshotViewer.Open(indexFile);
           return false;
@@ -89,11 +89,11 @@ namespace JetBrains.dotTrace.Viewer.Impl
 
         // Probing and conversion only run when no snapshot is loaded; otherwise the file goes to
         // the separate viewer.
-        if (SnapshotMgr.CurrentSnapshot.Value == null)
+        if (mySnapshotMgr.CurrentSnapshot.Value == null)
         {
-          var checkLoadSuccess = new ProbingSnapshotReader();
-          var checkLoadRes = checkLoadSuccess.ProbeLoad(indexFile);
-          switch (checkLoadRes)
+          var probingReader = new ProbingSnapshotReader();
+          var probeResult = probingReader.ProbeLoad(indexFile);
+          switch (probeResult)
           {
             case ProbingSnapshotReader.ProbeResult.Mismatch:
               // The converted copy sits next to the source; if it already exists, conversion is
@@ -110,7 +110,7 @@ namespace JetBrains.dotTrace.Viewer.Impl
                   TaskThreadAffinity.MainThread,
                   myUiApp.Threading,
                   myUiApp.WindowsHookManager,
-                  ThreadShop,
+                  myThreadShop,
                   parentWin32Window,
                   (lifetime, cancelable, session) =>
                   {
@@ -144,22 +144,22 @@ namespace JetBrains.dotTrace.Viewer.Impl
               indexFile = outputFile;
               break;
             case ProbingSnapshotReader.ProbeResult.CancelReading:
-              mySnapshotMgrUi.ShowError("The format of the snapshot file is not recognized", checkLoadSuccess.AuxMessage);
+              mySnapshotMgrUi.ShowError("The format of the snapshot file is not recognized", probingReader.AuxMessage);
               return true;
             case ProbingSnapshotReader.ProbeResult.TimelineFormat:
-              mySnapshotMgrUi.ShowError("Unable to open the snapshot.", checkLoadSuccess.AuxMessage);
+              mySnapshotMgrUi.ShowError("Unable to open the snapshot.", probingReader.AuxMessage);
               return true;
             // No access and read failures share one message; the detail is in AuxMessage.
             case ProbingSnapshotReader.ProbeResult.NoAccess:
             case ProbingSnapshotReader.ProbeResult.CantRead:
-              mySnapshotMgrUi.ShowError("Cannot read snapshot file", checkLoadSuccess.AuxMessage);
+              mySnapshotMgrUi.ShowError("Cannot read snapshot file", probingReader.AuxMessage);
               return true;
             case ProbingSnapshotReader.ProbeResult.MultifileNotFound:
-              mySnapshotMgrUi.ShowError(checkLoadSuccess.AuxMessage);
+              mySnapshotMgrUi.ShowError(probingReader.AuxMessage);
               return true;
           }
           // Reached for Continue and after Mismatch.
-          SnapshotMgr.Open(indexFile, presentableSnapshotName, reason);
+          mySnapshotMgr.Open(indexFile, presentableSnapshotName, reason);
           return true;
         }
 
@@ -176,9 +176,9 @@ namespace JetBrains.dotTrace.Viewer.Impl
       return true;
     }
 
-    private static bool HaveThisSnapshotLoadedInCurrentInstance([NotNull] ISnapshotManager ssMgr, [NotNull] FileSystemPath indexFile)
+    private static bool HaveThisSnapshotLoadedInCurrentInstance([NotNull] ISnapshotManager snapshotManager, [NotNull] FileSystemPath indexFile)
     {
-      var currentSnapshot = ssMgr.CurrentSnapshot.Value;
+      var currentSnapshot = snapshotManager.CurrentSnapshot.Value;
       return currentSnapshot != null && (currentSnapshot.IndexFile == indexFile || currentSnapshot.LastSavedLocation == indexFile);
     }
   }
