@@ -47,7 +47,7 @@ namespace JetBrains.dotTrace.Viewer.Actions
 
     private readonly string _param;
 
-    public GotoRecursiveInstanceAction(string param) => this._param = param;
+    public GotoRecursiveInstanceAction(string param) => _param = param;
 
     /// <summary>
     /// Always returns false, so the action system reports this action as unavailable.

@@ -23,7 +23,7 @@ namespace JetBrains.dotTrace.Viewer.Actions
   {
     protected DataConstant<ITreeNodeWalker> myWalker;
 
-    protected NavigateGroup(DataConstant<ITreeNodeWalker> walker) => this.myWalker = walker;
+    protected NavigateGroup(DataConstant<ITreeNodeWalker> walker) => myWalker = walker;
 
     protected ITreeNodeWalker GetWalker(IDataContext context)
     {

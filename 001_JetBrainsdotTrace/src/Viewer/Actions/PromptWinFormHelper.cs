@@ -35,10 +35,10 @@ namespace JetBrains.dotTrace.Viewer.Actions
       if (hookMgr == null) throw new ArgumentNullException("hookMgr");
       if (uiApp == null) throw new ArgumentNullException("uiApp");
       if (validators == null) throw new ArgumentNullException("validators");
-      this.myMainWindow = mainWindow;
-      this.myHookMgr = hookMgr;
-      this.myUIApp = uiApp;
-      this.myValidators = validators;
+      myMainWindow = mainWindow;
+      myHookMgr = hookMgr;
+      myUIApp = uiApp;
+      myValidators = validators;
     }
 
     /// <summary>
@@ -48,10 +48,10 @@ namespace JetBrains.dotTrace.Viewer.Actions
     public PromptWinForm GetForm([NotNull] string title, [NotNull] string label,
       [NotNull] string defaultValue, [CanBeNull] Func<string, string> validator)
     {
-      return new PromptWinForm(IMainWindowWin32Ex.TryGetActiveWin32Window(this.myMainWindow), title, label,
-        defaultValue, validator, this.myHookMgr,
-        this.myValidators,
-        this.myUIApp);
+      return new PromptWinForm(IMainWindowWin32Ex.TryGetActiveWin32Window(myMainWindow), title, label,
+        defaultValue, validator, myHookMgr,
+        myValidators,
+        myUIApp);
     }
   }
 }

@@ -35,7 +35,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
         if (uint.TryParse(form.Value, out threadId))
         {
           PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot);
-          PerformanceTabTracker performanceTabTracker = ((PerformanceTabTracker) snapshot.ComponentContainer.GetComponent<PerformanceTabTracker>());
+          PerformanceTabTracker performanceTabTracker = snapshot.ComponentContainer.GetComponent<PerformanceTabTracker>();
           var root = snapshot.ComponentContainer.GetComponent<ViewingServices.Persistence.ITabRootBuilder>().BuildThreadTabRoot(threadId);
           // The new tab is selected and focused straight away.
           performanceTabTracker.CreateTab(root, ViewType.CalleeTree, true, true);

@@ -20,7 +20,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
       SnapshotViewBase viewBase = context.GetData<ISnapshotView>(PerformanceDataConstants.SnapshotView) as SnapshotViewBase;
       // Same condition as the Execute branch below, so the enabled state and the output stay in
       // step.
-      return viewBase != null && (viewBase.TreeStructureProvider is CalleeTreeStructureProvider);
+      return viewBase != null && viewBase.TreeStructureProvider is CalleeTreeStructureProvider;
     }
 
     public void Execute(Application.DataContext.IDataContext context, Application.UI.Actions.DelegateExecute nextExecute)

@@ -40,7 +40,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
 
       Console.WriteLine("Node " + node.Signature.ToString(FunctionSignature.Options.Full) + " has " + children.Count() + " children");
       // Keyed by the first storage node's offset; two children sharing that offset make Add throw.
-      CollectionUtil.ForEach(children, child => map.Add((child.GetStorageNodes().First()).Offset, child as PerformanceTreeNodeBase));
+      CollectionUtil.ForEach(children, child => map.Add(child.GetStorageNodes().First().Offset, child as PerformanceTreeNodeBase));
 
       var keys = map.Keys;
       // The comparison orders the offsets ascending before printing.

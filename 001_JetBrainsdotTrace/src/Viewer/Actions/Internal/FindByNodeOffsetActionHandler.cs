@@ -59,7 +59,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
         {
           // The cast assumes the view's find provider is the threshold callee finder; any other
           // provider throws here.
-          var finder = ((CalleeViewTreeNodeFinderWithThreshold)view.FindProvider);
+          var finder = (CalleeViewTreeNodeFinderWithThreshold)view.FindProvider;
           finder.FindPaths(node);
           view.Navigator.Navigate(finder);
         }

@@ -73,7 +73,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
       if (snapshot == null || view == null)
         return;
 
-      PerformanceTabTracker performanceTabTracker = ((PerformanceTabTracker) snapshot.ComponentContainer.GetComponent<PerformanceTabTracker>());
+      PerformanceTabTracker performanceTabTracker = snapshot.ComponentContainer.GetComponent<PerformanceTabTracker>();
       ITabRootBuilder tabRootBuilder = snapshot.ComponentContainer.GetComponent<ITabRootBuilder>();
       // The tree node is built before the builder null check, since CanCreateCallTreeNodeTabRoot
       // takes the wrapped node.
