@@ -25,7 +25,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
       ISnapshotView snapshotView = context.GetData<ISnapshotView>(PerformanceDataConstants.SnapshotView);
       // Enabled only when the focused node is a measured call-tree node; zero-folded nodes are
       // excluded, so Execute can rely on a real node.
-      ICallTreeNode<IMeasureNode> node = (snapshotView != null ? snapshotView.FocusedNode : null) != null ? snapshotView.FocusedNode.Data as ICallTreeNode<IMeasureNode> : null;
+      ICallTreeNode<IMeasureNode> node = snapshotView?.FocusedNode?.Data as ICallTreeNode<IMeasureNode>;
       return node != null && !(node is ZeroFoldedNode);
     }
 
@@ -33,7 +33,7 @@ namespace JetBrains.dotTrace.Viewer.Actions.Internal
     {
       PerformanceSnapshot snapshot = context.GetData<PerformanceSnapshot>(SnapShotApi.Performance.DataConstants.Snapshot);
       ISnapshotView snapshotView = context.GetData<ISnapshotView>(PerformanceDataConstants.SnapshotView);
-      ICallTreeNode<IMeasureNode> node = (snapshotView != null ? snapshotView.FocusedNode : null) != null ? snapshotView.FocusedNode.Data as ICallTreeNode<IMeasureNode> : null;
+      ICallTreeNode<IMeasureNode> node = snapshotView?.FocusedNode?.Data as ICallTreeNode<IMeasureNode>;
       ICallTreeNode<IMeasureNode> root = snapshotView.Root;
       // Both counts are keyed by the function id of the node, so they count every occurrence of
       // that function, not just this node.
