@@ -13,11 +13,11 @@ namespace JetBrains.dotTrace.Viewer.Actions
     [ActionGroup(ActionGroupInsertStyles.InsertAround, Id = 5683, Text = "&Help")]
     public class DotTraceHelpActionGroup : IAction
     {
-        public DotTraceHelpActionGroup(ShowEnterLicenseAction license, SubmitFeedbackOrReportBugAction submitter,
+        public DotTraceHelpActionGroup(ShowEnterLicenseAction license, SubmitFeedbackOrReportBugAction submitFeedback,
                                        ProductPageAction productPage,
                                        JetBrains.Application.StdApplicationUI.About.AboutBoxAction about,
                                        Separator s1, DotTraceHelpContentsAction contents, Separator s2,
-                                       Application.UI.ActionSystem.Actions.ShowLogAction logger)
+                                       Application.UI.ActionSystem.Actions.ShowLogAction showLog)
         {
         }
     }

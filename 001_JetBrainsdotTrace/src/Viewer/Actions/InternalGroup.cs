@@ -26,7 +26,7 @@ namespace JetBrains.dotTrace.Viewer.Actions
             DebugDumpFoldContentActionHandler debugDumpFoldContent,
             DumpChildrenOffsetsActionHandler dumpChildrenOffsets,
             ShowNodeSsCounterAction showNodeSsCounter,
-            ThrowExceptionAction throwManyExceptions,
+            ThrowExceptionAction throwException,
             DebugCheckSnapshotStructureActionHandler debugCheckSnapshotStructure,
             DebugCheckSigtreeActionHandler debugCheckSigtree,
             ToggleBacktracesModeActionHandler toggleBacktracesMode,

@@ -15,11 +15,11 @@ namespace JetBrains.dotTrace.Viewer.Actions
             NavigatePrevUnfilteredNodeAction prevUnfiltered,
             Separator s1,
             CallTreeNavigateNextInterestingNodeAction nextInteresting,
-            NavigatePrevImportantNodeAction prevIntersting,
+            NavigatePrevImportantNodeAction prevInteresting,
             Separator s2,
             Navigate2NextSiblingActionHandler nextSibling,
             Navigate2PrevSiblingActionHandler prevSibling,
-            Navigate2SubtreeRootActionHandler nextSubtreeRoot)
+            Navigate2SubtreeRootActionHandler subtreeRoot)
         {
         }
     }

@@ -19,21 +19,21 @@ namespace JetBrains.dotTrace.Viewer.Actions
         /// Children appear in parameter order, with s1 to s3 drawing the dividers between sections.
         /// </summary>
         public ViewActionGroup(
-            OpenSpecialGroup opener,
+            OpenSpecialGroup openInNewTab,
             NavigateActionGroup navigation,
             Separator s1,
-            ShowHideZeroPercentActionHandler zeroer,
+            ShowHideZeroPercentActionHandler zeroPercent,
             Separator s2,
-            FoldSelectionActionHandler folder,
-            FoldCalleesInPlainViewActionHandler folderPlain,
+            FoldSelectionActionHandler foldSelection,
+            FoldCalleesInPlainViewActionHandler foldCalleesInPlainView,
             QuickInfoActionHandler properties,
             ShowOptionsAction options,
-            DebugInfoActionHandler debugProps,
+            DebugInfoActionHandler debugInfo,
             Separator s3,
             SampleWindowActionHandler sampleWindow,
             SnapshotOverviewActionHandler overview,
             SourceViewWindowActionHandler sourceView,
-            SubsystemBarWindowActionHandler subs)
+            SubsystemBarWindowActionHandler subsystemBar)
         {
         }
     }
