@@ -23,18 +23,18 @@ namespace JetBrains.dotTrace.BuildScript
     /// throws if more than one subplatform has that name.
     /// </summary>
     [BuildStep]
-    public static IEnumerable<StandaloneLauncherHostInPackageArtifact> DotTraceShellLauncher(AllAssembliesOnSources allassSrc)
+    public static IEnumerable<StandaloneLauncherHostInPackageArtifact> DotTraceShellLauncher(AllAssembliesOnSources allAssemblies)
     {
-      var subplatform = allassSrc.Subplatforms.SingleOrDefault(s => s.Name == DotTraceViewSubplatform.Name);
+      var subplatform = allAssemblies.Subplatforms.SingleOrDefault(s => s.Name == DotTraceViewSubplatform.Name);
       if (subplatform == null)
         yield break;
 
-      var icon = DotTraceClipartHelpers.GetIcon(subplatform, allassSrc.ProductHomeDir, "DotTraceView.ico");
+      var icon = DotTraceClipartHelpers.GetIcon(subplatform, allAssemblies.ProductHomeDir, "DotTraceView.ico");
       // Each splash picks the EAP or release art from GlobalDefines.IsEap. The normal and high-DPI
       // files are combined into one image set below.
-      var splash = DotTraceClipartHelpers.GetSplash(subplatform, allassSrc.ProductHomeDir, GlobalDefines.IsEap, "dotTraceViewerAbout.png");
-      var splashHighDpi = DotTraceClipartHelpers.GetSplash(subplatform, allassSrc.ProductHomeDir, GlobalDefines.IsEap, "dotTraceViewerAboutHighDpi.png");
-      var documentIcon = DotTraceClipartHelpers.GetIcon(subplatform, allassSrc.ProductHomeDir, "TimelineDocumentIcon.ico");
+      var splash = DotTraceClipartHelpers.GetSplash(subplatform, allAssemblies.ProductHomeDir, GlobalDefines.IsEap, "dotTraceViewerAbout.png");
+      var splashHighDpi = DotTraceClipartHelpers.GetSplash(subplatform, allAssemblies.ProductHomeDir, GlobalDefines.IsEap, "dotTraceViewerAboutHighDpi.png");
+      var documentIcon = DotTraceClipartHelpers.GetIcon(subplatform, allAssemblies.ProductHomeDir, "TimelineDocumentIcon.ico");
 
       yield return CreateHostArtifact(icon, RasterDeviceImages.FromTwoStreams(splash, splashHighDpi), documentIcon);
     }
@@ -61,13 +61,13 @@ namespace JetBrains.dotTrace.BuildScript
     /// nothing if the subplatform is missing.
     /// </summary>
     [BuildStep]
-    public static IEnumerable<SubplatformFileForPackagingFast> InjectProductIcon(AllAssembliesOnSources allass)
+    public static IEnumerable<SubplatformFileForPackagingFast> InjectProductIcon(AllAssembliesOnSources allAssemblies)
     {
-      var subplatform = allass.Subplatforms.SingleOrDefault(s => s.Name == DotTraceViewSubplatform.Name);
+      var subplatform = allAssemblies.Subplatforms.SingleOrDefault(s => s.Name == DotTraceViewSubplatform.Name);
       if (subplatform == null)
         yield break;
 
-      var iconFilePath = DotTraceClipartHelpers.GetClipartFilePath(subplatform, allass.ProductHomeDir, "DotTrace.ico");
+      var iconFilePath = DotTraceClipartHelpers.GetClipartFilePath(subplatform, allAssemblies.ProductHomeDir, "DotTrace.ico");
       yield return new SubplatformFileForPackagingFast(subplatform.Name,
                                            ImmutableFileItem.CreateFromDisk(iconFilePath).WithRelativePath(GlobalDefines.StandaloneHostIconFile),
                                            PackageFileRole.None);

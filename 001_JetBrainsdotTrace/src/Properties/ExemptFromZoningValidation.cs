@@ -11,11 +11,11 @@ namespace JetBrains.dotTrace.Properties
     /// validation.
     /// </summary>
     [Build.BuildStep]
-    public static ZonesValidationResult.PackageZoningInvalid MyZoningIsInvalid(AllAssembliesOnEverything allass)
+    public static ZonesValidationResult.PackageZoningInvalid MyZoningIsInvalid(AllAssembliesOnEverything allAssemblies)
     {
       var assembly = Assembly.GetExecutingAssembly();
 
-      return ZonesValidationResult.PackageZoningInvalid.CreateForPackageOfAssembly(assembly, allass);
+      return ZonesValidationResult.PackageZoningInvalid.CreateForPackageOfAssembly(assembly, allAssemblies);
     }
   }
 }
