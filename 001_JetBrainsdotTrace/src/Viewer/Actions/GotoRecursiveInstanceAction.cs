@@ -39,15 +39,15 @@ namespace JetBrains.dotTrace.Viewer.Actions
   public class GotoRecursiveInstanceAction : IExecutableAction
   {
     /// <summary>
-    /// Parameter values compared against _param; any value other than PREV_RECURSION_NODE takes the
+    /// Parameter values compared against myDirection; any value other than PREV_RECURSION_NODE takes the
     /// "next" branch.
     /// </summary>
     internal const string NEXT_RECURSION_NODE = "GotoNextRecursiveInstance";
     internal const string PREV_RECURSION_NODE = "GotoPrevRecursiveInstance";
 
-    private readonly string _param;
+    private readonly string myDirection;
 
-    public GotoRecursiveInstanceAction(string param) => _param = param;
+    public GotoRecursiveInstanceAction(string direction) => myDirection = direction;
 
     /// <summary>
     /// Always returns false, so the action system reports this action as unavailable.
@@ -63,7 +63,7 @@ namespace JetBrains.dotTrace.Viewer.Actions
     public void Execute(IDataContext context, DelegateExecute nextExecute)
     {
       var focusedCall = context.GetData(PerformanceDataConstants.SnapshotView)?.FocusedNode?.Data as ICallTreeNode<IMeasureNode>;
-      if (_param == PREV_RECURSION_NODE)
+      if (myDirection == PREV_RECURSION_NODE)
       {
         if (focusedCall != null && focusedCall.HasParents)
         {
