@@ -21,13 +21,13 @@ namespace JetBrains.dotTrace.Viewer.Actions
   /// </summary>
   public class NavigateGroup
   {
-    protected DataConstant<ITreeNodeWalker> myWalker;
+    protected DataConstant<ITreeNodeWalker> myWalkerConstant;
 
-    protected NavigateGroup(DataConstant<ITreeNodeWalker> walker) => myWalker = walker;
+    protected NavigateGroup(DataConstant<ITreeNodeWalker> walkerConstant) => myWalkerConstant = walkerConstant;
 
     protected ITreeNodeWalker GetWalker(IDataContext context)
     {
-      return context.GetData(myWalker);
+      return context.GetData(myWalkerConstant);
     }
 
     /// <summary>

@@ -25,11 +25,11 @@ namespace JetBrains.dotTrace.Viewer.Components
       if (commandLine.NonKeyedParameters.Count <= 0)
         return;
 
-      var snapshotName = FileSystemPath.TryParse(commandLine.NonKeyedParameters[0]);
+      var snapshotPath = FileSystemPath.TryParse(commandLine.NonKeyedParameters[0]);
       var presentableSnapshotName = commandLine.TryGetKeyValue(@"SnapshotName");
       var reason = commandLine.TryGetKeyValue(@"Reason");
 
-      if (!snapshotName.IsNullOrEmpty())
+      if (!snapshotPath.IsNullOrEmpty())
       {
         threading.Queue(
           lifetime,
@@ -38,7 +38,7 @@ namespace JetBrains.dotTrace.Viewer.Components
           {
             // If the snapshot fails to open, the application shuts down, reporting SUCCESS as its
             // status.
-            if (!opener.Open(snapshotName, presentableSnapshotName, reason))
+            if (!opener.Open(snapshotPath, presentableSnapshotName, reason))
             {
               shutdownRequests.ShutdownRequested(ApplicationShutdownRequests.ShutdownErrorStatus.SUCCESS);
             }
