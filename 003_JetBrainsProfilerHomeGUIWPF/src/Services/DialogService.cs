@@ -159,42 +159,41 @@ namespace JetBrains.Profiler.Home.GUI.WPF.Services
         private unsafe Window TryGetOwnerWindow(object owner)
         {
             var ownerHandle = myModalState.GetDialogOwnerHandle(myThreading, new NullMainWindow(myLifetime));
-            var mainWindow = WindowUtil.TryGetWpfWindow(ownerHandle.ToPointer());
+            var modalOwnerWindow = WindowUtil.TryGetWpfWindow(ownerHandle.ToPointer());
 
-            return owner as Window ?? mainWindow ?? global::System.Windows.Application.Current.MainWindow;
+            return owner as Window ?? modalOwnerWindow ?? global::System.Windows.Application.Current.MainWindow;
         }
 
         public async Task<string> ShowSaveFileDialog(object owner = null, SaveFileDialogOptions options = null)
         {
-            // Despite its name this holds the starting directory; an unparsable or missing
-            // directory becomes an empty path and is then passed as null so the dialog uses its
-            // default location.
-            var ownerHandle = FileSystemPath.TryParse(options?.Directory, FileSystemPathInternStrategy.INTERN);
+            // An unparsable or missing starting directory becomes an empty path and is then passed
+            // as null so the dialog uses its default location.
+            var directory = FileSystemPath.TryParse(options?.Directory, FileSystemPathInternStrategy.INTERN);
             // With no options or no filters, an empty filter list is passed rather than null.
             var filters = options?.Filters?.Select(filter => new ChooseFileType(filter.Extensions.ToArray(), filter.Name)).ToArray()
                           ?? Array.Empty<ChooseFileType>();
 
-            var file = myFileDialogs.BrowseForSaveFile(options?.Title, filters, ownerHandle.IsNotEmpty ? ownerHandle : null, null);
+            var file = myFileDialogs.BrowseForSaveFile(options?.Title, filters, directory.IsNotEmpty ? directory : null, null);
             // Returns null when the user cancels.
             return file?.FullPath;
         }
 
         public async Task<string> ShowOpenFileDialog(object owner = null, OpenFileDialogOptions options = null)
         {
-            var ownerHandle = FileSystemPath.TryParse(options?.Directory, FileSystemPathInternStrategy.INTERN);
+            var directory = FileSystemPath.TryParse(options?.Directory, FileSystemPathInternStrategy.INTERN);
             var filters = options?.Filters?.Select(filter => new ChooseFileType(filter.Extensions.ToArray(), filter.Name)).ToArray()
                           ?? Array.Empty<ChooseFileType>();
 
-            var file = myFileDialogs.BrowseForOpenFile(options?.Title, filters, ownerHandle.IsNotEmpty ? ownerHandle : null);
+            var file = myFileDialogs.BrowseForOpenFile(options?.Title, filters, directory.IsNotEmpty ? directory : null);
             return file?.FullPath;
         }
 
         public async Task<string> ShowOpenFolderDialog(object owner = null, OpenFolderDialogOptions options = null)
         {
-            var ownerHandle = FileSystemPath.TryParse(options?.Directory, FileSystemPathInternStrategy.INTERN);
+            var directory = FileSystemPath.TryParse(options?.Directory, FileSystemPathInternStrategy.INTERN);
 
-            var file = myFileDialogs.BrowseForFolder(options?.Title, ownerHandle.IsNotEmpty ? ownerHandle : null, null);
-            return file?.FullPath;
+            var folder = myFileDialogs.BrowseForFolder(options?.Title, directory.IsNotEmpty ? directory : null, null);
+            return folder?.FullPath;
         }
 
         /// <summary>
