@@ -175,7 +175,7 @@ namespace JetBrains.Profiler.Home.GUI.WPF.Views
     /// The input hook sees key presses made while the pointer is outside this app. Key code 27 is
     /// Escape, which cancels the drag.
     /// </summary>
-    private void Action(WindowsMessageEventArgs args)
+    private void OnHookInputMessage(WindowsMessageEventArgs args)
     {
       if ((args.Message == WindowsMessage.KEYDOWN || args.Message == WindowsMessage.SYSKEYDOWN) && (int)args.WParam == 27)
       {
@@ -234,7 +234,7 @@ namespace JetBrains.Profiler.Home.GUI.WPF.Views
     {
       myDragLifetimeDef = Lifetime.Define(nameof(WindowFinderView));
       myHookManager = new WindowsHookManager(myDragLifetimeDef.Lifetime, JetDispatcher.CurrentDispatcher);
-      myHookManager.AdviseInputMessage(myDragLifetimeDef.Lifetime, Action);
+      myHookManager.AdviseInputMessage(myDragLifetimeDef.Lifetime, OnHookInputMessage);
     }
 
     private void StartTargetsSearch(MouseEventArgs e)
