@@ -172,12 +172,12 @@ namespace JetBrains.Profiler.Home.GUI.WPF.Views
     }
 
     /// <summary>
-    /// The input hook sees key presses made while the pointer is outside this app. Key code 27 is
-    /// Escape, which cancels the drag.
+    /// The input hook sees key presses made while the pointer is outside this app. Escape cancels
+    /// the drag.
     /// </summary>
     private void OnHookInputMessage(WindowsMessageEventArgs args)
     {
-      if ((args.Message == WindowsMessage.KEYDOWN || args.Message == WindowsMessage.SYSKEYDOWN) && (int)args.WParam == 27)
+      if ((args.Message == WindowsMessage.KEYDOWN || args.Message == WindowsMessage.SYSKEYDOWN) && (int)args.WParam == (int)System.Windows.Forms.Keys.Escape)
       {
         myLogger.LogMessage(LoggingLevel.INFO, "Diagnosed ONHOOK key down");
         mySelectedPid = -1;
