@@ -61,11 +61,11 @@ namespace JetBrains.Profiler.Home.GUI.WPF.Common
       if (isVisible)
       {
         // revert to prev height
-        GridLength? deltaHeight = GetPrevRowHeight(element);
+        GridLength? prevHeight = GetPrevRowHeight(element);
         // No saved height means the row was never hidden here, so it keeps its current height.
-        if (deltaHeight.HasValue)
+        if (prevHeight.HasValue)
         {
-          grid.RowDefinitions[row].Height = deltaHeight.Value;
+          grid.RowDefinitions[row].Height = prevHeight.Value;
         }
       }
       else
