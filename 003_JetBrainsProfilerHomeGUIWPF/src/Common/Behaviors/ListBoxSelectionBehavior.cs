@@ -34,13 +34,13 @@ public class ListBoxSelectionBehavior : Behavior<ListBox>
   protected override void OnAttached()
   {
     base.OnAttached();
-    AssociatedObject.PreviewMouseDown += OnPointerPressed;
+    AssociatedObject.PreviewMouseDown += OnPreviewMouseDown;
     AssociatedObject.PreviewKeyDown += OnKeyDown;
   }
 
   protected override void OnDetaching()
   {
-    AssociatedObject.PreviewMouseDown -= OnPointerPressed;
+    AssociatedObject.PreviewMouseDown -= OnPreviewMouseDown;
     AssociatedObject.PreviewKeyDown -= OnKeyDown;
     base.OnDetaching();
   }
@@ -52,14 +52,14 @@ public class ListBoxSelectionBehavior : Behavior<ListBox>
       e.Handled = true;
   }
 
-  private void OnPointerPressed(object sender, MouseButtonEventArgs e)
+  private void OnPreviewMouseDown(object sender, MouseButtonEventArgs e)
   {
     var position = e.GetPosition(AssociatedObject);
     var hitTestResult = VisualTreeHelper.HitTest(AssociatedObject, position);
     // The element hit may be deep inside the item template, so the search walks up to its
     // ListBoxItem container.
-    var result = hitTestResult?.VisualHit?.FindVisualParent<ListBoxItem>();
-    if (result != null && !GetIsSelectable(result))
+    var item = hitTestResult?.VisualHit?.FindVisualParent<ListBoxItem>();
+    if (item != null && !GetIsSelectable(item))
       e.Handled = true;
   }
 }
