@@ -142,7 +142,7 @@ namespace JetBrains.Profiler.Home.GUI.WPF.Services
                 alwaysShowText);
             // The control shares dialogLifetime, so it is torn down together with the subscription
             // when a result is accepted.
-            dialogWindow.Content = this.myTopLevelControlFactory.CreateControl(dialogLifetime.Lifetime, dialogVm).Control;
+            dialogWindow.Content = myTopLevelControlFactory.CreateControl(dialogLifetime.Lifetime, dialogVm).Control;
             dialogWindow.DataContext = dialogVm;
             dialogWindow.Owner = TryGetOwnerWindow(owner);
             dialogWindow.ShowDialog();
@@ -231,7 +231,7 @@ namespace JetBrains.Profiler.Home.GUI.WPF.Services
           }
 
           var dialogVm = new WizardVm(wizardLifetime.Lifetime, pages, resultSignal);
-          wizardWindow.Content = this.myTopLevelControlFactory.CreateControl(wizardLifetime.Lifetime, dialogVm).Control;
+          wizardWindow.Content = myTopLevelControlFactory.CreateControl(wizardLifetime.Lifetime, dialogVm).Control;
           wizardWindow.DataContext = dialogVm;
           wizardWindow.Owner = TryGetOwnerWindow(owner);
           wizardWindow.ShowDialog();
