@@ -172,12 +172,12 @@ namespace JetBrains.Profiler.Home.GUI.WPF.Views
     }
 
     /// <summary>
-    /// The input hook sees key presses made while the pointer is outside this app. Key code 27 is
-    /// Escape, which cancels the drag.
+    /// The input hook sees key presses made while the pointer is outside this app. Escape cancels
+    /// the drag.
     /// </summary>
-    private void Action(WindowsMessageEventArgs args)
+    private void OnHookInputMessage(WindowsMessageEventArgs args)
     {
-      if ((args.Message == WindowsMessage.KEYDOWN || args.Message == WindowsMessage.SYSKEYDOWN) && (int)args.WParam == 27)
+      if ((args.Message == WindowsMessage.KEYDOWN || args.Message == WindowsMessage.SYSKEYDOWN) && (int)args.WParam == (int)System.Windows.Forms.Keys.Escape)
       {
         myLogger.LogMessage(LoggingLevel.INFO, "Diagnosed ONHOOK key down");
         mySelectedPid = -1;
@@ -234,7 +234,7 @@ namespace JetBrains.Profiler.Home.GUI.WPF.Views
     {
       myDragLifetimeDef = Lifetime.Define(nameof(WindowFinderView));
       myHookManager = new WindowsHookManager(myDragLifetimeDef.Lifetime, JetDispatcher.CurrentDispatcher);
-      myHookManager.AdviseInputMessage(myDragLifetimeDef.Lifetime, Action);
+      myHookManager.AdviseInputMessage(myDragLifetimeDef.Lifetime, OnHookInputMessage);
     }
 
     private void StartTargetsSearch(MouseEventArgs e)
