@@ -249,7 +249,7 @@ namespace JetBrains.dotTrace.TreeControl
       Rectangle imageBound;
       var activeImage = GetActiveImage(AvalonAndWinFormsInterop.ToWinFormsPoint(point), out imageBound);
       // The tooltip area is the image's bounds, so the tooltip belongs to that image only.
-      return Task.FromResult(activeImage?.ToolTip == null ? null : (ITooltipInfo)TooltipInfos.FromText(activeImage.ToolTip).FromArea(AvalonAndWinFormsInterop.ToJetPhysicalRect(imageBound), (Control)this.TreeControl));
+      return Task.FromResult(activeImage?.ToolTip == null ? null : (ITooltipInfo)TooltipInfos.FromText(activeImage.ToolTip).FromArea(AvalonAndWinFormsInterop.ToJetPhysicalRect(imageBound), TreeControl));
     }
   }
 }

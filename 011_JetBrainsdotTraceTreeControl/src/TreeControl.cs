@@ -76,13 +76,13 @@ namespace JetBrains.dotTrace.TreeControl
             myOuterNodeRenderers = new List<ITreeControlNodeRenderer>();
 
             myVScrollBar.Minimum = 0;
-			myVScrollBar.Maximum = (int) 214748364;
+			myVScrollBar.Maximum = 214748364;
             myVScrollBar.ValueChanged += OnVScrollBarValueChanged;
             myVScrollBar.VisibleChanged += OnScrollBarVisibleChanged;
             myVScrollBar.Dock = DockStyle.Right;
 
             myHScrollBar.Minimum = 0;
-            myHScrollBar.Maximum = (int) 214748364;
+            myHScrollBar.Maximum = 214748364;
             myHScrollBar.ValueChanged += OnHScrollBarValueChanged;
             myHScrollBar.VisibleChanged += OnScrollBarVisibleChanged;
             myHScrollBar.Dock = DockStyle.Bottom;
@@ -368,7 +368,7 @@ namespace JetBrains.dotTrace.TreeControl
             // the track.
             if ((long) myVScrollBar.LargeChange + newvOffset > myVScrollBar.Maximum)
             {
-                newvOffset = (int) (myVScrollBar.Maximum - myVScrollBar.LargeChange);
+                newvOffset = myVScrollBar.Maximum - myVScrollBar.LargeChange;
             }
             if (newvOffset < 0) newvOffset = 0;
             if (myVScrollBar.Value != newvOffset)
@@ -412,10 +412,10 @@ namespace JetBrains.dotTrace.TreeControl
                 myHScrollBar.LargeChange = (int) ((long) myHScrollBar.Maximum * ClientSize.Width / maxWidth);
                 if ((long) myHScrollBar.LargeChange + myHScrollBar.Value > myHScrollBar.Maximum)
                 {
-                    myHScrollBar.Value = (int) (myHScrollBar.Maximum - myHScrollBar.LargeChange);
+                    myHScrollBar.Value = myHScrollBar.Maximum - myHScrollBar.LargeChange;
                 }
                 // A small step is 1/30 of the full range, however wide the content is.
-                myHScrollBar.SmallChange = (int) (myHScrollBar.Maximum/30);
+                myHScrollBar.SmallChange = myHScrollBar.Maximum/30;
                 
             }
         }
@@ -446,7 +446,7 @@ namespace JetBrains.dotTrace.TreeControl
                 myVScrollBar.LargeChange = (int) ((long) myVScrollBar.Maximum * ClientSize.Height / maxHeight);
                 if ((long) myVScrollBar.LargeChange + myVScrollBar.Value > myVScrollBar.Maximum)
                 {
-                    myVScrollBar.Value = (int) (myVScrollBar.Maximum - myVScrollBar.LargeChange);
+                    myVScrollBar.Value = myVScrollBar.Maximum - myVScrollBar.LargeChange;
                 }
                 // A small step equals one row in bar units. The mouse wheel scales this step as
                 // well.
@@ -972,8 +972,8 @@ namespace JetBrains.dotTrace.TreeControl
             {
                 // get native values into client coordinates
                 point =
-                    PointToClient(new Point((short) (int) Macros.LOWORD(m.LParam),
-                                            (short) (int) Macros.HIWORD(m.LParam)));
+                    PointToClient(new Point((short) Macros.LOWORD(m.LParam),
+                                            (short) Macros.HIWORD(m.LParam)));
             }
             // points outside the contained rectangle are ignored
             if (ClientRectangle.Contains(point))
