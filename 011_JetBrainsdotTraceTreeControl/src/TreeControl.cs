@@ -850,8 +850,6 @@ namespace JetBrains.dotTrace.TreeControl
                 return;
             }
 
-            AbstractTreeNode maxNode;
-
             // For multi-column roots, a width that is already nonzero is kept, and per-row fitting
             // is skipped.
             if (Root is MultiColumnsTreeNode && _maxNodeWidth != 0 
@@ -885,10 +883,8 @@ namespace JetBrains.dotTrace.TreeControl
                     }
                 }
 
-                maxNode = maxWidthNode;
-                
-                // An empty processed list leaves maxNode null here.
-                _maxNodeWidth = maxNode.PreferredWidth;
+                // An empty processed list leaves maxWidthNode null here.
+                _maxNodeWidth = maxWidthNode.PreferredWidth;
             }
 
             UpdateHScrollBar();
@@ -924,8 +920,7 @@ namespace JetBrains.dotTrace.TreeControl
             StartTransaction();
             try
             {
-                var handler = ExpandedChanged;
-                handler?.Invoke(this, node);
+                ExpandedChanged?.Invoke(this, node);
             }
             finally
             {
