@@ -40,9 +40,9 @@ namespace JetBrains.dotTrace.TreeControl
       {
         // The object is clipped to the row width, so the next object starts at most one pixel past
         // the row's right edge.
-        var notLess = Math.Min(width, bounds.Width);
+        var clippedWidth = Math.Min(width, bounds.Width);
 
-        Rectangle objectBounds = new Rectangle(left, bounds.Top, notLess, bounds.Height);
+        Rectangle objectBounds = new Rectangle(left, bounds.Top, clippedWidth, bounds.Height);
 
         presentableObject.DrawContent(objectBounds, gc, myRenderParams.Value);
 

@@ -101,23 +101,23 @@ namespace JetBrains.dotTrace.TreeControl
 
             if (visibleNodes.Count > 0)
             {
-              var lastVisiblenodeIndex = _treeCtrl.IndexByNode(visibleNodes[visibleNodes.Count - 1]);
+              var lastVisibleNodeIndex = _treeCtrl.IndexByNode(visibleNodes[visibleNodes.Count - 1]);
 
-              AbstractTreeNode lastVisiblenode;
+              AbstractTreeNode pageDownNode;
               // Page Down focuses the row just below the visible area, or the last row, and
               // scrolls it to the top.
-              if (_treeCtrl.Nodes.Count == lastVisiblenodeIndex + 1)
+              if (_treeCtrl.Nodes.Count == lastVisibleNodeIndex + 1)
               {
-                lastVisiblenode = _treeCtrl.NodeByIndex(lastVisiblenodeIndex);
+                pageDownNode = _treeCtrl.NodeByIndex(lastVisibleNodeIndex);
               }
               else
               {
-                lastVisiblenode = _treeCtrl.NodeByIndex(lastVisiblenodeIndex + 1);
+                pageDownNode = _treeCtrl.NodeByIndex(lastVisibleNodeIndex + 1);
               }
 
-              lastVisiblenode.Focused = true;
+              pageDownNode.Focused = true;
 
-              _treeAlignment.ShowNodeTop(lastVisiblenode);
+              _treeAlignment.ShowNodeTop(pageDownNode);
             }
 
             e.Handled = true;
@@ -128,23 +128,23 @@ namespace JetBrains.dotTrace.TreeControl
 
             if (visibleNodes.Count > 0)
             {
-              var firstvisiblenodeIndex = _treeCtrl.IndexByNode(visibleNodes[0]);
+              var firstVisibleNodeIndex = _treeCtrl.IndexByNode(visibleNodes[0]);
 
-              AbstractTreeNode firstvisiblenode;
+              AbstractTreeNode pageUpNode;
               // Page Up focuses the row above the visible area, stopping at row 1, and scrolls it
               // to the bottom.
-              if (firstvisiblenodeIndex == 1)
+              if (firstVisibleNodeIndex == 1)
               {
-                firstvisiblenode = _treeCtrl.NodeByIndex(firstvisiblenodeIndex);
+                pageUpNode = _treeCtrl.NodeByIndex(firstVisibleNodeIndex);
               }
               else
               {
-                firstvisiblenode = _treeCtrl.NodeByIndex(firstvisiblenodeIndex - 1);
+                pageUpNode = _treeCtrl.NodeByIndex(firstVisibleNodeIndex - 1);
               }
 
-              firstvisiblenode.Focused = true;
+              pageUpNode.Focused = true;
 
-              _treeAlignment.ShowNodeBottom(firstvisiblenode);
+              _treeAlignment.ShowNodeBottom(pageUpNode);
             }
 
             e.Handled = true;

@@ -125,13 +125,13 @@ namespace JetBrains.dotTrace.TreeControl
       {
         foreach (ActiveImage img in ActiveImages)
         {
-          Image expl = img.IsPressed ? img.PressedImage : img.IsHot ? img.HotImage : img.IsSelected ? img.SelectedImage : img.NormalImage;
-          if (expl == null && img.IsSelected)
-            expl = img.SelectedImage;
-          if (expl == null)
-            expl = img.NormalImage;
-          int vertPadding = (16 - expl.Height) / 2;
-          int imgSide = Math.Max(expl.Height, bounds.Height - ourImageMargin - vertPadding);
+          Image stateImage = img.IsPressed ? img.PressedImage : img.IsHot ? img.HotImage : img.IsSelected ? img.SelectedImage : img.NormalImage;
+          if (stateImage == null && img.IsSelected)
+            stateImage = img.SelectedImage;
+          if (stateImage == null)
+            stateImage = img.NormalImage;
+          int vertPadding = (16 - stateImage.Height) / 2;
+          int imgSide = Math.Max(stateImage.Height, bounds.Height - ourImageMargin - vertPadding);
 
           if (img == origin)
             return new Rectangle(current, bounds.Top + (bounds.Height - imgSide) / 2, imgSide, imgSide);
@@ -160,7 +160,7 @@ namespace JetBrains.dotTrace.TreeControl
       {
         foreach (ActiveImage img in ActiveImages)
         {
-          Image expl = 
+          Image stateImage = 
             img.IsPressed ? img.PressedImage : 
             img.IsHot ? img.HotImage : 
             img.IsSelected ? img.SelectedImage :
@@ -168,18 +168,18 @@ namespace JetBrains.dotTrace.TreeControl
 
           // Falls back to the selected, then the normal, image when the chosen state has no bitmap
           // of its own.
-          if (expl == null && img.IsSelected)
-            expl = img.SelectedImage;
+          if (stateImage == null && img.IsSelected)
+            stateImage = img.SelectedImage;
 
-          if (expl == null)
-            expl = img.NormalImage;
+          if (stateImage == null)
+            stateImage = img.NormalImage;
 
           // Pads images shorter than 16 pixels: a 12-pixel image in a 20-pixel row gets padding 2
           // and side max(12, 20 - 2 - 2) = 16.
-          int vertPadding = (16 - expl.Height) / 2;
-          int imgSide = Math.Max(expl.Height, bounds.Height - ourImageMargin - vertPadding);
+          int vertPadding = (16 - stateImage.Height) / 2;
+          int imgSide = Math.Max(stateImage.Height, bounds.Height - ourImageMargin - vertPadding);
 
-          gc.Graphics.DrawImage(expl, current, bounds.Top + (bounds.Height - imgSide) / 2, imgSide, imgSide);
+          gc.Graphics.DrawImage(stateImage, current, bounds.Top + (bounds.Height - imgSide) / 2, imgSide, imgSide);
           current += imgSide;
         }
         current += ourImageMargin;

@@ -331,8 +331,8 @@ namespace JetBrains.dotTrace.TreeControl
             // pixels proportionally. Example: with 1000 px of content and the bar at a quarter of
             // Maximum, the offset becomes 250 px. The long keeps Maximum times the length from
             // overflowing int.
-            long v = VerticalLength;
-            _vOffset = (int) (v * myVScrollBar.Value / myVScrollBar.Maximum);
+            long maxHeight = VerticalLength;
+            _vOffset = (int) (maxHeight * myVScrollBar.Value / myVScrollBar.Maximum);
 
             VertOffsetChanged?.Invoke(this, EventArgs.Empty);
             Invalidate();
@@ -821,15 +821,15 @@ namespace JetBrains.dotTrace.TreeControl
         {
             if (node == null) throw new ArgumentNullException(nameof(node));
             var outerSpaceBounds = GetNodeOuterSpace(node);
-            foreach (var myOuterNodeRenderer in myOuterNodeRenderers)
+            foreach (var outerNodeRenderer in myOuterNodeRenderers)
             {
-                var width = myOuterNodeRenderer.GetOccupiedWidth(node);
+                var width = outerNodeRenderer.GetOccupiedWidth(node);
                 // Each overlay renderer takes its width off both sides of the remaining space and
                 // gets a slot of that width at the new right edge. Order follows the renderer
                 // list.
                 outerSpaceBounds.Inflate(-width, 0);
                 yield return new Tuple<ITreeControlNodeRenderer, Rectangle>
-                    (myOuterNodeRenderer,
+                    (outerNodeRenderer,
                      new Rectangle(outerSpaceBounds.Right,
                                    outerSpaceBounds.Top,
                                    width,
@@ -1065,7 +1065,7 @@ namespace JetBrains.dotTrace.TreeControl
         {
             if (node.HasMouse)
             {
-                if (myOuterNodeRenderers.Any(rendrer => rendrer.ReactOnMouseMove))
+                if (myOuterNodeRenderers.Any(renderer => renderer.ReactOnMouseMove))
                 {
                     // A hovered node reacts only when the mouse lies within its level width, where
                     // the overlays are drawn.

@@ -52,11 +52,11 @@ namespace JetBrains.dotTrace.TreeControl.TreeControlSupport
     public void ShowNodeBottom(AbstractTreeNode node)
     {
       // Scrolls so the row below is also visible; the last row aligns to itself.
-      var anode = (node.NodeIndex < myOwner.Nodes.Count - 1)
+      var bottomNode = (node.NodeIndex < myOwner.Nodes.Count - 1)
                        ? myOwner.Nodes[node.NodeIndex + 1] 
                        : node;
 
-      Rectangle r = myOwner.GetNodeBounds(anode);
+      Rectangle r = myOwner.GetNodeBounds(bottomNode);
       // Skipped when the client area is shorter than a row, where the offset would be meaningless.
       if (myOwner.ClientSize.Height >= r.Height)
       {

@@ -37,10 +37,10 @@ namespace JetBrains.dotTrace.TreeControl.TreeControlSupport
       // index 0 is the root.
       int index = (node as AbstractTreeNode).NodeIndex;
       bool rootVisible = ((AbstractTreeNode)node).TreeControl.RootVisible;
-      IAbstractTreeNode newnode = null;
+      IAbstractTreeNode previousNode = null;
       if (index > 0 && index <= ((AbstractTreeNode)node).TreeControl.Nodes.Count)
-        newnode = (index > 1 || rootVisible) ? ((AbstractTreeNode)node).TreeControl.Nodes[index - 1] : null;
-      return newnode;
+        previousNode = (index > 1 || rootVisible) ? ((AbstractTreeNode)node).TreeControl.Nodes[index - 1] : null;
+      return previousNode;
     }
   }
 }
