@@ -796,9 +796,9 @@ namespace JetBrains.dotTrace.TreeControl
         private Rectangle GetNodeOuterSpace(AbstractTreeNode node)
         {
             Rectangle bounds = GetNodeBounds(node);
-            // The overlay area runs from the row's left edge to the node's level width minus 16
-            // px.
-            return new Rectangle(bounds.X, bounds.Y, node.RealLevelWidth - 16, bounds.Height);
+            // The overlay area runs from the row's left edge to the node's level width minus one
+            // level offset.
+            return new Rectangle(bounds.X, bounds.Y, node.RealLevelWidth - AbstractTreeNode.cLevelOffset, bounds.Height);
         }
 
 
