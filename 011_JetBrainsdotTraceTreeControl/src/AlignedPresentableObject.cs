@@ -6,7 +6,6 @@ using JetBrains.UI.RichText;
 using JetBrains.Util.Media;
 using JetBrains.Util.NetFX.Interop.GraphicsContainers;
 using JetBrains.Util.NetFX.Media.Colors;
-using Graphics = JetBrains.UI.Extensions.GraphicsExRuntime;
 using GraphicsEx = JetBrains.UI.Extensions.GraphicsEx;
 using GraphicsExRuntime = JetBrains.UI.Extensions.GraphicsExRuntime;
 using Rectangle = System.Drawing.Rectangle;
