@@ -248,11 +248,11 @@ namespace JetBrains.dotTrace.TreeControl
 
     public abstract Point MouseLocation { get; protected set; }
 
-    public virtual void OnMouseLeave(object control, EventArgs empty)
+    public virtual void OnMouseLeave(object control, EventArgs e)
     {
     }
 
-    public virtual void OnMouseEnter(object control, EventArgs empty)
+    public virtual void OnMouseEnter(object control, EventArgs e)
     {
     }
 

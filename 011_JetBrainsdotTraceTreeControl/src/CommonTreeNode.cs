@@ -105,9 +105,9 @@ namespace JetBrains.dotTrace.TreeControl
 
     public override Point MouseLocation { get; protected set; }
 
-    public override void OnMouseLeave(object control, EventArgs empty)
+    public override void OnMouseLeave(object control, EventArgs e)
     {
-      base.OnMouseLeave(control, empty);
+      base.OnMouseLeave(control, e);
 
       HasMouse = false;
 
@@ -118,9 +118,9 @@ namespace JetBrains.dotTrace.TreeControl
         Invalidate();
     }
 
-    public override void OnMouseEnter(object control, EventArgs empty)
+    public override void OnMouseEnter(object control, EventArgs e)
     {
-      base.OnMouseEnter(control, empty);
+      base.OnMouseEnter(control, e);
 
       HasMouse = true;
 

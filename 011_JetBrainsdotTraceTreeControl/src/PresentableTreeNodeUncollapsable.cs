@@ -20,15 +20,15 @@ namespace JetBrains.dotTrace.TreeControl
     /// <summary>
     /// Uses one image for every state, so the node looks the same whether expanded or collapsed.
     /// </summary>
-    public void SetStructureImage(Image empty)
+    public void SetStructureImage(Image image)
     {
-      myMainExpImage = new ActiveImage(empty, empty);
+      myMainExpImage = new ActiveImage(image, image);
       myMainExpImage.Click += actioned;
-      myMainCollImage = new ActiveImage(empty, empty);
+      myMainCollImage = new ActiveImage(image, image);
       myMainCollImage.Click += actioned;
 
       myEmptyChildImage = false;
-      NoChildrenImageA = new ActiveImage(empty);
+      NoChildrenImageA = new ActiveImage(image);
 
       PresentableObject.AddImage(NoChildrenImageA);
     }
