@@ -40,9 +40,9 @@ namespace JetBrains.dotTrace.TreeControl
       {
         // The object is clipped to the row width, so the next object starts at most one pixel past
         // the row's right edge.
-        var notLess = Math.Min(width, bounds.Width);
+        var clippedWidth = Math.Min(width, bounds.Width);
 
-        Rectangle objectBounds = new Rectangle(left, bounds.Top, notLess, bounds.Height);
+        Rectangle objectBounds = new Rectangle(left, bounds.Top, clippedWidth, bounds.Height);
 
         presentableObject.DrawContent(objectBounds, gc, myRenderParams.Value);
 
@@ -105,9 +105,9 @@ namespace JetBrains.dotTrace.TreeControl
 
     public override Point MouseLocation { get; protected set; }
 
-    public override void OnMouseLeave(object control, EventArgs empty)
+    public override void OnMouseLeave(object control, EventArgs e)
     {
-      base.OnMouseLeave(control, empty);
+      base.OnMouseLeave(control, e);
 
       HasMouse = false;
 
@@ -118,9 +118,9 @@ namespace JetBrains.dotTrace.TreeControl
         Invalidate();
     }
 
-    public override void OnMouseEnter(object control, EventArgs empty)
+    public override void OnMouseEnter(object control, EventArgs e)
     {
-      base.OnMouseEnter(control, empty);
+      base.OnMouseEnter(control, e);
 
       HasMouse = true;
 
@@ -249,7 +249,7 @@ namespace JetBrains.dotTrace.TreeControl
       Rectangle imageBound;
       var activeImage = GetActiveImage(AvalonAndWinFormsInterop.ToWinFormsPoint(point), out imageBound);
       // The tooltip area is the image's bounds, so the tooltip belongs to that image only.
-      return Task.FromResult(activeImage?.ToolTip == null ? null : (ITooltipInfo)TooltipInfos.FromText(activeImage.ToolTip).FromArea(AvalonAndWinFormsInterop.ToJetPhysicalRect(imageBound), (Control)this.TreeControl));
+      return Task.FromResult(activeImage?.ToolTip == null ? null : (ITooltipInfo)TooltipInfos.FromText(activeImage.ToolTip).FromArea(AvalonAndWinFormsInterop.ToJetPhysicalRect(imageBound), TreeControl));
     }
   }
 }

@@ -76,13 +76,13 @@ namespace JetBrains.dotTrace.TreeControl
             myOuterNodeRenderers = new List<ITreeControlNodeRenderer>();
 
             myVScrollBar.Minimum = 0;
-			myVScrollBar.Maximum = (int) 214748364;
+			myVScrollBar.Maximum = 214748364;
             myVScrollBar.ValueChanged += OnVScrollBarValueChanged;
             myVScrollBar.VisibleChanged += OnScrollBarVisibleChanged;
             myVScrollBar.Dock = DockStyle.Right;
 
             myHScrollBar.Minimum = 0;
-            myHScrollBar.Maximum = (int) 214748364;
+            myHScrollBar.Maximum = 214748364;
             myHScrollBar.ValueChanged += OnHScrollBarValueChanged;
             myHScrollBar.VisibleChanged += OnScrollBarVisibleChanged;
             myHScrollBar.Dock = DockStyle.Bottom;
@@ -331,8 +331,8 @@ namespace JetBrains.dotTrace.TreeControl
             // pixels proportionally. Example: with 1000 px of content and the bar at a quarter of
             // Maximum, the offset becomes 250 px. The long keeps Maximum times the length from
             // overflowing int.
-            long v = VerticalLength;
-            _vOffset = (int) (v * myVScrollBar.Value / myVScrollBar.Maximum);
+            long maxHeight = VerticalLength;
+            _vOffset = (int) (maxHeight * myVScrollBar.Value / myVScrollBar.Maximum);
 
             VertOffsetChanged?.Invoke(this, EventArgs.Empty);
             Invalidate();
@@ -368,7 +368,7 @@ namespace JetBrains.dotTrace.TreeControl
             // the track.
             if ((long) myVScrollBar.LargeChange + newvOffset > myVScrollBar.Maximum)
             {
-                newvOffset = (int) (myVScrollBar.Maximum - myVScrollBar.LargeChange);
+                newvOffset = myVScrollBar.Maximum - myVScrollBar.LargeChange;
             }
             if (newvOffset < 0) newvOffset = 0;
             if (myVScrollBar.Value != newvOffset)
@@ -412,10 +412,10 @@ namespace JetBrains.dotTrace.TreeControl
                 myHScrollBar.LargeChange = (int) ((long) myHScrollBar.Maximum * ClientSize.Width / maxWidth);
                 if ((long) myHScrollBar.LargeChange + myHScrollBar.Value > myHScrollBar.Maximum)
                 {
-                    myHScrollBar.Value = (int) (myHScrollBar.Maximum - myHScrollBar.LargeChange);
+                    myHScrollBar.Value = myHScrollBar.Maximum - myHScrollBar.LargeChange;
                 }
                 // A small step is 1/30 of the full range, however wide the content is.
-                myHScrollBar.SmallChange = (int) (myHScrollBar.Maximum/30);
+                myHScrollBar.SmallChange = myHScrollBar.Maximum/30;
                 
             }
         }
@@ -446,7 +446,7 @@ namespace JetBrains.dotTrace.TreeControl
                 myVScrollBar.LargeChange = (int) ((long) myVScrollBar.Maximum * ClientSize.Height / maxHeight);
                 if ((long) myVScrollBar.LargeChange + myVScrollBar.Value > myVScrollBar.Maximum)
                 {
-                    myVScrollBar.Value = (int) (myVScrollBar.Maximum - myVScrollBar.LargeChange);
+                    myVScrollBar.Value = myVScrollBar.Maximum - myVScrollBar.LargeChange;
                 }
                 // A small step equals one row in bar units. The mouse wheel scales this step as
                 // well.
@@ -796,9 +796,9 @@ namespace JetBrains.dotTrace.TreeControl
         private Rectangle GetNodeOuterSpace(AbstractTreeNode node)
         {
             Rectangle bounds = GetNodeBounds(node);
-            // The overlay area runs from the row's left edge to the node's level width minus 16
-            // px.
-            return new Rectangle(bounds.X, bounds.Y, node.RealLevelWidth - 16, bounds.Height);
+            // The overlay area runs from the row's left edge to the node's level width minus one
+            // level offset.
+            return new Rectangle(bounds.X, bounds.Y, node.RealLevelWidth - AbstractTreeNode.cLevelOffset, bounds.Height);
         }
 
 
@@ -821,15 +821,15 @@ namespace JetBrains.dotTrace.TreeControl
         {
             if (node == null) throw new ArgumentNullException(nameof(node));
             var outerSpaceBounds = GetNodeOuterSpace(node);
-            foreach (var myOuterNodeRenderer in myOuterNodeRenderers)
+            foreach (var outerNodeRenderer in myOuterNodeRenderers)
             {
-                var width = myOuterNodeRenderer.GetOccupiedWidth(node);
+                var width = outerNodeRenderer.GetOccupiedWidth(node);
                 // Each overlay renderer takes its width off both sides of the remaining space and
                 // gets a slot of that width at the new right edge. Order follows the renderer
                 // list.
                 outerSpaceBounds.Inflate(-width, 0);
                 yield return new Tuple<ITreeControlNodeRenderer, Rectangle>
-                    (myOuterNodeRenderer,
+                    (outerNodeRenderer,
                      new Rectangle(outerSpaceBounds.Right,
                                    outerSpaceBounds.Top,
                                    width,
@@ -849,8 +849,6 @@ namespace JetBrains.dotTrace.TreeControl
             {
                 return;
             }
-
-            AbstractTreeNode maxNode;
 
             // For multi-column roots, a width that is already nonzero is kept, and per-row fitting
             // is skipped.
@@ -885,10 +883,8 @@ namespace JetBrains.dotTrace.TreeControl
                     }
                 }
 
-                maxNode = maxWidthNode;
-                
-                // An empty processed list leaves maxNode null here.
-                _maxNodeWidth = maxNode.PreferredWidth;
+                // An empty processed list leaves maxWidthNode null here.
+                _maxNodeWidth = maxWidthNode.PreferredWidth;
             }
 
             UpdateHScrollBar();
@@ -924,8 +920,7 @@ namespace JetBrains.dotTrace.TreeControl
             StartTransaction();
             try
             {
-                var handler = ExpandedChanged;
-                handler?.Invoke(this, node);
+                ExpandedChanged?.Invoke(this, node);
             }
             finally
             {
@@ -972,8 +967,8 @@ namespace JetBrains.dotTrace.TreeControl
             {
                 // get native values into client coordinates
                 point =
-                    PointToClient(new Point((short) (int) Macros.LOWORD(m.LParam),
-                                            (short) (int) Macros.HIWORD(m.LParam)));
+                    PointToClient(new Point((short) Macros.LOWORD(m.LParam),
+                                            (short) Macros.HIWORD(m.LParam)));
             }
             // points outside the contained rectangle are ignored
             if (ClientRectangle.Contains(point))
@@ -1070,7 +1065,7 @@ namespace JetBrains.dotTrace.TreeControl
         {
             if (node.HasMouse)
             {
-                if (myOuterNodeRenderers.Any(rendrer => rendrer.ReactOnMouseMove))
+                if (myOuterNodeRenderers.Any(renderer => renderer.ReactOnMouseMove))
                 {
                     // A hovered node reacts only when the mouse lies within its level width, where
                     // the overlays are drawn.
